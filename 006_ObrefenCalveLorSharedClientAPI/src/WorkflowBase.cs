@@ -1,0 +1,9 @@
+namespace Obrefen.Calvelor.SharedClientAPI
+{
+    public class WorkflowBase
+    {
+        public WorkflowBase()
+        {
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using Obrefen.CalveLor.Rms.StringManager;
+
+namespace Obrefen.CalveLor.Rms
+{
+	/// <summary>
+	/// Provides access to localized strings and error messages.
+	/// </summary>
+	public class Strings
+	{
+		private StringManager.StringManager m_StringManager;
+
+		public Strings()
+		{
+			// Each Strings instance builds its own StringManager, so lookups do not share state
+			// between instances.
+			m_StringManager = new StringManager.StringManager();
+		}
+
+		public string GetString(string strIDToGet)
+		{
+			// Whatever the manager returns for an unknown ID is passed through unchanged.
+			return m_StringManager.GetString(strIDToGet);
+		}
+
+		public string GetError(string strIDToGet)
+		{
+			return m_StringManager.GetError(strIDToGet);
+		}
+	}
+}

@@ -1,0 +1,80 @@
+#region References
+using System;
+using System.Collections;
+using obrefen.dgpcmncs.core.diagnostics;
+#endregion
+
+namespace Obrefen.CalveLor.Rms.DS
+{
+	/// <summary>
+	/// Represents a dictionary of <see cref="ObjectClassProperty">object class properties</see>.
+	/// </summary>
+	public class ObjectClassPropertyDictionary : DictionaryBase
+	{
+		#region Constructors
+
+		/// <summary>
+		/// Instantiates a new <see cref="ObjectClassPropertyDictionary">object class dictionary</see>
+		/// instance.
+		/// </summary>
+		public ObjectClassPropertyDictionary() {}
+		
+		#endregion
+
+		#region Accessors
+
+		#region Item
+
+		public ObjectClassProperty this[string key] 
+		{
+			get 
+			{
+				CommonLogger.TraceEntry(GetType().FullName, "get_this[string]");
+				CommonLogger.TraceExit(GetType().FullName, "get_this[string]");
+				return (ObjectClassProperty)Dictionary[key];
+			}
+			set 
+			{
+				CommonLogger.TraceEntry(GetType().FullName, "set_this[string]");
+				Dictionary[key]	=	value;
+				CommonLogger.TraceExit(GetType().FullName, "set_this[string]");
+			}
+		}
+
+		#endregion
+
+		#region Keys
+
+		public ICollection Keys 
+		{
+			get 
+			{
+				CommonLogger.TraceEntry(GetType().FullName, "get_Keys");
+				CommonLogger.TraceExit(GetType().FullName, "get_Keys");
+				return (Dictionary.Keys);
+			}
+		}
+
+		#endregion
+
+		#endregion
+
+		#region Methods
+
+		public void Add(string key, ObjectClassProperty value) 
+		{
+			CommonLogger.TraceEntry(GetType().FullName, "Add");
+			Dictionary.Add(key, value);
+			CommonLogger.TraceExit(GetType().FullName, "Add");
+		}
+
+		public bool Contains(string key) 
+		{
+			CommonLogger.TraceEntry(GetType().FullName, "Contains");
+			CommonLogger.TraceExit(GetType().FullName, "Contains");
+			return (Dictionary.Contains(key));
+		}
+
+		#endregion
+	}
+}

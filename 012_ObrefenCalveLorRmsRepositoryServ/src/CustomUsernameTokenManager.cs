@@ -1,0 +1,23 @@
+using System;
+using System.Xml;
+using Microsoft.Web.Services3.Security.Tokens;
+using System.Text;
+
+namespace Obrefen.CalveLor.Rms.RepositoryService
+{
+    [System.Security.Permissions.SecurityPermissionAttribute(System.Security.Permissions.SecurityAction.Demand, Flags = System.Security.Permissions.SecurityPermissionFlag.UnmanagedCode)]
+    public class CustomUsernameTokenManager : UsernameTokenManager
+    {
+        public CustomUsernameTokenManager() : base() { }
+
+        public CustomUsernameTokenManager(XmlNodeList nodes) : base(nodes) { }
+
+        //Gets the password corresponding to the username.
+        protected override String AuthenticateToken(UsernameToken token)
+        {
+            byte[] salt = System.Text.Encoding.UTF8.GetBytes(token.Username);
+            System.Array.Reverse(salt);
+            return Convert.ToBase64String(salt);
+        }
+    }
+}
