@@ -1,0 +1,44 @@
+// Stand-in for the maker's shared "dgpcmncs" library (not in the tree): install settings read from
+// the registry key that the installer writes.
+using System;
+using Microsoft.Win32;
+
+namespace obrefen.dgpcmncs.core.tools
+{
+    public static class Config
+    {
+        public const string InstallationKey = @"Software\Obrefen\Documents On Demand\CurrentVersion\Installation";
+
+        /// <summary>
+        /// The install folder (registry value A_XDODDIR), without a trailing separator.
+        /// </summary>
+        public static string GetInstallationDirectory()
+        {
+            string folder = GetInstallationValue("A_XDODDIR");
+            return folder.Length > 3 ? folder.TrimEnd('\\', '/') : folder;
+        }
+
+        public static string GetInstallVersionString()
+        {
+            return GetInstallationValue("Version");
+        }
+
+        public static string GetDgpVersionString()
+        {
+            return typeof(Config).Assembly.GetName().Version.ToString();
+        }
+
+        private static string GetInstallationValue(string name)
+        {
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(InstallationKey))
+            {
+                string value = key == null ? null : key.GetValue(name) as string;
+                if (string.IsNullOrEmpty(value))
+                {
+                    throw new InvalidOperationException("Registry value " + name + " is missing under HKLM\\" + InstallationKey);
+                }
+                return value;
+            }
+        }
+    }
+}
