@@ -630,6 +630,8 @@ namespace Obrefen.CalveLor.Rms.CsClient
         UNSUPPORTED = 6006,
         SCHEMA_VERSION_MISMATCH = 6007,
         OPERATION_FAILED = 6008,
+        FF_ERROR_UNRECOGNIZED_ENUM_VALUE = 6009,
+        ERR_CONFIGURATION_NO_CONFIGURED_DMS = 6010,
     }
 
     /// <summary>

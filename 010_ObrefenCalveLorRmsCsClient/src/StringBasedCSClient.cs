@@ -279,6 +279,7 @@ public class StringBasedCSClient : ICSClient, IDisposable
 					case "String":
 						curAttr.Type = AttributeType.String;
 						break;
+					case "Uint32":
 					case "UInt32":
 						curAttr.Type = AttributeType.Uint32;
 						break;
