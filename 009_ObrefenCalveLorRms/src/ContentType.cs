@@ -166,7 +166,9 @@ namespace Obrefen.CalveLor.Rms
         {
             if (_extensionToContentTypeTable == null)
             {
-                _extensionToContentTypeTable = new Hashtable(new System.Collections.CaseInsensitiveHashCodeProvider(System.Globalization.CultureInfo.CurrentCulture),
+                // Filled as a local of the same name and published when complete, so a concurrent
+                // first call never reads a half-filled table.
+                Hashtable _extensionToContentTypeTable = new Hashtable(new System.Collections.CaseInsensitiveHashCodeProvider(System.Globalization.CultureInfo.CurrentCulture),
                                               new System.Collections.CaseInsensitiveComparer(System.Globalization.CultureInfo.CurrentCulture));
                 _extensionToContentTypeTable.Add(FileExtensionAdobeIllustrator, ContentTypeAdobeIllustrator);
 
@@ -218,6 +220,7 @@ namespace Obrefen.CalveLor.Rms
                 _extensionToContentTypeTable.Add(FileExtensionMicrosoftExcelXlt, ContentTypeMicrosoftExcel);
                 _extensionToContentTypeTable.Add(FileExtensionMicrosoftExcelXlw, ContentTypeMicrosoftExcel);
                 _extensionToContentTypeTable.Add(FileExtensionObrefenXpif, ContentTypeObrefenXpif);
+                ContentType._extensionToContentTypeTable = _extensionToContentTypeTable;
             }
         }
 
@@ -244,7 +247,8 @@ namespace Obrefen.CalveLor.Rms
 		{
 			if (_supportedContentTypeList == null)
 			{
-				_supportedContentTypeList = new ArrayList();
+				// Filled as a local and published when complete, as the mapping table above.
+				ArrayList _supportedContentTypeList = new ArrayList();
 				_supportedContentTypeList.Add(ContentTypeAdobeIllustrator);
 
 				_supportedContentTypeList.Add(ContentTypeMicrosoftBitmap);
@@ -278,6 +282,7 @@ namespace Obrefen.CalveLor.Rms
 				_supportedContentTypeList.Add(ContentTypeObrefenXpif);
 
 				_supportedContentTypeList.Add(ContentTypeApplicationOctectStream);
+				ContentType._supportedContentTypeList = _supportedContentTypeList;
 			}
 		}
 

@@ -26,7 +26,7 @@ namespace Obrefen.CalveLor.Rms
 		// common errors start from 10000
 		CommonErrorBase = 10000,
 		/// <summary>
-		/// Common codes are CommonErrorBase plus 1 to 6, for example FileNotFound is 10000 + 3 =
+		/// Common codes are CommonErrorBase plus 1 to 7, for example FileNotFound is 10000 + 3 =
 		/// 10003.
 		/// </summary>
 		UnknownError				= CommonErrorBase+  1,
@@ -35,6 +35,7 @@ namespace Obrefen.CalveLor.Rms
 		ZipException				= CommonErrorBase+  4,
 		ViException					= CommonErrorBase+  5,
 		VIPP_SingleSubmissionInstance = CommonErrorBase+  6,
+		NotAuthenticated			= CommonErrorBase+  7,
 
 		// DS repository client errors start from 20000
 		DS_ErrorBase				= 20000, 
@@ -80,6 +81,27 @@ namespace Obrefen.CalveLor.Rms
 		DS_FailedToLogon = DS_ErrorBase+30,
 		DS_ObjectDoesNotExist = DS_ErrorBase+31,
 		DS_UnableToConnectToServer = DS_ErrorBase+32,
+		CollectionCreationFailed = DS_ErrorBase+33,
+		ExceptionDSIDIsInvalid = DS_ErrorBase+34,
+		ExceptionDSSynchronizationFailed = DS_ErrorBase+35,
+		ExceptionDSTypeIsInvalid = DS_ErrorBase+36,
+		ExceptionHttpStatusCode = DS_ErrorBase+37,
+		ExceptionUnSpecified = DS_ErrorBase+38,
+		FailedToRefreshCollectionAttributes = DS_ErrorBase+39,
+		FailedToUpdateAttribute = DS_ErrorBase+40,
+		InvalidAttributeValue = DS_ErrorBase+41,
+		InvalidCookie = DS_ErrorBase+42,
+		InvalidCookieDataInResponse = DS_ErrorBase+43,
+		InvalidCookieInResponse = DS_ErrorBase+44,
+		InvalidDocuShareCredentials = DS_ErrorBase+45,
+		InvalidFormatCookieValue = DS_ErrorBase+46,
+		InvalidServerAddress = DS_ErrorBase+47,
+		InvalidServerPath = DS_ErrorBase+48,
+		NoCookieValuesInResponse = DS_ErrorBase+49,
+		ObjectDeletionFailed = DS_ErrorBase+50,
+		ObjectTypeNotSupported = DS_ErrorBase+51,
+		ReadCollectionAttributesFailed = DS_ErrorBase+52,
+		SEARCH_FAILED_FAILED_STATUS_CODE_MISMATCH = DS_ErrorBase+53,
 
 		// XDOX repository service error start from 30000
 		XDL_ErrorBase				= 30000,
@@ -173,7 +195,7 @@ namespace Obrefen.CalveLor.Rms
 		// Web Dav service error start from 70000
 		WD_ErrorBase				= 70000,
 		/// <summary>
-		/// WebDav codes run from 70001 to 70009.
+		/// WebDav codes run from 70001 to 70015.
 		/// </summary>
 		WD_UnknownError				= WD_ErrorBase+  1, 
 		WD_InvalidParameter			= WD_ErrorBase+  2, 
@@ -183,7 +205,13 @@ namespace Obrefen.CalveLor.Rms
 		WD_ObjectNotExist			= WD_ErrorBase+  6, 
 		WD_ObjectAlreadyExists		= WD_ErrorBase+  7, 
 		WD_HttpError				= WD_ErrorBase+  8,
-		WD_AttrNotExist				= WD_ErrorBase+  9
+		WD_AttrNotExist				= WD_ErrorBase+  9,
+		ExGetAttributesFailed		= WD_ErrorBase+ 10,
+		ExUnknownRmsAttribute		= WD_ErrorBase+ 11,
+		InfrastructureProcessingError = WD_ErrorBase+ 12,
+		RdoAlreadyExists			= WD_ErrorBase+ 13,
+		RdoNotFound					= WD_ErrorBase+ 14,
+		RdsError					= WD_ErrorBase+ 15
 
 	} ;
 }

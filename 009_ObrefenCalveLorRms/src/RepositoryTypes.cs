@@ -1,6 +1,5 @@
 using System ;
 using System.Xml.Serialization ;
-using Obrefen.CalveLor.Rms.Strings ;
 using Obrefen.CalveLor.Rms ;
 
 
@@ -19,7 +18,17 @@ namespace Obrefen.CalveLor.Rms
         /// </summary>
         Documents = 1,
         Containers = 2,
-        All = Documents | Containers
+        All = Documents | Containers,
+        /// <summary>
+        /// Other names used by the connectors and the service; declared after the names above,
+        /// which XmlSerializer writes.
+        /// </summary>
+        Document = Documents,
+        File = Documents,
+        Files = Documents,
+        Folder = Containers,
+        Folders = Containers,
+        Any = All
     }
 
     /// <summary>
@@ -32,7 +41,15 @@ namespace Obrefen.CalveLor.Rms
         /// </summary>
         First = 0,
         Second = 1,
-        All = 2
+        All = 2,
+        /// <summary>
+        /// Other names used by the connectors; declared after the names above.
+        /// </summary>
+        Object = First,
+        Base = First,
+        ChildrenOnly = Second,
+        One = Second,
+        AllDescendents = All
     }
 
     [Flags]
@@ -53,7 +70,14 @@ namespace Obrefen.CalveLor.Rms
         /// All is 1 | 2 | 4 | 8 = 15; a new format needs the next free bit, 16, and must be added
         /// here too.
         /// </summary>
-        All = Jdf | Ojt | Xjt | Xpif
+        All = Jdf | Ojt | Xjt | Xpif,
+        /// <summary>
+        /// Other names used by the WebDAV connector, declared after the names above; None marks
+        /// no type.
+        /// </summary>
+        Jpds = Xjt,
+        Jdp = Xpif,
+        None = 0
     }
     /// <summary>
     /// Renditolon types which supported in the client API.
@@ -75,7 +99,11 @@ namespace Obrefen.CalveLor.Rms
 	public enum AttributeOrigin
 	{
 		Standard = 0,
-		Custom = 1
+		Custom = 1,
+		/// <summary>
+		/// Other name used by the service; declared after the names above.
+		/// </summary>
+		DmsSystem = Standard
 	}
 
 	public enum AttributeType
@@ -84,7 +112,17 @@ namespace Obrefen.CalveLor.Rms
 		Boolean = 1,
 		DateTime = 2,
 		Uint32 = 3,
-		Double = 4
+		Double = 4,
+		/// <summary>
+		/// Other names used by the connectors; declared after the names above, which
+		/// XmlSerializer writes.
+		/// </summary>
+		STRING = String,
+		BOOLEAN = Boolean,
+		Date = DateTime,
+		Integer = Uint32,
+		Float = Double,
+		Money = Double
 	}
 
 

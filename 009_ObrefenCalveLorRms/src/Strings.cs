@@ -1,5 +1,3 @@
-using Obrefen.CalveLor.Rms.StringManager;
-
 namespace Obrefen.CalveLor.Rms
 {
 	/// <summary>
@@ -7,13 +5,13 @@ namespace Obrefen.CalveLor.Rms
 	/// </summary>
 	public class Strings
 	{
-		private StringManager.StringManager m_StringManager;
+		private StringManager m_StringManager;
 
 		public Strings()
 		{
 			// Each Strings instance builds its own StringManager, so lookups do not share state
 			// between instances.
-			m_StringManager = new StringManager.StringManager();
+			m_StringManager = new StringManager();
 		}
 
 		public string GetString(string strIDToGet)

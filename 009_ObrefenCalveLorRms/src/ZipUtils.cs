@@ -5,8 +5,7 @@ using System.IO;
 using System.Text;
 using ICSharpCode.SharpZipLib.Zip;
 using ErrorCode = Obrefen.CalveLor.Rms.ErrorCode;
-using Strings = Obrefen.CalveLor.Rms.StringManager.RMSStringManager;
-using Utils = Obrefen.CalveLor.Rms.Utilities;
+using Utilities = Obrefen.CalveLor.Rms.Utils;
 using obrefen.dgpcmncs.core.diagnostics;
 
 namespace Obrefen.CalveLor.Rms
@@ -114,12 +113,20 @@ namespace Obrefen.CalveLor.Rms
         /// <returns>The entry name.</returns>
         private static string GetUnicodeName(ZipEntry ze)
         {
-            // The whole extra field is decoded as the name, so every writer in this class puts
-            // only the UTF-8 bytes of the entry name there. Storing anything else in ExtraData
-            // would change the names read back.
+            // Every writer in this class puts only the UTF-8 bytes of the entry name in the extra
+            // field. Other writers keep standard extra fields there, such as a timestamp, which
+            // decode with control characters; such entries use their header name.
             if (ze.ExtraData != null)
             {
-                return Encoding.UTF8.GetString(ze.ExtraData);
+                string name = Encoding.UTF8.GetString(ze.ExtraData);
+                foreach (char c in name)
+                {
+                    if (char.IsControl(c))
+                    {
+                        return ze.Name;
+                    }
+                }
+                return name;
             }
             return ze.Name;
         }
@@ -308,6 +315,7 @@ namespace Obrefen.CalveLor.Rms
 
                 zipOutputStream = new ZipOutputStream(compressedStream);
                 zipOutputStream.SetLevel(CompressLevel);
+                zipOutputStream.UseZip64 = UseZip64.Off;
 
                 string rootFilterName = Path.GetDirectoryName(fileName);
                 string rootDir = Path.Combine(rootFilterName, Path.GetFileNameWithoutExtension(fileName) + SubDirectoryRdo);
@@ -428,6 +436,7 @@ namespace Obrefen.CalveLor.Rms
 
             ZipOutputStream zipOutputStream = new ZipOutputStream(compressedStream);
             zipOutputStream.SetLevel(CompressLevel);
+            zipOutputStream.UseZip64 = UseZip64.Off;
 
             int count;
             FileStream fileStream;
@@ -1143,6 +1152,7 @@ namespace Obrefen.CalveLor.Rms
             ZipOutputStream zipOutputStream = new ZipOutputStream(compressedStream);
             // Catalogs use level 7, unlike the level 0 used for resource documents.
             zipOutputStream.SetLevel(CatalogCompressLevel);
+            zipOutputStream.UseZip64 = UseZip64.Off;
 
             try
             {
@@ -1211,6 +1221,7 @@ namespace Obrefen.CalveLor.Rms
             MemoryStream compressedStream = new MemoryStream();
             ZipOutputStream zipOutputStream = new ZipOutputStream(compressedStream);
             zipOutputStream.SetLevel(CompressLevel);
+            zipOutputStream.UseZip64 = UseZip64.Off;
 
             try
             {

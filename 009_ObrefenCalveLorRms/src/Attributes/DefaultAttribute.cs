@@ -139,5 +139,21 @@ namespace Obrefen.CalveLor.Rms.Attributes
 		[DSSupportedAttribute("Url",AttributeType.String,"Url", false, true)]
 		[RmsSupportedAttribute("Url",AttributeType.String,"Url", false, true)]
 		Url = 25,
+
+		/// <summary>
+		/// ID shares the DS name handle with Handle, which the DS mapping lists as an exception.
+		/// </summary>
+		[RmsSupportedAttribute("ID",AttributeType.String,"ID", false, true)]
+		[DSSupportedAttribute("handle",AttributeType.String,"handle", false, true)]
+		ID = 26,
+
+		[RmsSupportedAttribute("Type",AttributeType.String,"Type", false, true)]
+		[DSSupportedAttribute("entitytype",AttributeType.String,"entitytype", false, true)]
+		Type = 27,
+
+		/// <summary>
+		/// DSUniqueID has no names of its own; it is only an exception key of the DS mapping.
+		/// </summary>
+		DSUniqueID = 28,
 	}
 }

@@ -1,0 +1,31 @@
+using System.Collections;
+
+namespace Obrefen.CalveLor.Rms
+{
+	/// <summary>
+	/// Collection of PrintInstructionsEntry objects keyed by their CreateKey.
+	/// </summary>
+	public class PrintInstructionsCollection : DictionaryBase
+	{
+		public ICollection Keys
+		{
+			get { return InnerHashtable.Keys; }
+		}
+
+		public PrintInstructionsEntry this[object key]
+		{
+			get { return (PrintInstructionsEntry) InnerHashtable[key]; }
+			set { InnerHashtable[key] = value; }
+		}
+
+		public void Add(PrintInstructionsEntry entry)
+		{
+			InnerHashtable.Add(entry.CreateKey(), entry);
+		}
+
+		public bool Contains(object key)
+		{
+			return InnerHashtable.Contains(key);
+		}
+	}
+}
