@@ -180,6 +180,8 @@ namespace Obrefen.CalveLor.WFDBCommon
 			m_ProcessTypeStrings.Add(rm.GetString("ProcessTypeNormalizePDF"));
 			m_ProcessTypeStrings.Add(rm.GetString("ProcessTypeBarcodes"));
 			m_ProcessTypeStrings.Add(rm.GetString("ProcessTypePressmarks"));
+			m_ProcessTypeStrings.Add(rm.GetString("ProcessTypeCover"));
+			m_ProcessTypeStrings.Add(rm.GetString("ProcessTypeInsertPages"));
 
 			//In the resource file- JobStatusStrings
 			m_JobStatusStrings = new ArrayList();
@@ -193,7 +195,7 @@ namespace Obrefen.CalveLor.WFDBCommon
 			m_JobStatusStrings.Add(rm.GetString("JobStatusAcquired"));
 			m_JobStatusStrings.Add(rm.GetString("WaitingForWorkflow"));
 			m_JobStatusStrings.Add(rm.GetString("AbortedByOperator"));
-			m_JobStatusStrings.Add(rm.GetString("WaitingForResource"));
+			m_JobStatusStrings.Add(rm.GetString("AttentionRequiredString"));
 			m_JobStatusStrings.Add(rm.GetString("JobStatusDeleted"));
 			m_JobStatusStrings.Add(rm.GetString("JobStatusJoined"));
 
@@ -289,7 +291,7 @@ namespace Obrefen.CalveLor.WFDBCommon
 			m_MOESDefaultBOMWorkflowName = rm.GetString("MOESDefaultBOMWorkflowName");
 			// The hotfolder path is the installation directory plus a localized folder name, so it
 			// changes with the UI culture; a missing resource leaves a trailing backslash only.
-			m_MOESDefaultHotfolderPathString = Config.GetInstallationDirectory() + "\\" + rm.GetString("MOESDefaultHotfolderName");
+			m_MOESDefaultHotfolderPathString = obrefen.dgpcmncs.core.tools.Config.GetInstallationDirectory() + "\\" + rm.GetString("MOESDefaultHotfolderName");
 
 		    // These are database column names, not localized text, and each index must line up
 		    // with the same index in m_AttributeStrings so a heading maps to its column; both

@@ -9,6 +9,8 @@ namespace Obrefen.CalveLor.WFDBCommon
 		///TCP channel for communcation with WFDB
 		///</summary>
 		Tcp,
+		TCP = Tcp,
+		wftRemoting = Tcp,
 		///<summary>
 		///Http channel for communcation with WFDB
 		///</summary>

@@ -12,6 +12,7 @@ namespace Obrefen.CalveLor.WFDBCommon
 		Pass,
 		Warn,
 		Fail,
+		wrFail = Fail,
 		Pending,
 		Abort,
 		Branch

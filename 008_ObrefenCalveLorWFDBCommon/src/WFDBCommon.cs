@@ -92,7 +92,39 @@ namespace Obrefen.CalveLor.WFDBCommon
         NewPrinterAvailable,
         DeletePrinterRequest,
         PrinterUpdate,
-        CancelJobRequest
+        CancelJobRequest,
+
+        // The client-side names of the events above (same values); wfHotFolderStatusUpdate
+        // is a client event type of its own.
+        wfHotFolderStatusUpdate,
+        wfNewJobEvent = NewJobAvailable,
+        wfUpdateJobEvent = JobStatusUpdate,
+        wfDeleteJobRequest = DeleteJobRequest,
+        wfUpdateJobDataEvent = JobUpdate,
+        wfDeviceJobUpdateEvent = DeviceJobUpdate,
+        wfAdvanceToNextTaskEvent = AdvanceToNextTask,
+        wfNewServerEvent = NewServerAvailable,
+        wfUpdateServerEvent = ServerStatusUpdate,
+        wfDeleteServerRequest = DeleteServerRequest,
+        wfNewWorkflowEvent = NewWorkflowAvailable,
+        wfDeleteWorkflowRequest = DeleteWorkflowRequest,
+        wfUpdateWorkflowEvent = WorkflowUpdate,
+        wfUpdateServerPublishProcessType = ProcessTypeStatusUpdate,
+        wfNewHotFolderEvent = NewHotFolderAvailable,
+        wfDeleteHotFolderRequest = DeleteHotFolderRequest,
+        wfUpdateHotFolder = HotFolderUpdate,
+        wfPausedHotFolder = HotFolderPaused,
+        wfResumedHotFolder = HotFolderResumed,
+        wfHotFolderScheduleStatus = SchedulingStatusUpdate,
+        wfHotFolderMinFileStatus = MinimumFileStatusUpdate,
+        wfHotFolderUpdateMinFileCount = MinFileCountUpdate,
+        wfHotFolderUpdateUseMinFileCount = UseMinFileCountUpdate,
+        wfHotFolderMonitorStatus = MonitorStatusUpdate,
+        wfHotFolderIntervalUpdate = MonitorIntervalUpdate,
+        wfExternalProcessEvent = ExternalProcessUpdate,
+        wfNewPrinterEvent = NewPrinterAvailable,
+        wfDeletePrinterRequest = DeletePrinterRequest,
+        wfUpdatePrinterEvent = PrinterUpdate
     }
 
     public enum WFFileSettings
@@ -121,6 +153,7 @@ namespace Obrefen.CalveLor.WFDBCommon
     {
         SMTPServer = 0,
         SpoolDirectory,
+        SpoolArea = SpoolDirectory,
         UploadDirectory,
         WorkflowVersioning,
         MonitorInterval,

@@ -210,7 +210,7 @@ namespace Obrefen.CalveLor.WFCommon
 
 			try
 			{
-				if(ts.TraceWarning)
+				if(ts.TraceError)
 				{
 					StringBuilder buf = new StringBuilder();
 					buf.AppendFormat("{0}\t[Error]\t{1}", DateTime.Now.ToString("MM/dd/yyyy hh:mm:ss tt"), error);

@@ -66,7 +66,7 @@ namespace Obrefen.CalveLor.WFCommonCS
                 // Add SID revision.
                 strSid.Append(sidBytes[0].ToString(System.Globalization.CultureInfo.InvariantCulture));
                 // Next six bytes are SID authority value.
-                if (sidBytes[6] != 0 || sidBytes[5] != 0)
+                if (sidBytes[2] != 0 || sidBytes[3] != 0)
                 {
                     string strAuth = String.Format(System.Globalization.CultureInfo.InvariantCulture,
                         "0x{0:2x}{1:2x}{2:2x}{3:2x}{4:2x}{5:2x}",
@@ -81,16 +81,16 @@ namespace Obrefen.CalveLor.WFCommonCS
                 }
                 else
                 {
-                    long iVal = (Int32)(sidBytes[1]) +
-                        (Int32)(sidBytes[2] << 8) +
-                        (Int32)(sidBytes[3] << 16) +
+                    long iVal = (Int32)(sidBytes[7]) +
+                        (Int32)(sidBytes[6] << 8) +
+                        (Int32)(sidBytes[5] << 16) +
                         (Int32)(sidBytes[4] << 24);
                     strSid.Append("-");
                     strSid.Append(iVal.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 }
 
                 // Get sub authority count...
-                int iSubCount = Convert.ToInt32(sidBytes[7]);
+                int iSubCount = Convert.ToInt32(sidBytes[1]);
                 int idxAuth = 0;
                 for (int i = 0; i < iSubCount; i++)
                 {

@@ -819,8 +819,12 @@ namespace Obrefen.CalveLor.WFCommon.XMLIndexedValueExchange
         {
             int begin = _arguments[0];
             int length = _arguments[1];
-            // The length is clamped to the text after begin, but a begin past the end still makes
-            // Substring throw. Example: MID(2,3) on "123455" gives "345".
+            // begin and length are clamped to the value, so a begin past the end gives "".
+            // Example: MID(2,3) on "123455" gives "345".
+            if (begin > valueToParse.Length)
+            {
+                begin = valueToParse.Length;
+            }
             if (length > valueToParse.Length - begin)
             {
                 length = valueToParse.Length - begin;
