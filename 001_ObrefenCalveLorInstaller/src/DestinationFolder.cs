@@ -76,7 +76,7 @@ namespace Obrefen.CalveLor.Installer
                     else if (Path.GetPathRoot(chosenDirectory).Equals(chosenDirectory))
                     {
                         // Append the default folder to the chosen root
-                        chosenDirectory = Path.Combine(chosenDirectory, GD.FirstDefaultPath.Substring(3));
+                        chosenDirectory = Path.Combine(chosenDirectory, GD.FirstDefaultPath.Substring(Path.GetPathRoot(GD.FirstDefaultPath).Length));
 
                         loopAgain = false;
 
@@ -338,7 +338,7 @@ namespace Obrefen.CalveLor.Installer
                 {
                     // Have at least one drive with enough space to move the installer
                     // Deduct the space on this drive from the remainder
-                    localDrivesRemainingSpace[selectedDrive] = availableFreeSpace - diskSpaceStaging;
+                    localDrivesRemainingSpace[selectedDrive] = localDrivesRemainingSpace[selectedDrive] - diskSpaceStaging;
 
                     // Use this drive as the staging area.
                     GD.StagingArea = Path.Combine(selectedDrive, Path.GetFileNameWithoutExtension(GD.StagingArea));

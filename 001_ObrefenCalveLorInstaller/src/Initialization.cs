@@ -460,15 +460,15 @@ namespace Obrefen.CalveLor.Installer
             int servicePackVersion = this.GetServicePackVersion();
 
             #region Operating System
-            if ((GlobalData.OperatingSystem)GD.OperatingSystem == GlobalData.OperatingSystem.WindowsXP)
+            if ((GlobalData.OperatingSystem)GD.OperatingSystemType == GlobalData.OperatingSystem.WindowsXP)
             {
                 ShowSuccessMessage("IDS_INIT_OSXP");
             }
-            else if ((GlobalData.OperatingSystem)GD.OperatingSystem == GlobalData.OperatingSystem.Windows2003)
+            else if ((GlobalData.OperatingSystem)GD.OperatingSystemType == GlobalData.OperatingSystem.Windows2003)
             {
                 ShowSuccessMessage("IDS_INIT_OS2003");
             }
-            else if ((GlobalData.OperatingSystem)GD.OperatingSystem == GlobalData.OperatingSystem.WindowsVista)
+            else if ((GlobalData.OperatingSystem)GD.OperatingSystemType == GlobalData.OperatingSystem.WindowsVista)
             {
                 ShowSuccessMessage("IDS_INIT_OSVISTA");
             }
@@ -511,7 +511,7 @@ namespace Obrefen.CalveLor.Installer
 
             // XP and Server 2003 need service pack 2. When the installer may install the pack, a
             // missing one is a Warning; otherwise it is a Fail.
-            if ((GlobalData.OperatingSystem)GD.OperatingSystem == GlobalData.OperatingSystem.WindowsXP)
+            if ((GlobalData.OperatingSystem)GD.OperatingSystemType == GlobalData.OperatingSystem.WindowsXP)
             {
                 if (servicePackVersion < 2)
                 {
@@ -534,7 +534,7 @@ namespace Obrefen.CalveLor.Installer
                     ShowSuccessMessage("IDS_INIT_SP_XP_OK");
                 }
             }
-            else if ((GlobalData.OperatingSystem)GD.OperatingSystem == GlobalData.OperatingSystem.Windows2003)
+            else if ((GlobalData.OperatingSystem)GD.OperatingSystemType == GlobalData.OperatingSystem.Windows2003)
             {
                 if (servicePackVersion < 2)
                 {
@@ -557,7 +557,7 @@ namespace Obrefen.CalveLor.Installer
                     ShowSuccessMessage("IDS_INIT_SP_2003_OK");
                 }
             }
-            else if ((GlobalData.OperatingSystem)GD.OperatingSystem == GlobalData.OperatingSystem.WindowsVista)
+            else if ((GlobalData.OperatingSystem)GD.OperatingSystemType == GlobalData.OperatingSystem.WindowsVista)
             {
                 // Vista needs service pack 1, and the installer never installs it here, so a
                 // missing pack is always a Fail.
@@ -588,8 +588,8 @@ namespace Obrefen.CalveLor.Installer
             }
             else if ((GlobalData.ControllerInstallMode)GD.ControllerMode == GlobalData.ControllerInstallMode.Interactive)
             {
-                if ((GlobalData.OperatingSystem)GD.OperatingSystem == GlobalData.OperatingSystem.WindowsVista
-                    || (GlobalData.OperatingSystem)GD.OperatingSystem == GlobalData.OperatingSystem.WindowsXP)
+                if ((GlobalData.OperatingSystem)GD.OperatingSystemType == GlobalData.OperatingSystem.WindowsVista
+                    || (GlobalData.OperatingSystem)GD.OperatingSystemType == GlobalData.OperatingSystem.WindowsXP)
                 {
                     if (GD.MakereadyWithIIS)
                     {
@@ -690,10 +690,10 @@ namespace Obrefen.CalveLor.Installer
                 ((GlobalData.ControllerInstallMode)GD.ControllerMode == GlobalData.ControllerInstallMode.AutomaticFFPMLITE))
             {
                 LOG.WriteLine("Checking OS for FFPM-APP and Express");
-                if (((GlobalData.OperatingSystem)GD.OperatingSystem == GlobalData.OperatingSystem.WindowsXP) ||
-                    ((GlobalData.OperatingSystem)GD.OperatingSystem == GlobalData.OperatingSystem.WindowsVista))
+                if (((GlobalData.OperatingSystem)GD.OperatingSystemType == GlobalData.OperatingSystem.WindowsXP) ||
+                    ((GlobalData.OperatingSystem)GD.OperatingSystemType == GlobalData.OperatingSystem.WindowsVista))
                 {
-                    LOG.WriteLine("Installing {0} config on {1}", GD.ControllerMode, GD.OperatingSystem);
+                    LOG.WriteLine("Installing {0} config on {1}", GD.ControllerMode, GD.OperatingSystemType);
                 }
                 else
                 {
@@ -714,7 +714,7 @@ namespace Obrefen.CalveLor.Installer
             // Interactive mode on XP is refused unless the override file exists. Insert at 0 puts
             // this record ahead of all earlier ones.
             if (((GlobalData.ControllerInstallMode)GD.ControllerMode == GlobalData.ControllerInstallMode.Interactive) &&
-                ((GlobalData.OperatingSystem)GD.OperatingSystem == GlobalData.OperatingSystem.WindowsXP))
+                ((GlobalData.OperatingSystem)GD.OperatingSystemType == GlobalData.OperatingSystem.WindowsXP))
             {
                 // A field override file allows Makeready on XP
                 if (File.Exists(@"c:\makereadyxp.txt"))
