@@ -398,20 +398,20 @@ namespace Obrefen.CalveLor.Rms.DS
 				}
 
 				respStream = res.GetResponseStream();
-				StringBuilder builder = new StringBuilder();
+				MemoryStream builder = new MemoryStream();
 				byte[] data = new byte[BufferSize];
 				long count = 0;
 				int num_bytes_read = 8;
 
-				// Each chunk is decoded on its own. A multi-byte UTF-8 character that straddles a
-				// 65,536-byte boundary is decoded as two separate halves.
+				// The chunks are collected first and decoded once, so a multi-byte UTF-8 character
+				// that straddles a 65,536-byte boundary stays whole.
 				while ((num_bytes_read = respStream.Read(data, 0, data.Length)) != 0)
 				{
-					builder.Append(UTF8Encoding.UTF8.GetString(data, 0, num_bytes_read));
+					builder.Write(data, 0, num_bytes_read);
 					count += num_bytes_read;
 				}
 
-				string res_content = builder.ToString();
+				string res_content = UTF8Encoding.UTF8.GetString(builder.ToArray());
 
 				byte[] res_content_bytes = UTF8Encoding.UTF8.GetBytes(res_content);
 
@@ -434,7 +434,7 @@ namespace Obrefen.CalveLor.Rms.DS
 					}
 					catch (DSException ex)
 					{
-						if (ex.ErrorCode == ErrorCode.ObjectTypeNotSupported)
+						if (ex.ErrorCode == ErrorCode.ObjectTypeNotSupported || ex.ErrorCode == ErrorCode.ExceptionDSIDIsInvalid)
 						{
 							CommonLogger.LogWarn(this.GetType().FullName, 
                                "Non-fatal error: tried to erroneously create an unsupported object; DocuShare shouldn't have done that.  Here is the XML node: {0}", 

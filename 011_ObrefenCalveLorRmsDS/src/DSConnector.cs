@@ -336,7 +336,7 @@ namespace Obrefen.CalveLor.Rms.DS
                 dsDoc.AuthenticationCookie = AuthenticationCookie;
 
 				// Delete if found
-				dsDoc.DeletePrintInstructions(types, null);
+				dsDoc.DeletePrintInstructions(types, name);
 
 				CommonLogger.TraceExit(GetType().FullName, "DeletePrintInstructionsFromDocument");
 			}
@@ -1302,7 +1302,7 @@ namespace Obrefen.CalveLor.Rms.DS
                 dsDoc.AuthenticationCookie = AuthenticationCookie;
 
 				// Delete if found
-				dsDoc.DeleteRenditions(types, null);
+				dsDoc.DeleteRenditions(types, name);
 
 				CommonLogger.TraceExit(GetType().FullName, "DeleteDocumentRendition");
 			}

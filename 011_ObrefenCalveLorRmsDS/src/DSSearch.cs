@@ -9,7 +9,6 @@ using System.Collections;
 using Obrefen.CalveLor.Rms;
 using Obrefen.CalveLor.Rms.Attributes;
 using Obrefen.CalveLor.Rms.DS;
-using Obrefen.CalveLor.Rms.DS.Config;
 using Obrefen.CalveLor.Rms.DS.Xml;
 using Obrefen.CalveLor.Rms.Net;
 using obrefen.dgpcmncs.core.diagnostics;
@@ -349,8 +348,8 @@ namespace Obrefen.CalveLor.Rms.DS
 				Type	supportedAttributeType	=	typeof(RmsSupportedAttribute);
 				
 
-				entryName	=	SupportedAttributeExtractor.ExtractActualNameFrom(DefaultAttribute.RMS_LOCKED, supportedAttributeType);
-				repObj.Attributes[entryName]	=	AttributeEntryCreator.CreateEntry(DefaultAttribute.RMS_LOCKED, "True");
+				entryName	=	SupportedAttributeExtractor.ExtractActualNameFrom(DefaultAttribute.Locked, supportedAttributeType);
+				repObj.Attributes[entryName]	=	AttributeEntryCreator.CreateEntry(DefaultAttribute.Locked, "True");
 
 				foreach (XmlNode owner in ownerNodes) 
 				{
@@ -363,8 +362,8 @@ namespace Obrefen.CalveLor.Rms.DS
 						if (repObj.Attributes == null)
 							repObj.Attributes	=	new AttributeCollection();
 
-						entryName	=	SupportedAttributeExtractor.ExtractActualNameFrom(DefaultAttribute.RMS_LOCKED_BY, supportedAttributeType);
-						repObj.Attributes[entryName]	=	AttributeEntryCreator.CreateEntry(DefaultAttribute.RMS_LOCKED_BY, dsref.UserName);
+						entryName	=	SupportedAttributeExtractor.ExtractActualNameFrom(DefaultAttribute.LockedBy, supportedAttributeType);
+						repObj.Attributes[entryName]	=	AttributeEntryCreator.CreateEntry(DefaultAttribute.LockedBy, dsref.UserName);
 					}
 
 				}
@@ -379,9 +378,9 @@ namespace Obrefen.CalveLor.Rms.DS
 				repObj.Attributes	=	new AttributeCollection();
 
 			Type		attributeType	=	typeof(RmsSupportedAttribute);
-			string		entryName		=	SupportedAttributeExtractor.ExtractActualNameFrom(DefaultAttribute.OBJECT_REFERENCE, attributeType);
+			string		entryName		=	SupportedAttributeExtractor.ExtractActualNameFrom(DefaultAttribute.Handle, attributeType);
 				
-			repObj.Attributes[entryName]	=	AttributeEntryCreator.CreateEntry(DefaultAttribute.OBJECT_REFERENCE, dsref.Attributes.Handle);
+			repObj.Attributes[entryName]	=	AttributeEntryCreator.CreateEntry(DefaultAttribute.Handle, dsref.Attributes.Handle);
 		}
 
 		private void ProcessEntityOwnerNode(RepositoryObject repObj, XmlNode entityOwnerNode)
@@ -392,9 +391,9 @@ namespace Obrefen.CalveLor.Rms.DS
 				repObj.Attributes	=	new AttributeCollection();
 
 			Type		attributeType	=	typeof(RmsSupportedAttribute);
-			string		entryName		=	SupportedAttributeExtractor.ExtractActualNameFrom(DefaultAttribute.OWNER, attributeType);
+			string		entryName		=	SupportedAttributeExtractor.ExtractActualNameFrom(DefaultAttribute.Owner, attributeType);
 				
-			repObj.Attributes[entryName]	=	AttributeEntryCreator.CreateEntry(DefaultAttribute.OWNER, dsref.UserName);
+			repObj.Attributes[entryName]	=	AttributeEntryCreator.CreateEntry(DefaultAttribute.Owner, dsref.UserName);
 		}
 
 		private void ProcessDisplayNameNode(RepositoryObject repObj, XmlNode displayNameNode)
@@ -404,9 +403,9 @@ namespace Obrefen.CalveLor.Rms.DS
 				string	val				=	displayNameNode.FirstChild.Value;
 
 				Type		attributeType	=	typeof(RmsSupportedAttribute);
-				string		entryName		=	SupportedAttributeExtractor.ExtractActualNameFrom(DefaultAttribute.DISPLAY_NAME, attributeType);
+				string		entryName		=	SupportedAttributeExtractor.ExtractActualNameFrom(DefaultAttribute.Title, attributeType);
 
-				repObj.Attributes[entryName] = AttributeEntryCreator.CreateEntry(DefaultAttribute.DISPLAY_NAME, val);
+				repObj.Attributes[entryName] = AttributeEntryCreator.CreateEntry(DefaultAttribute.Title, val);
 			}
 		}
 
@@ -550,7 +549,7 @@ namespace Obrefen.CalveLor.Rms.DS
 
 			// Add "CatalogReady" property to search result.
 
-			string		entryName				=	SupportedAttributeExtractor.ExtractActualNameFrom(DefaultAttribute.CATALOG_READY, typeof(RmsSupportedAttribute));
+			string		entryName				=	SupportedAttributeExtractor.ExtractActualNameFrom(DefaultAttribute.CatalogReady, typeof(RmsSupportedAttribute));
 			string		catalogReadyAttrName	=	AttributeMap.RmsToDS(entryName);			
 
 			searchPostMessageBody.AppendFormat("<{0} />", catalogReadyAttrName);
@@ -634,7 +633,7 @@ namespace Obrefen.CalveLor.Rms.DS
 
 				_pathStack.Clear();
 
-				string	displayNameAttrName	=	SupportedAttributeExtractor.ExtractActualNameFrom(DefaultAttribute.DISPLAY_NAME, typeof(RmsSupportedAttribute));
+				string	displayNameAttrName	=	SupportedAttributeExtractor.ExtractActualNameFrom(DefaultAttribute.Title, typeof(RmsSupportedAttribute));
 
 				_pathStack.Push(catalogReadyDocument.Attributes[displayNameAttrName].Value);
 
@@ -658,7 +657,7 @@ namespace Obrefen.CalveLor.Rms.DS
 						ObjectInfo	info	=	(ObjectInfo)_objectInfoTable[repObject.ID];
 						repObject.ParentID	=	info.ParentID;
 
-						repObject.SetAttribute(DefaultAttribute.DISPLAY_NAME, info.Title);
+						repObject.SetAttribute(DefaultAttribute.Title, info.Title);
 					}
 				
 					_pathStack.Push(((ObjectInfo)(_objectInfoTable[repObject.ID])).Title);

@@ -13,10 +13,10 @@ namespace Obrefen.CalveLor.Rms.WD
     /// </summary>
     internal class RdoHandler
     {
-        private WebdavClient _webdavClient;
+        private WebdavClient.WebdavClient _webdavClient;
 
 
-        public RdoHandler(WebdavClient webdavClient)
+        public RdoHandler(WebdavClient.WebdavClient webdavClient)
         {
             _webdavClient = webdavClient;
         }
@@ -196,6 +196,7 @@ namespace Obrefen.CalveLor.Rms.WD
                 zOut = new ZipOutputStream(fs);
                 // Level 0 stores entries without compression.
                 zOut.SetLevel(0);
+                zOut.UseZip64 = UseZip64.Off;
 
                 entry = new ZipEntry(rdoName);
                 // The name is also written as UTF-8 extra data so that Store reads it back

@@ -2,10 +2,8 @@ using System;
 using System.Net;
 using System.IO;
 using System.Globalization;
-using Obrefen.CalveLor.Rms.WD.l10n;
 
 using Obrefen.CalveLor.Infrastructure;
-using Obrefen.Security.CoreDossier.Services;
 
 namespace Obrefen.CalveLor.Rms.WD
 {
