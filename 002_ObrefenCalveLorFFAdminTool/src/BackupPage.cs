@@ -8,7 +8,6 @@ namespace Obrefen.CalveLor.FFAdminTool
 	using Obrefen.CalveLor.Logging;
 	using System.IO;
 	using System.Threading;
-	using Obrefen.CalveLor.Conversion;
 	using System.Text;
 	using System.ServiceProcess;
 	using System.DirectoryServices;

@@ -4,13 +4,8 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Security.Principal;
 
-using Obrefen.CalveLor.Rms.TcpProxyService;
 using Obrefen.CalveLor.Rms.Configuration;
-using Obrefen.CalveLor.Rms.SMB;
-using Obrefen.CalveLor.Rms.FileSystem;
 
-using Obrefen.CalveLor.Core.Logging.FileLogService;
-using Obrefen.CalveLor.Rms.DMS.Documentum.Backup;
 
 namespace Obrefen.CalveLor.FFAdminTool
 {

@@ -331,7 +331,7 @@ public class FFAT : System.Windows.Forms.Form
          // index is the list item position. The connection and authentication server pages share
          // it, so it moves on only once for the whole RMS group.
          int index = 0;
-         if(FFAdminToolCommon.IsRMSEnabled() && this.tabGuide.AddListItem(this.myResources.GetString("idsRMS"), index, index) == true)
+         if(FFAdminToolCommon.IsRMSEnabled() && this.tabGuide.AddListItem(this.myResources.GetString("idsRMS"), index, 0) == true)
          {
             InitializeRepositoryConnectionsTabPage(index);
 
@@ -341,7 +341,7 @@ public class FFAT : System.Windows.Forms.Form
             }
             index++;
          }
-         if (FFAdminToolCommon.IsRMSStandaloneConfiguration() == false && this.tabGuide.AddListItem(this.myResources.GetString("idsConvSettings"), index, index) == true)
+         if (FFAdminToolCommon.IsRMSStandaloneConfiguration() == false && this.tabGuide.AddListItem(this.myResources.GetString("idsConvSettings"), index, 1) == true)
          {
             // The conversion item's index moves on only when its page was created. Its list item
             // stays in place even if creating the page fails.
@@ -392,7 +392,7 @@ public class FFAT : System.Windows.Forms.Form
          if(FFAdminToolCommon.IsRMSEnabled())
          {
             // RMS
-            if(this.tabGuide.AddListItem(this.myResources.GetString("idsRMS"), index2, index2) == true)
+            if(this.tabGuide.AddListItem(this.myResources.GetString("idsRMS"), index2, 0) == true)
             {
                if(InitializeRepositoryConnectionsTabPage(index2))
                {
@@ -416,7 +416,7 @@ public class FFAT : System.Windows.Forms.Form
          if(FFAdminToolCommon.IsRMSStandaloneConfiguration() == false)
          {
             // Conversion Settings
-            if(this.tabGuide.AddListItem(this.myResources.GetString("idsConvSettings"), index, index) == true)
+            if(this.tabGuide.AddListItem(this.myResources.GetString("idsConvSettings"), index, 1) == true)
             {
                if(InitializeConversionSettingsPage(index))
                {
@@ -427,7 +427,7 @@ public class FFAT : System.Windows.Forms.Form
 
             // SECOND OPTION
             // Process manager
-            if(this.tabGuide.AddListItem(this.myResources.GetString("idsProcessManager"), index2, index2) == true)
+            if(this.tabGuide.AddListItem(this.myResources.GetString("idsProcessManager"), index2, 2) == true)
             {
                // Backup
                if (InitializeBackupTabPage(index2))
@@ -450,7 +450,7 @@ public class FFAT : System.Windows.Forms.Form
 
             // THIRD OPTION
             // Users (XSA)
-            if(this.tabGuide.AddListItem(this.myResources.GetString("idsUserAccounts"), index2, index2) == true)
+            if(this.tabGuide.AddListItem(this.myResources.GetString("idsUserAccounts"), index2, 3) == true)
             {
                // The user pages' results are ignored because nothing is added to the navigation
                // after this group.

@@ -1,4 +1,3 @@
-using uics;
 using System;
 using System.Drawing;
 using System.Reflection;

@@ -120,9 +120,9 @@ namespace Obrefen.CalveLor.FFAdminTool
 
 		public void CloseWizard()
 		{
-            // Disposing the form disposes only the page currently in its Controls. The detached
-            // pages are not disposed here.
-            this.Dispose(true);
+            // Closing ends ShowDialog; the caller then disposes the form, and with it only the page
+            // currently in its Controls. The detached pages are not disposed there.
+            this.Close();
         }
 
 		#region Windows Form Designer generated code

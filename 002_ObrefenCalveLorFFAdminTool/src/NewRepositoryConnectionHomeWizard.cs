@@ -72,6 +72,7 @@ namespace Obrefen.CalveLor.FFAdminTool
             // raises SelectedIndexChanged. The DocuShare rules therefore apply before the page is
             // shown: the local option is disabled and the remote option is checked.
             repositoryTypeComboBox.Text = Constants.docuShare;
+            this.coreDossierCheckBox.Checked = FFAdminToolCommon.GetConfigPropertyValue("RMS_CoreDossier") == "TRUE";
             
             // This runs after the handler, so the special-records box always starts disabled.
             this.coreDossierCheckBox.Enabled = false;
@@ -411,18 +412,8 @@ namespace Obrefen.CalveLor.FFAdminTool
 
         private void coreDossierCheckBox_CheckedChanged(object sender, EventArgs e)
         {
-            // This toggles the stored text value. "FALSE" becomes "TRUE", and any other value
-            // becomes "FALSE". The new value does not depend on the checkbox state.
-            string retVal = FFAdminToolCommon.GetConfigPropertyValue("RMS_CoreDossier");
-          
-            if(retVal.Equals("FALSE"))
-            {
-            FFAdminToolCommon.SetConfigPropertyValue("RMS_CoreDossier", "TRUE",true);
-            }
-            else
-            {
-            FFAdminToolCommon.SetConfigPropertyValue("RMS_CoreDossier","FALSE",true);
-            }
+            // The stored value follows the box: checked is "TRUE", unchecked "FALSE".
+            FFAdminToolCommon.SetConfigPropertyValue("RMS_CoreDossier", coreDossierCheckBox.Checked ? "TRUE" : "FALSE", true);
         }
     }
 }

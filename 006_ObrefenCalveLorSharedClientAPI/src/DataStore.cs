@@ -1,6 +1,5 @@
 using System;
 using Obrefen.CalveLor.WFDBCommon;
-using Obrefen.CalveLor.DataAccess.NoSQL;
 
 namespace Obrefen.Calvelor.SharedClientAPI
 {

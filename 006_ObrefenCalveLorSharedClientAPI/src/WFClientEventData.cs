@@ -3,8 +3,6 @@ using System.Collections;
 using System.Threading;
 
 using ClientEventWrp;
-using Obrefen.CalveLor.DMEnumsCS;
-using Obrefen.CalveLor.DP.BackendFramework;
 using Obrefen.CalveLor.WFDBCommon;
 using Obrefen.CalveLor.WFCommon;
 
@@ -719,11 +717,11 @@ namespace Obrefen.CalveLor.SharedClientAPI
 
 		public virtual void ProcessEvents()
 		{
-			try
+			// GetEvent may return null when the mailbox is woken without an event, for example
+			// on shutdown, so the loop checks the flag again instead of dispatching.
+			while (!shutdown)
 			{
-				// GetEvent may return null when the mailbox is woken without an event, for example
-				// on shutdown, so the loop checks the flag again instead of dispatching.
-				while (!shutdown)
+				try
 				{
 					IWFEvent wfEvent = eventMailbox.GetEvent();
 					if (wfEvent != null)
@@ -731,10 +729,10 @@ namespace Obrefen.CalveLor.SharedClientAPI
 						ProcessSingleEvent(wfEvent);
 					}
 				}
-			}
-			catch (Exception ex)
-			{
-				Logger.LogException(ex);
+				catch (Exception ex)
+				{
+					Logger.LogException(ex);
+				}
 			}
 		}
 

@@ -5,7 +5,6 @@ using System.Web.Services;
 using System.Web.Services.Protocols;
 
 using obrefen.dgpcmncs.core.diagnostics;
-using obrefen.dgpcmncs.utilities;
 
 namespace Obrefen.CalveLor.Rms.RepositoryService
 {

@@ -10,7 +10,6 @@ namespace Obrefen.CalveLor.Rms.RepositoryService
     using Obrefen.CalveLor.Services.Client;
 
 	using obrefen.dgpcmncs.core.diagnostics;
-    using Obrefen.CalveLor.Rms.Common;
 
     /// <summary>
     /// <para>This class is a helper class and contains a number of useful methods used by the

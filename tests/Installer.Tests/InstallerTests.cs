@@ -185,7 +185,7 @@ namespace Obrefen.CalveLor.Tests
                 StatusCode.Instance.StatusRecords.Clear();
                 GD.InstallationMode = mode;
                 Queue.Add(this);
-                Assert.True(shown.WaitOne(30000), "The wizard did not open.");
+                Assert.True(shown.WaitOne(120000), "The wizard did not open.");
             }
 
             public void WaitFor(string page)

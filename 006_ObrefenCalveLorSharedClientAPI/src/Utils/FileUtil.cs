@@ -34,7 +34,6 @@ namespace Obrefen.CalveLor.SharedClientAPI.Utils
 			catch(Exception oEx)
 			{
 				bRet = true;
-				throw oEx;
 			}
 			return bRet;
 		}
