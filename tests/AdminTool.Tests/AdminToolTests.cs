@@ -1,0 +1,71 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows.Forms;
+using Obrefen.CalveLor.FFAdminTool;
+using Obrefen.CalveLor.SharedClientUI;
+using Obrefen.CalveLor.Tests;
+using Xunit;
+
+namespace Obrefen.CalveLor.AdminTool.Tests
+{
+    public class AdminToolTests
+    {
+        [Fact]
+        public void WizardAddsANotActiveConnectionForClientsAndService()
+        {
+            string install = TestInstall.Folder;
+            File.WriteAllText(Path.Combine(install, "rms", "config", "RMSServer.properties"), "RMS_WebDav=TRUE\nRMS_CoreDossier=FALSE\n");
+            using (FFAT ffat = new FFAT(null))
+            using (NewRepositoryConnectionFormWizard wizard = new NewRepositoryConnectionFormWizard(ffat.reposConnPage, ffat.reposConnPage.ffatCommon))
+            {
+                wizard.Show();
+                wizard.homeWizard.GetAcceptButton().PerformClick();
+                wizard.locationWizard.Controls.Find("computerNameTextBox", true)[0].Text = "http://127.0.0.1:8700/docushare";
+                wizard.locationWizard.GetAcceptButton().PerformClick();
+                wizard.finishWizard.GetAcceptButton().PerformClick();
+            }
+            string clients = File.ReadAllText(Path.Combine(install, "RMSServerList.properties"));
+            Assert.Contains("DocuShare=http://localhost:8090/RepositoryService.asmx", clients);
+            Assert.Contains("DocuShare.Type=DocuShare", clients);
+            Assert.Contains("DocuShare.Status=NotActive", clients);
+            string service = File.ReadAllText(Path.Combine(install, "rms", "config", "RMSConfig.xml"));
+            Assert.Contains("<DMSName>DocuShare</DMSName>", service);
+            Assert.Contains("<ActiveDMS>False</ActiveDMS>", service);
+            Assert.Contains("<ServerName>http://127.0.0.1:8700/docushare</ServerName>", service);
+        }
+
+        [Fact]
+        public void TestConnectionReportsTheServiceFailureWhenNothingAnswers()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            string message;
+            using (TestConnection test = new TestConnection(null, "http://127.0.0.1:" + port + "/RepositoryService.asmx", "DocuShare"))
+            {
+                Assert.False(test.RunTest("admin", "secret", out message));
+            }
+            Assert.Equal(Constants.testConnectionServerFailureMessage, message);
+        }
+
+        [Fact]
+        public void OnlyAnotherLiveToolProcessCountsAsRunning()
+        {
+            string pidFile = Path.Combine(Path.GetTempPath(), "FFAdminTool.pid");
+            using (Process other = Process.Start(new ProcessStartInfo("/bin/sh", "-c \"sleep 30\" FFAdminTool") { UseShellExecute = false }))
+            {
+                File.WriteAllText(pidFile, other.Id.ToString());
+                Assert.True(SingleApp.ShowRunningInstance());
+                other.Kill();
+                other.WaitForExit();
+            }
+            Assert.False(SingleApp.ShowRunningInstance());
+            Assert.Equal(Process.GetCurrentProcess().Id.ToString(), File.ReadAllText(pidFile));
+            Assert.False(SingleApp.ShowRunningInstance());
+        }
+    }
+}
