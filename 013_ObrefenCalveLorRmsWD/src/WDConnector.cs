@@ -70,6 +70,11 @@ namespace Obrefen.CalveLor.Rms.WD
             return new WDCredentials();
         }
 
+        public override Document CreateDocument()
+        {
+            return new WDDocument();
+        }
+
         /// <summary>
         /// Checks the credentials and reads the server root with them.
         /// </summary>

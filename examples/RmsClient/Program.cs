@@ -1,11 +1,15 @@
 using System;
+using System.IO;
+using System.Xml;
 using Obrefen.CalveLor.Rms.CsClient;
 
 namespace Obrefen.CalveLor.Examples
 {
     /// <summary>
-    ///   Logs in to one repository connection of the repository service and lists its root
-    ///   folder, as a COM or .NET caller of StringBasedCSClient does.
+    ///   Logs in to one repository connection of the repository service, lists its root folder,
+    ///   adds a folder (under the first folder listed, else the root) and a document in it, gets
+    ///   the document back and reads its attributes, as a COM or .NET caller of
+    ///   StringBasedCSClient does.
     /// </summary>
     public static class Program
     {
@@ -26,7 +30,23 @@ namespace Obrefen.CalveLor.Examples
                     client.ActiveConnector = args[1];
                     client.AuthenticateUser(args[2], args[3], args.Length > 4 ? args[4] : "");
                     Console.WriteLine("IsAuthenticated({0}): {1}", client.ActiveConnector, client.IsAuthenticated());
-                    Console.WriteLine(client.ListFolders("", null, ListingLevel.First));
+                    string root = client.ListFolders("", null, ListingLevel.First);
+                    Console.WriteLine(root);
+
+                    XmlDocument listing = new XmlDocument();
+                    listing.LoadXml(root);
+                    XmlNode first = listing.SelectSingleNode("//ObjectID");
+                    string folderId = client.AddFolder(first == null ? "" : first.InnerText, "RmsClientExample " + DateTime.Now.ToString("yyyyMMddHHmmss"));
+                    Console.WriteLine("AddFolder: {0}", folderId);
+                    string local = Path.Combine(Path.GetTempPath(), "RmsClientExample");
+                    Directory.CreateDirectory(Path.Combine(local, "out"));
+                    string file = Path.Combine(local, "hello.txt");
+                    File.WriteAllText(file, "Hello from the repository service client example.");
+                    string documentId = client.AddDocument(folderId, file, false);
+                    Console.WriteLine("AddDocument: {0}", documentId);
+                    string copy = client.GetDocument(documentId, Path.Combine(local, "out"));
+                    Console.WriteLine("GetDocument: {0}: {1}", copy, File.ReadAllText(copy));
+                    Console.WriteLine(client.GetAttributes(documentId, null));
                     client.Disconnect();
                     return 0;
                 }

@@ -1,0 +1,1 @@
+<%@ Application Language="C#" Inherits="Obrefen.CalveLor.Rms.RepositoryService.Global" %>

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" Class="Obrefen.CalveLor.Rms.RepositoryService.RepositoryService" %>
