@@ -844,14 +844,14 @@ namespace Obrefen.CalveLor.FFAdminTool
                 return;
             }
 
-            // This is reached only after a successful store. Disposing the form closes it.
-            Dispose(true);
+            // This is reached only after a successful store. Closing the form ends ShowDialog.
+            Close();
         }
 
         private void CancelDCButton2_Click(object sender, System.EventArgs e)
         {
             // This closes the dialog without reading or storing any entry.
-            Dispose(true);
+            Close();
         }
 
         private void SSLCheckedListBox1_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -961,6 +961,7 @@ namespace Obrefen.CalveLor.FFAdminTool
             {
                 return;
             }
+            uniqueName = networkNameString;
 
 
             // The test URL is built for the local host, not from the server address entered in

@@ -264,14 +264,14 @@ namespace Obrefen.CalveLor.FFAdminTool
             try
             {
                 ServiceManager sm = new ServiceManager();
-                // Failures are logged here and not rethrown, so RunWorkerCompleted receives no
-                // error from them.
+                // Failures are logged here and rethrown, so RunWorkerCompleted reports them.
                 sm.StartServices(ConfigType.CALVELOR);
             }
             catch (Exception exception)
             {
                 _logger.LogException("backgroundWorker1_DoWork: Problem restarting Process Manager services.", 
                     exception);
+                throw;
             }
         }
 
@@ -286,6 +286,7 @@ namespace Obrefen.CalveLor.FFAdminTool
             }
             // Resets the wait cursor that was set when the restart began.
             this.Cursor = Cursors.Default;
+            restoreNowButton.Enabled = true;
         }
        
         private void restoreTextBox_KeyPress(object sender, KeyPressEventArgs e)

@@ -303,14 +303,14 @@ namespace Obrefen.CalveLor.FFAdminTool
 				return;
 			}
 
-			// The dialog is closed by disposing it.
-			Dispose(true);
+			// Closing the form ends the dialog.
+			Close();
 		}
 
 
 		private void CancelSPButton_Click(object sender, System.EventArgs e)
 		{
-			Dispose(true);
+			Close();
 		}
 
 		/// <summary>
@@ -367,6 +367,7 @@ namespace Obrefen.CalveLor.FFAdminTool
 			{
 				return;
 			}
+			uniqueName = newRepositoryName;
 
 			// The client URI is built from the edited address, not from a stored value.
 			string newUri = FFAdminToolCommon.ConstructRMSClientConnectionUri(connectionStringOrComputerName);

@@ -68,7 +68,7 @@ namespace Obrefen.CalveLor.FFAdminTool
 			this.ClientSize = new Size(380, top + 36);
 		}
 
-		private static TextBox AddField(GroupBox group, string text, int top)
+		internal static TextBox AddField(GroupBox group, string text, int top)
 		{
 			Label label = new Label();
 			label.Text = text;

@@ -443,8 +443,8 @@ namespace Obrefen.CalveLor.FFAdminTool
 			// check if the proxy address entered is valid
 			if (FFAdminToolCommon.IsValidProxyAddress(proxyAddress) == false)
 			{
-				string caption = Constants.invalidUriCaption;
-				string message = Constants.invalidUriMessage;
+				string caption = Constants.invalidProxyAddressCaption;
+				string message = Constants.invalidProxyAddressMessage;
 				MessageBox.Show(message, caption, 
 					MessageBoxButtons.OK, 
 					MessageBoxIcon.Warning);
@@ -494,16 +494,16 @@ namespace Obrefen.CalveLor.FFAdminTool
 			{
 				return;
 			}
-			// Disposing the form closes the dialog. It is reached only after all checks and the
-			// save succeeded.
-			Dispose(true);
+			// Closing the form ends the dialog. It is reached only after all checks and the save
+			// succeeded.
+			Close();
 		}
 
 		private void CancelDCButton2_Click(object sender, System.EventArgs e)
 		{
 			// The cancel button also carries DialogResult.Cancel, so closing here discards any
 			// edits without saving.
-			Dispose(true);
+			Close();
 		}
 
 		private void SSLCheckedListBox1_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -583,8 +583,8 @@ namespace Obrefen.CalveLor.FFAdminTool
             // check if the proxy address entered is valid
             if (FFAdminToolCommon.IsValidProxyAddress(proxyAddress) == false)
             {
-                string caption = Constants.invalidUriCaption;
-                string message = Constants.invalidUriMessage;
+                string caption = Constants.invalidProxyAddressCaption;
+                string message = Constants.invalidProxyAddressMessage;
                 MessageBox.Show(message, caption,
                     MessageBoxButtons.OK,
                     MessageBoxIcon.Warning);
@@ -632,6 +632,7 @@ namespace Obrefen.CalveLor.FFAdminTool
             {
                 return;
             }
+            uniqueName = newRepositoryName;
         
             // The test goes through the client on the local machine, not directly to the server
             // address entered above.
