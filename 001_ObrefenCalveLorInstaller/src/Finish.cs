@@ -12,7 +12,7 @@ using Obrefen.CalveLor.Installer.Wizard;
 namespace Obrefen.CalveLor.Installer
 {
     /// <summary>
-    /// Last page. The first time it is shown after a run without errors or blocking records it
+    /// Last page. When it is shown after a run without errors or blocking records it
     /// records the installation (the install folder with rms/config, and the registry values
     /// Version and A_XDODDIR), or in remove mode deletes the folder and the values. It shows the
     /// outcome, the status code and the status records.
@@ -28,7 +28,6 @@ namespace Obrefen.CalveLor.Installer
         private readonly Label titleLabel = new Label();
         private readonly Label codeLabel = new Label();
         private readonly Panel recordsPanel = new Panel();
-        private bool completed;
 
         public Finish()
         {
@@ -47,11 +46,7 @@ namespace Obrefen.CalveLor.Installer
             LOG.TraceEnter(MethodBase.GetCurrentMethod());
 
             SetWizardButtons(WizardButtons.Finish);
-            if (!completed)
-            {
-                completed = true;
-                Complete();
-            }
+            Complete();
 
             LOG.TraceExit(MethodBase.GetCurrentMethod());
         }

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using obrefen.dgpcmncs.core.tools;
 using Obrefen.CalveLor.Administration;

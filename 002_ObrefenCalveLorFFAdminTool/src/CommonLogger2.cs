@@ -5,8 +5,7 @@ namespace Obrefen.CalveLor.Logging
 {
 	/// <summary>
 	/// Per-class tracing and logging: each call names only the method, and the owner's namespace and
-	/// class name are added before the line goes to CommonLogger. A logging failure never reaches the
-	/// caller.
+	/// class name are added before the line goes to CommonLogger, which never throws.
 	/// </summary>
 	public class CommonLogger2
 	{
@@ -26,13 +25,7 @@ namespace Obrefen.CalveLor.Logging
 
 		public void TraceEntry(string method, string format, params object[] args)
 		{
-			try
-			{
-				CommonLogger.TraceEntry(ns, className, method, Format(format, args));
-			}
-			catch (Exception)
-			{
-			}
+			CommonLogger.TraceEntry(ns, className, method, Format(format, args));
 		}
 
 		public void TraceExit(string method)
@@ -42,35 +35,17 @@ namespace Obrefen.CalveLor.Logging
 
 		public void TraceExit(string method, object result)
 		{
-			try
-			{
-				CommonLogger.TraceExit(ns, className, method, "{0}", result);
-			}
-			catch (Exception)
-			{
-			}
+			CommonLogger.TraceExit(ns, className, method, "{0}", result);
 		}
 
 		public void LogDebug(string method, string format, params object[] args)
 		{
-			try
-			{
-				CommonLogger.LogDebug(ns + "." + className + "." + method, format, args);
-			}
-			catch (Exception)
-			{
-			}
+			CommonLogger.LogDebug(ns + "." + className + "." + method, format, args);
 		}
 
 		public void LogError(string method, string message)
 		{
-			try
-			{
-				CommonLogger.LogError(ns, className, "", method, message);
-			}
-			catch (Exception)
-			{
-			}
+			CommonLogger.LogError(ns, className, "", method, message);
 		}
 
 		public void LogException(string method, Exception ex)
@@ -80,15 +55,13 @@ namespace Obrefen.CalveLor.Logging
 
 		public void LogException(string method, Exception ex, string message)
 		{
-			try
-			{
-				CommonLogger.LogException(method, ns + "." + className, message + " " + ex);
-			}
-			catch (Exception)
-			{
-			}
+			CommonLogger.LogException(method, ns + "." + className, message + " " + ex);
 		}
 
+		/// <summary>
+		/// The format filled in with args, or the format itself when they do not fit: CommonLogger has
+		/// no TraceEntry that formats.
+		/// </summary>
 		private static string Format(string format, object[] args)
 		{
 			try

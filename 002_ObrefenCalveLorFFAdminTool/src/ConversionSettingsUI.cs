@@ -76,9 +76,8 @@ namespace Obrefen.CalveLor.ConvSettingUI
 				{
 					settingKey.SetValue("checked", settingCheckBoxes[i].Checked ? 1 : 0, RegistryValueKind.DWord);
 				}
-				savedSettings[i] = settingCheckBoxes[i].Checked;
 			}
-			_logger.TraceExit("SaveConfiguration", string.Join(",", savedSettings));
+			_logger.TraceExit("SaveConfiguration");
 		}
 	}
 }

@@ -15,7 +15,7 @@ namespace Obrefen.CalveLor.Licensing
     /// </remarks>
     public class CouponDialog : Form
     {
-        private readonly string feature;
+        private readonly string feature = "ExpressToPrintXX";
         private Label codeLabel;
         private TextBox codeTextBox;
         private Label statusLabel;
@@ -29,16 +29,8 @@ namespace Obrefen.CalveLor.Licensing
         /// <param name="applicationId">
         ///   The application's unique identifier.
         /// </param>
-        /// <exception cref="System.ArgumentOutOfRangeException">
-        /// <paramref name="applicationId"/> was not a valid
-        /// value.
-        /// </exception>
         public CouponDialog(License.ApplicationId applicationId)
         {
-            if (applicationId != License.ApplicationId.Express)
-                throw new ArgumentOutOfRangeException("applicationId");
-
-            this.feature = "ExpressToPrintXX";
             this.InitializeComponent();
         }
 

@@ -13,10 +13,6 @@ namespace Obrefen.CalveLor.Rms
 		private RenditionCollection _renditions;
 		private PrintInstructionsCollection _printInstructions;
 
-		public Document()
-		{
-		}
-
 		public override bool IsContainer
 		{
 			get

@@ -15,17 +15,11 @@ namespace Obrefen.CalveLor.Rms
 		public PrintInstructionsEntry this[object key]
 		{
 			get { return (PrintInstructionsEntry) InnerHashtable[key]; }
-			set { InnerHashtable[key] = value; }
 		}
 
 		public void Add(PrintInstructionsEntry entry)
 		{
 			InnerHashtable.Add(entry.CreateKey(), entry);
-		}
-
-		public bool Contains(object key)
-		{
-			return InnerHashtable.Contains(key);
 		}
 	}
 }

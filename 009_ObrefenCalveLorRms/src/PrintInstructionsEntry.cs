@@ -7,35 +7,17 @@ namespace Obrefen.CalveLor.Rms
 	/// </summary>
 	public class PrintInstructionsEntry
 	{
-		private string _printInstructionsId;
 		private PrintInstructionTypes _printInstructionsType;
 		private string _printInstructionsName;
 		/// <summary>
 		/// The entry holds the stream reference only and never opens, copies or disposes it.
 		/// </summary>
 		private Stream _printInstructionsStream;
-		private string _printInstructionsPhysicalLocation;
-
-		public PrintInstructionsEntry()
-		{
-		}
-
-		public string PrintInstructionsID
-		{
-			set { _printInstructionsId = value; }
-			get { return _printInstructionsId; }
-		}
 
 		public PrintInstructionTypes PrintInstructionsType
 		{
 			set { _printInstructionsType = value; }
 			get { return _printInstructionsType; }
-		}
-
-		public string PrintInstructionsPhysicalLocation
-		{
-			set { _printInstructionsPhysicalLocation = value; }
-			get { return _printInstructionsPhysicalLocation; }
 		}
 
 		public string PrintInstructionsName

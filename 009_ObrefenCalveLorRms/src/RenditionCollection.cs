@@ -15,17 +15,11 @@ namespace Obrefen.CalveLor.Rms
 		public RenditionEntry this[object key]
 		{
 			get { return (RenditionEntry) InnerHashtable[key]; }
-			set { InnerHashtable[key] = value; }
 		}
 
 		public void Add(RenditionEntry entry)
 		{
 			InnerHashtable.Add(entry.CreateKey(), entry);
-		}
-
-		public bool Contains(object key)
-		{
-			return InnerHashtable.Contains(key);
 		}
 	}
 }

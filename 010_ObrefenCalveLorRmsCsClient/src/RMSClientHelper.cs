@@ -346,9 +346,7 @@ public class RMSClientHelper : IDisposable
 	public AttributeEntry[] GetObjectAttributes(string id, AttributeEntry[] requested)
 	{
 		AttributesRequest request = Attributes(id, requested);
-		ObjectAttributes response = Call(() => proxy.GetAttributes(request));
-		Check(response.ReturnStatus);
-		return response.Attributes;
+		return Check(Call(() => proxy.GetAttributes(request)));
 	}
 
 	public void SetObjectAttributes(string id, AttributeEntry[] atts)

@@ -4,7 +4,6 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Xml;
-using Obrefen.CalveLor.Rms;
 using Obrefen.CalveLor.Rms.Net;
 using obrefen.dgpcmncs.core.diagnostics;
 

@@ -247,11 +247,8 @@ namespace Obrefen.CalveLor.Rms.RepositoryService
         public AddFolderResponse AddFolder(AddFolderRequest request)
         {
             AddFolderResponse response = new AddFolderResponse();
-            response.ReturnStatus = Run("AddFolder", delegate
-            {
-                response.ObjectID = GetConnector(request.TargetDMS).CreateContainer(request.ParentID, request.FolderName);
-                return RepositoryServiceErrorCode.RmsNoErrors;
-            });
+            response.ReturnStatus = Run("AddFolder", request.TargetDMS,
+                connector => response.ObjectID = connector.CreateContainer(request.ParentID, request.FolderName));
             return response;
         }
 
@@ -262,12 +259,8 @@ namespace Obrefen.CalveLor.Rms.RepositoryService
         public AddFolderResponse AddCabinet(AddCabinetRequest request)
         {
             AddFolderResponse response = new AddFolderResponse();
-            response.ReturnStatus = Run("AddCabinet", delegate
-            {
-                response.ObjectID = GetConnector(request.TargetDMS).CreateCabinet(request.CabinetName, request.CabinetDesc,
-                    request.CabinetLocation, request.EnableContentIndexing);
-                return RepositoryServiceErrorCode.RmsNoErrors;
-            });
+            response.ReturnStatus = Run("AddCabinet", request.TargetDMS, connector => response.ObjectID = connector.CreateCabinet(
+                request.CabinetName, request.CabinetDesc, request.CabinetLocation, request.EnableContentIndexing));
             return response;
         }
 
@@ -426,22 +419,15 @@ namespace Obrefen.CalveLor.Rms.RepositoryService
         [WebMethod(EnableSession = true)]
         public ReturnStatusType Delete(SimpleOperationRequest request)
         {
-            return Run("Delete", delegate
-            {
-                GetConnector(request.TargetDMS).DeleteObject(request.ObjectID);
-                return RepositoryServiceErrorCode.RmsNoErrors;
-            });
+            return Run("Delete", request.TargetDMS, connector => connector.DeleteObject(request.ObjectID));
         }
 
         [WebMethod(EnableSession = true)]
         public AddDocumentResponse Copy(CopyMoveObjectRequest request)
         {
             AddDocumentResponse response = new AddDocumentResponse();
-            response.ReturnStatus = Run("Copy", delegate
-            {
-                response.DocumentID = GetConnector(request.TargetDMS).CopyObject(request.ObjectID, request.TargetContainerID, request.Overwrite);
-                return RepositoryServiceErrorCode.RmsNoErrors;
-            });
+            response.ReturnStatus = Run("Copy", request.TargetDMS,
+                connector => response.DocumentID = connector.CopyObject(request.ObjectID, request.TargetContainerID, request.Overwrite));
             return response;
         }
 
@@ -449,11 +435,8 @@ namespace Obrefen.CalveLor.Rms.RepositoryService
         public AddDocumentResponse Move(CopyMoveObjectRequest request)
         {
             AddDocumentResponse response = new AddDocumentResponse();
-            response.ReturnStatus = Run("Move", delegate
-            {
-                response.DocumentID = GetConnector(request.TargetDMS).MoveObject(request.ObjectID, request.TargetContainerID, request.Overwrite);
-                return RepositoryServiceErrorCode.RmsNoErrors;
-            });
+            response.ReturnStatus = Run("Move", request.TargetDMS,
+                connector => response.DocumentID = connector.MoveObject(request.ObjectID, request.TargetContainerID, request.Overwrite));
             return response;
         }
 
@@ -465,11 +448,8 @@ namespace Obrefen.CalveLor.Rms.RepositoryService
         public AddDocumentResponse Rename(RenameObjectRequest request)
         {
             AddDocumentResponse response = new AddDocumentResponse();
-            response.ReturnStatus = Run("Rename", delegate
-            {
-                response.DocumentID = GetConnector(request.TargetDMS).RenameObject(request.ObjectID, request.ObjectName);
-                return RepositoryServiceErrorCode.RmsNoErrors;
-            });
+            response.ReturnStatus = Run("Rename", request.TargetDMS,
+                connector => response.DocumentID = connector.RenameObject(request.ObjectID, request.ObjectName));
             return response;
         }
 
@@ -498,94 +478,62 @@ namespace Obrefen.CalveLor.Rms.RepositoryService
         [WebMethod(EnableSession = true)]
         public ReturnStatusType SetAttributes(AttributesRequest request)
         {
-            return Run("SetAttributes", delegate
-            {
-                GetConnector(request.TargetDMS).SetObjectAttributes(request.ObjectID,
-                    RepositoryServiceHelper.ConvertToAttributeCollection(request.AttributesToReturn));
-                return RepositoryServiceErrorCode.RmsNoErrors;
-            });
+            return Run("SetAttributes", request.TargetDMS, connector => connector.SetObjectAttributes(request.ObjectID,
+                RepositoryServiceHelper.ConvertToAttributeCollection(request.AttributesToReturn)));
         }
 
         [WebMethod(EnableSession = true)]
         public ReturnStatusType AddDocumentAttributes(AttributesRequest request)
         {
-            return Run("AddDocumentAttributes", delegate
-            {
-                GetConnector(request.TargetDMS).AddObjectAttributes(request.ObjectID,
-                    RepositoryServiceHelper.ConvertToAttributeCollection(request.AttributesToReturn));
-                return RepositoryServiceErrorCode.RmsNoErrors;
-            });
+            return Run("AddDocumentAttributes", request.TargetDMS, connector => connector.AddObjectAttributes(request.ObjectID,
+                RepositoryServiceHelper.ConvertToAttributeCollection(request.AttributesToReturn)));
         }
 
         [WebMethod(EnableSession = true)]
         public ObjectAttributes GetSupportedDocumentAttributes(SimpleOperationRequest request)
         {
-            ObjectAttributes response = new ObjectAttributes();
-            response.ReturnStatus = Run("GetSupportedDocumentAttributes", delegate
-            {
-                return ListAttributes(response, request, GetConnector(request.TargetDMS).GetSupportedDocumentAttributes(request.ObjectID));
-            });
-            return response;
+            return ListAttributes("GetSupportedDocumentAttributes", request,
+                connector => connector.GetSupportedDocumentAttributes(request.ObjectID));
         }
 
         [WebMethod(EnableSession = true)]
         public ObjectAttributes GetSupportedContainerAttributes(SimpleOperationRequest request)
         {
-            ObjectAttributes response = new ObjectAttributes();
-            response.ReturnStatus = Run("GetSupportedContainerAttributes", delegate
-            {
-                return ListAttributes(response, request, GetConnector(request.TargetDMS).GetSupportedContainerAttributes(request.ObjectID));
-            });
-            return response;
+            return ListAttributes("GetSupportedContainerAttributes", request,
+                connector => connector.GetSupportedContainerAttributes(request.ObjectID));
         }
 
         [WebMethod(EnableSession = true)]
         public ObjectAttributes GetUnsupportedStandardAttributes(SimpleOperationRequest request)
         {
-            ObjectAttributes response = new ObjectAttributes();
-            response.ReturnStatus = Run("GetUnsupportedStandardAttributes", delegate
-            {
-                return ListAttributes(response, request, GetConnector(request.TargetDMS).GetUnsupportedStandardAttributes(request.ObjectID));
-            });
-            return response;
+            return ListAttributes("GetUnsupportedStandardAttributes", request,
+                connector => connector.GetUnsupportedStandardAttributes(request.ObjectID));
         }
 
         [WebMethod(EnableSession = true)]
         public ReturnStatusType LockDocument(SimpleOperationRequest request)
         {
-            return Run("LockDocument", delegate
-            {
-                GetConnector(request.TargetDMS).LockDocument(request.ObjectID);
-                return RepositoryServiceErrorCode.RmsNoErrors;
-            });
+            return Run("LockDocument", request.TargetDMS, connector => connector.LockDocument(request.ObjectID));
         }
 
         [WebMethod(EnableSession = true)]
         public ReturnStatusType UnlockDocument(SimpleOperationRequest request)
         {
-            return Run("UnlockDocument", delegate
-            {
-                GetConnector(request.TargetDMS).UnlockDocument(request.ObjectID);
-                return RepositoryServiceErrorCode.RmsNoErrors;
-            });
+            return Run("UnlockDocument", request.TargetDMS, connector => connector.UnlockDocument(request.ObjectID));
         }
 
         [WebMethod(EnableSession = true)]
         public ReturnStatusType SetCatalogReady(SimpleOperationRequest request)
         {
-            return Run("SetCatalogReady", delegate
-            {
-                return SetCatalogReadyAttribute(request, RepositoryServiceConstants.AttributeBooleanValueTrue);
-            });
+            return Run("SetCatalogReady", request.TargetDMS, connector => connector.SetObjectAttributes(request.ObjectID,
+                CatalogReady(RepositoryServiceConstants.AttributeBooleanValueTrue)));
         }
 
         [WebMethod(EnableSession = true)]
         public ReturnStatusType SetOffCatalogReady(SimpleOperationRequest request)
         {
-            return Run("SetOffCatalogReady", delegate
-            {
-                return SetCatalogReadyAttribute(request, RepositoryServiceConstants.AttributeBooleanValueFalse);
-            });
+            return Run("SetOffCatalogReady", request.TargetDMS, connector => connector.SetObjectAttributes(request.ObjectID,
+                CatalogReady(RepositoryServiceConstants.AttributeBooleanValueFalse)));
         }
 
         #endregion
@@ -680,12 +628,8 @@ namespace Obrefen.CalveLor.Rms.RepositoryService
         [WebMethod(EnableSession = true)]
         public ReturnStatusType DeletePrintInstruction(PrintInstructionRequest request)
         {
-            return Run("DeletePrintInstruction", delegate
-            {
-                GetConnector(request.TargetDMS).DeletePrintInstructionsFromDocument(request.DocumentID, request.JobTicketType,
-                    request.Document?.Name);
-                return RepositoryServiceErrorCode.RmsNoErrors;
-            });
+            return Run("DeletePrintInstruction", request.TargetDMS, connector => connector.DeletePrintInstructionsFromDocument(
+                request.DocumentID, request.JobTicketType, request.Document?.Name));
         }
 
         #endregion
@@ -791,11 +735,8 @@ namespace Obrefen.CalveLor.Rms.RepositoryService
         [WebMethod(EnableSession = true)]
         public ReturnStatusType DeleteRendition(RenditionRequest request)
         {
-            return Run("DeleteRendition", delegate
-            {
-                GetConnector(request.TargetDMS).DeleteDocumentRendition(request.DocumentID, request.RenditionType, request.Document?.Name);
-                return RepositoryServiceErrorCode.RmsNoErrors;
-            });
+            return Run("DeleteRendition", request.TargetDMS,
+                connector => connector.DeleteDocumentRendition(request.DocumentID, request.RenditionType, request.Document?.Name));
         }
 
         /// <summary>
@@ -859,6 +800,19 @@ namespace Obrefen.CalveLor.Rms.RepositoryService
             {
                 CommonLogger.TraceExit(ClassName, method);
             }
+        }
+
+        /// <summary>
+        /// <para>Runs work with the session's logged-in connector of that name; the status is
+        /// RmsNoErrors unless the work throws.</para>
+        /// </summary>
+        private ReturnStatusType Run(string method, string targetDms, Action<Connector> work)
+        {
+            return Run(method, delegate
+            {
+                work(GetConnector(targetDms));
+                return RepositoryServiceErrorCode.RmsNoErrors;
+            });
         }
 
         /// <summary>
@@ -1080,14 +1034,21 @@ namespace Obrefen.CalveLor.Rms.RepositoryService
             return RepositoryServiceHelper.GetFolderDocumentList(listing, attributesToReturn);
         }
 
-        private static RepositoryServiceErrorCode ListAttributes(ObjectAttributes response, SimpleOperationRequest request, AttributeCollection attributes)
+        /// <summary>
+        /// <para>The reply of an operation that lists attributes of the request's object.</para>
+        /// </summary>
+        private ObjectAttributes ListAttributes(string method, SimpleOperationRequest request, Func<Connector, AttributeCollection> list)
         {
-            response.Attributes = RepositoryServiceHelper.GetObjectAttributeList(attributes, null);
-            response.OBJECT_ID = request.ObjectID;
-            return RepositoryServiceErrorCode.RmsNoErrors;
+            ObjectAttributes response = new ObjectAttributes();
+            response.ReturnStatus = Run(method, request.TargetDMS, delegate(Connector connector)
+            {
+                response.Attributes = RepositoryServiceHelper.GetObjectAttributeList(list(connector), null);
+                response.OBJECT_ID = request.ObjectID;
+            });
+            return response;
         }
 
-        private RepositoryServiceErrorCode SetCatalogReadyAttribute(SimpleOperationRequest request, string value)
+        private static AttributeCollection CatalogReady(string value)
         {
             AttributeEntry catalogReady = new AttributeEntry();
             catalogReady.ActualName = RepositoryServiceConstants.AttributeCatalogReady;
@@ -1097,9 +1058,7 @@ namespace Obrefen.CalveLor.Rms.RepositoryService
 
             AttributeCollection attributes = new AttributeCollection();
             attributes.Add(catalogReady);
-
-            GetConnector(request.TargetDMS).SetObjectAttributes(request.ObjectID, attributes);
-            return RepositoryServiceErrorCode.RmsNoErrors;
+            return attributes;
         }
 
         /// <summary>

@@ -52,16 +52,6 @@ namespace Obrefen.CalveLor.WFDBServer
 			return id;
 		}
 
-		protected void Remove<T>(Func<StoreData, SortedDictionary<int, T>> table, int id, WFEventType eventType)
-		{
-			store.Change(delegate
-			{
-				T data = table(store.Data)[id];
-				table(store.Data).Remove(id);
-				store.Publish(eventType, WFEventSubType.None, data);
-			});
-		}
-
 		protected List<int> Ids<T>(Func<StoreData, SortedDictionary<int, T>> table)
 		{
 			return store.Read(d => new List<int>(table(d).Keys));
@@ -121,7 +111,6 @@ namespace Obrefen.CalveLor.WFDBServer
 		private readonly WFSystem m_system;
 		private readonly ReportCollection m_reports;
 		private readonly ModuleCollection m_modules;
-		private bool m_debug;
 
 		public DBServer(Store store) : base(store)
 		{
@@ -145,11 +134,7 @@ namespace Obrefen.CalveLor.WFDBServer
 		public IWFSystem ObtainWFSystem() { return m_system; }
 		public IReportCollection ObtainReportCollection() { return m_reports; }
 
-		public void SetDebug(bool flag)
-		{
-			m_debug = flag;
-			Console.WriteLine("WFDBServer: debug {0}", m_debug);
-		}
+		public void SetDebug(bool flag) => throw NS();
 
 		public void Subscribe(IWFEventSubscription eventSubscription) { store.Subscribe(eventSubscription); }
 		public void Unsubscribe(IWFEventSubscription eventSubscription) { store.Unsubscribe(eventSubscription); }
@@ -165,14 +150,14 @@ namespace Obrefen.CalveLor.WFDBServer
 			int id = 0;
 			store.Change(delegate
 			{
-				WorkflowRecord wf;
+				WorkflowData wf;
 				JobRecord r = new JobRecord();
 				r.Steps = newjobdata.jobSteps ?? new JobStepInfo[0];
 				r.Data = new WFJobData();
 				r.Data.id = id = NextId(store.Data);
 				r.Data.name = newjobdata.name;
 				r.Data.workflowId = newjobdata.workflowId;
-				r.Data.workflowName = store.Data.Workflows.TryGetValue(newjobdata.workflowId, out wf) ? wf.Data.name : null;
+				r.Data.workflowName = store.Data.Workflows.TryGetValue(newjobdata.workflowId, out wf) ? wf.name : null;
 				r.Data.inputWfFiles = newjobdata.inputWfFiles;
 				r.Data.jobStatus = newjobdata.jobStatus == JobStatus.Unknown ? JobStatus.Waiting : newjobdata.jobStatus;
 				r.Data.submitter = newjobdata.submitter;
@@ -198,12 +183,6 @@ namespace Obrefen.CalveLor.WFDBServer
 		public int GetNumJobs()
 		{
 			return store.Read(d => d.Jobs.Count);
-		}
-
-		public IWFJob[] EnumerateJobs()
-		{
-			int total = 0;
-			return EnumerateJobs(0, 0, int.MaxValue, ref total);
 		}
 
 		/// <summary>
@@ -233,9 +212,6 @@ namespace Obrefen.CalveLor.WFDBServer
 			return EnumerateJobs(filer, startingPosition, numRecordsToReturn, ref totalNumOfRecords);
 		}
 
-		public void DeleteJob(int jobId) { DeleteJobs(new int[] { jobId }); }
-		public void DeleteJobs(int[] jobIds) { DeleteJobs(jobIds, false); }
-
 		public void DeleteJobs(int[] jobIds, bool asynchronous)
 		{
 			store.Change(delegate
@@ -252,7 +228,6 @@ namespace Obrefen.CalveLor.WFDBServer
 
 		public void PauseJob(int jobId) { SetStatus(jobId, JobStatus.Held); }
 		public void ResumeJob(int jobId) { SetStatus(jobId, JobStatus.Waiting); }
-		public void ResumeJob(int jobId, ResultStatus status) { ResumeJob(jobId, status, null); }
 
 		/// <summary>
 		/// Ends the job's step with the given result and moves it to the next step of its job steps;
@@ -288,11 +263,11 @@ namespace Obrefen.CalveLor.WFDBServer
 			new Job(store, jobId).Set(WFEventType.JobStatusUpdate, WFEventSubType.None, d => d.jobStatus = status);
 		}
 
-		public WFJobData GetJobProperties(int jobId, bool includeTaskSetting)
-		{
-			return new Job(store, jobId).GetProperties();
-		}
-
+		public IWFJob[] EnumerateJobs() => throw NS();
+		public void DeleteJob(int jobId) => throw NS();
+		public void DeleteJobs(int[] jobIds) => throw NS();
+		public void ResumeJob(int jobId, ResultStatus status) => throw NS();
+		public WFJobData GetJobProperties(int jobId, bool includeTaskSetting) => throw NS();
 		public IWFJob AcquireJob() => throw NS();
 		public IWFJob AcquireJob(ProcessType pType) => throw NS();
 		public IWFJob GetIWFJob(int jobId) => throw NS();
@@ -324,84 +299,63 @@ namespace Obrefen.CalveLor.WFDBServer
 	}
 
 	/// <summary>
-	/// One job: its properties read and write the kept record; a change sends JobUpdate.
+	/// One job: its name and status are read from the kept record.
 	/// </summary>
 	public class Job : Item<WFJobData>, IWFJob
 	{
 		public Job(Store store, int id) : base(store, id, (d, i) => d.Jobs[i].Data) { }
 
-		private void Set(Action<WFJobData> change)
-		{
-			Set(WFEventType.JobUpdate, WFEventSubType.None, change);
-		}
-
 		public int id { get { return m_id; } }
-		public string name { get { return D.name; } set { Set(d => d.name = value); } }
-		public bool isParent { get { return D.isParent; } set { Set(d => d.isParent = value); } }
-		public long parentJobId { get { return D.parentJobId; } set { Set(d => d.parentJobId = value); } }
-		public long childJobSeq { get { return D.childJobSeq; } set { Set(d => d.childJobSeq = value); } }
-		public bool hasRendezvoused { get { return D.hasRendezvoused; } set { Set(d => d.hasRendezvoused = value); } }
-		public JobStatus compositeJobStatus { get { return D.compositeJobStatus; } set { Set(d => d.compositeJobStatus = value); } }
-		public ProcessType compositeProcessType { get { return D.compositeProcessType; } set { Set(d => d.compositeProcessType = value); } }
-		public JobStatus jobStatus { get { return D.jobStatus; } set { Set(d => d.jobStatus = value); } }
-		public FrequencyType jobFrequency { get { return D.jobFrequency; } set { Set(d => d.jobFrequency = value); } }
-		public DateTime nextRunTime { get { return D.nextRunTime; } set { Set(d => d.nextRunTime = value); } }
-		public int workflowId { get { return D.workflowId; } set { Set(d => d.workflowId = value); } }
-		public string workflowName { get { return D.workflowName; } set { Set(d => d.workflowName = value); } }
-		public bool workflowDynamic { get { return D.workflowDynamic; } set { Set(d => d.workflowDynamic = value); } }
-		public string agentId { get { return D.agentId; } set { Set(d => d.agentId = value); } }
-		public ProcessType processType { get { return D.processType; } set { Set(d => d.processType = value); } }
-		public ResultStatus previousStepStatus { get { return D.previousStepStatus; } set { Set(d => d.previousStepStatus = value); } }
-		public int stepNumber { get { return D.stepNumber; } set { Set(d => d.stepNumber = value); } }
-		public bool pendingPause { get { return D.pendingPause; } set { Set(d => d.pendingPause = value); } }
-		public Uri[] inputWfFiles { get { return D.inputWfFiles; } set { Set(d => d.inputWfFiles = value); } }
-		public Uri[] outputWfFiles { get { return D.outputWfFiles; } set { Set(d => d.outputWfFiles = value); } }
-		public Uri xpif { get { return D.xpif; } set { Set(d => d.xpif = value); } }
-		public WFFileInfo[] originalWfFiles { get { return D.originalWfFiles; } set { Set(d => d.originalWfFiles = value); } }
-		public Uri originalJDFJobFile { get { return D.originalJDFJobFile; } set { Set(d => d.originalJDFJobFile = value); } }
-		public string OJFInfo { get { return D.OJFInfo; } set { Set(d => d.OJFInfo = value); } }
-		public Uri inputJDFJobFile { get { return D.inputJDFJobFile; } set { Set(d => d.inputJDFJobFile = value); } }
-		public Uri outputJDFJobFile { get { return D.outputJDFJobFile; } set { Set(d => d.outputJDFJobFile = value); } }
-		public string taskSettings { get { return D.taskSettings; } set { Set(d => d.taskSettings = value); } }
-		public string customerStatus { get { return D.customerStatus; } set { Set(d => d.customerStatus = value); } }
-		public string comment { get { return D.comment; } set { Set(d => d.comment = value); } }
-		public string submissionDate { get { return D.submissionDate; } set { Set(d => d.submissionDate = value); } }
-		public string completionDate { get { return D.completionDate; } set { Set(d => d.completionDate = value); } }
-		public string submitter { get { return D.submitter; } set { Set(d => d.submitter = value); } }
-		public Uri[] preflightLogFiles { get { return D.preflightLogFiles; } set { Set(d => d.preflightLogFiles = value); } }
-		public string jdfJobFile { get { return D.jdfJobFile; } set { Set(d => d.jdfJobFile = value); } }
-		public string jdfNodeId { get { return D.jdfNodeId; } set { Set(d => d.jdfNodeId = value); } }
-		public string jdfCustomJobInfo { get { return D.jdfCustomJobInfo; } set { Set(d => d.jdfCustomJobInfo = value); } }
-		public string userName { get { return D.userName; } set { Set(d => d.userName = value); } }
-		public string password { get { return D.password; } set { Set(d => d.password = value); } }
-		public DateTime printSubmissionTime { get { return D.printSubmissionTime; } set { Set(d => d.printSubmissionTime = value); } }
-		public MISJobData misJob { get { return D.misJob; } set { Set(d => d.misJob = value); } }
-		public DeviceJobData[] deviceJobs { get { return D.deviceJobs; } set { Set(d => d.deviceJobs = value); } }
-		public int wsJobId { get { return D.wsJobId; } set { Set(d => d.wsJobId = value); } }
-		public string clientId { get { return D.clientId; } set { Set(d => d.clientId = value); } }
-		public string jobVersion { get { return D.jobVersion; } set { Set(d => d.jobVersion = value); } }
+		public string name { get { return D.name; } set { throw NS(); } }
+		public JobStatus jobStatus { get { return D.jobStatus; } set { throw NS(); } }
+		public bool isParent { get => throw NS(); set => throw NS(); }
+		public long parentJobId { get => throw NS(); set => throw NS(); }
+		public long childJobSeq { get => throw NS(); set => throw NS(); }
+		public bool hasRendezvoused { get => throw NS(); set => throw NS(); }
+		public JobStatus compositeJobStatus { get => throw NS(); set => throw NS(); }
+		public ProcessType compositeProcessType { get => throw NS(); set => throw NS(); }
+		public FrequencyType jobFrequency { get => throw NS(); set => throw NS(); }
+		public DateTime nextRunTime { get => throw NS(); set => throw NS(); }
+		public int workflowId { get => throw NS(); set => throw NS(); }
+		public string workflowName { get => throw NS(); set => throw NS(); }
+		public bool workflowDynamic { get => throw NS(); set => throw NS(); }
+		public string agentId { get => throw NS(); set => throw NS(); }
+		public ProcessType processType { get => throw NS(); set => throw NS(); }
+		public ResultStatus previousStepStatus { get => throw NS(); set => throw NS(); }
+		public int stepNumber { get => throw NS(); set => throw NS(); }
+		public bool pendingPause { get => throw NS(); set => throw NS(); }
+		public Uri[] inputWfFiles { get => throw NS(); set => throw NS(); }
+		public Uri[] outputWfFiles { get => throw NS(); set => throw NS(); }
+		public Uri xpif { get => throw NS(); set => throw NS(); }
+		public WFFileInfo[] originalWfFiles { get => throw NS(); set => throw NS(); }
+		public Uri originalJDFJobFile { get => throw NS(); set => throw NS(); }
+		public string OJFInfo { get => throw NS(); set => throw NS(); }
+		public Uri inputJDFJobFile { get => throw NS(); set => throw NS(); }
+		public Uri outputJDFJobFile { get => throw NS(); set => throw NS(); }
+		public string taskSettings { get => throw NS(); set => throw NS(); }
+		public string customerStatus { get => throw NS(); set => throw NS(); }
+		public string comment { get => throw NS(); set => throw NS(); }
+		public string submissionDate { get => throw NS(); set => throw NS(); }
+		public string completionDate { get => throw NS(); set => throw NS(); }
+		public string submitter { get => throw NS(); set => throw NS(); }
+		public Uri[] preflightLogFiles { get => throw NS(); set => throw NS(); }
+		public string jdfJobFile { get => throw NS(); set => throw NS(); }
+		public string jdfNodeId { get => throw NS(); set => throw NS(); }
+		public string jdfCustomJobInfo { get => throw NS(); set => throw NS(); }
+		public string userName { get => throw NS(); set => throw NS(); }
+		public string password { get => throw NS(); set => throw NS(); }
+		public DateTime printSubmissionTime { get => throw NS(); set => throw NS(); }
+		public MISJobData misJob { get => throw NS(); set => throw NS(); }
+		public DeviceJobData[] deviceJobs { get => throw NS(); set => throw NS(); }
+		public int wsJobId { get => throw NS(); set => throw NS(); }
+		public string clientId { get => throw NS(); set => throw NS(); }
+		public string jobVersion { get => throw NS(); set => throw NS(); }
 
-		public WFJobData GetProperties(bool includeTaskSetting) { return GetProperties(); }
-		public WFJobData GetAllProperties() { return GetProperties(); }
-		public WFJobData GetAllProperties(bool includeTaskSetting) { return GetProperties(); }
-
-		public bool UpdateDeviceJob(DeviceJobData deviceJobData) { return UpdateDeviceJob(deviceJobData, false); }
-
-		/// <summary>
-		/// Replaces the device job of the same id (or adds it) and sends DeviceJobUpdate.
-		/// </summary>
-		public bool UpdateDeviceJob(DeviceJobData deviceJobData, bool bForceEvent)
-		{
-			Set(WFEventType.DeviceJobUpdate, WFEventSubType.None, delegate(WFJobData job)
-			{
-				List<DeviceJobData> list = new List<DeviceJobData>(job.deviceJobs ?? new DeviceJobData[0]);
-				list.RemoveAll(dj => dj.id == deviceJobData.id);
-				list.Add(deviceJobData);
-				job.deviceJobs = list.ToArray();
-			});
-			return true;
-		}
-
+		public WFJobData GetProperties(bool includeTaskSetting) => throw NS();
+		public WFJobData GetAllProperties() => throw NS();
+		public WFJobData GetAllProperties(bool includeTaskSetting) => throw NS();
+		public bool UpdateDeviceJob(DeviceJobData deviceJobData) => throw NS();
+		public bool UpdateDeviceJob(DeviceJobData deviceJobData, bool bForceEvent) => throw NS();
 		public JobState GetCurrentJobState() => throw NS();
 		public WFTaskData GetCurrentTask() => throw NS();
 		public bool Lock() => throw NS();

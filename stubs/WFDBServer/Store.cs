@@ -19,7 +19,7 @@ namespace Obrefen.CalveLor.WFDBServer
 	{
 		public int NextId = 1;
 		public SortedDictionary<int, JobRecord> Jobs = new SortedDictionary<int, JobRecord>();
-		public SortedDictionary<int, WorkflowRecord> Workflows = new SortedDictionary<int, WorkflowRecord>();
+		public SortedDictionary<int, WorkflowData> Workflows = new SortedDictionary<int, WorkflowData>();
 		public SortedDictionary<int, WFHotFolderData> HotFolders = new SortedDictionary<int, WFHotFolderData>();
 		public SortedDictionary<int, WFServerData> Servers = new SortedDictionary<int, WFServerData>();
 		public SortedDictionary<int, PrinterData> Printers = new SortedDictionary<int, PrinterData>();
@@ -31,13 +31,6 @@ namespace Obrefen.CalveLor.WFDBServer
 	{
 		public WFJobData Data;
 		public JobStepInfo[] Steps;
-	}
-
-	[Serializable]
-	public class WorkflowRecord
-	{
-		public WorkflowData Data;
-		public string Definition;
 	}
 
 	public class Store

@@ -19,16 +19,9 @@ namespace Obrefen.CalveLor.WFDBServer
 			return new WFServer(store, Add(d => d.Servers, newServer, (s, id) => s.id = id, WFEventType.NewServerAvailable));
 		}
 
-		public void DeleteServer(int serverId) { Remove(d => d.Servers, serverId, WFEventType.DeleteServerRequest); }
-
 		public IWFServer[] EnumerateServers()
 		{
 			return Ids(d => d.Servers).ConvertAll(id => (IWFServer)new WFServer(store, id)).ToArray();
-		}
-
-		public IWFServer GetServerById(int serverId)
-		{
-			return store.Read(d => d.Servers.ContainsKey(serverId)) ? new WFServer(store, serverId) : null;
 		}
 
 		/// <summary>
@@ -66,6 +59,8 @@ namespace Obrefen.CalveLor.WFDBServer
 			return servers.Exists(s => s.status != ServerStatus.Offline && s.status != ServerStatus.Shutdown) ? ProcessTypeStatus.Online : ProcessTypeStatus.Offline;
 		}
 
+		public void DeleteServer(int serverId) => throw NS();
+		public IWFServer GetServerById(int serverId) => throw NS();
 		public IWFServer CreateServer(string serverName, ProcessType type) => throw NS();
 		public IWFServer[] EnumerateServers(ProcessType processType) => throw NS();
 		public IWFServer[] EnumerateServers(string filter, int startingPosition, int numRecordsToReturn, ref int totalNumOfRecords) => throw NS();
@@ -81,19 +76,14 @@ namespace Obrefen.CalveLor.WFDBServer
 
 		public int id { get { return m_id; } }
 		public string name { get { return D.name; } }
-		public string host { get { return D.host; } }
 		public ProcessType processType { get { return D.processType; } }
 		public ServerStatus status { get { return D.status; } }
-		public int jobId { get { return D.jobId; } }
-		public string executable { get { return D.executable; } }
-		public string spoolDirectory { get { return D.spoolDirectory; } }
-
-		public void SetServerStatus(ServerStatus status) { SetServerStatus(status, D.jobId); }
-
-		public void SetServerStatus(ServerStatus status, int jobId)
-		{
-			Set(WFEventType.ServerStatusUpdate, WFEventSubType.None, delegate(WFServerData server) { server.status = status; server.jobId = jobId; });
-		}
+		public string host => throw NS();
+		public int jobId => throw NS();
+		public string executable => throw NS();
+		public string spoolDirectory => throw NS();
+		public void SetServerStatus(ServerStatus status) => throw NS();
+		public void SetServerStatus(ServerStatus status, int jobId) => throw NS();
 	}
 
 	public class PrinterCollection : Served, IPrinterCollection
@@ -105,82 +95,55 @@ namespace Obrefen.CalveLor.WFDBServer
 			return new Printer(store, Add(d => d.Printers, newPrinter, (p, id) => p.id = id, WFEventType.NewPrinterAvailable));
 		}
 
-		public void DeletePrinter(int printerId) { Remove(d => d.Printers, printerId, WFEventType.DeletePrinterRequest); }
-
 		public IPrinter[] EnumeratePrinters()
 		{
 			return Ids(d => d.Printers).ConvertAll(id => (IPrinter)new Printer(store, id)).ToArray();
 		}
 
-		public IPrinter GetPrinter(int printerId)
-		{
-			return store.Read(d => d.Printers.ContainsKey(printerId)) ? new Printer(store, printerId) : null;
-		}
+		public void DeletePrinter(int printerId) => throw NS();
+		public IPrinter GetPrinter(int printerId) => throw NS();
 	}
 
-	/// <summary>
-	/// One printer; a change of its live state sends PrinterUpdate.
-	/// </summary>
 	public class Printer : Item<PrinterData>, IPrinter
 	{
 		public Printer(Store store, int id) : base(store, id, (d, i) => d.Printers[i]) { }
 
-		private void Set(Action<PrinterData> change)
-		{
-			Set(WFEventType.PrinterUpdate, WFEventSubType.None, change);
-		}
-
 		public int id { get { return m_id; } }
 		public string name { get { return D.name; } }
-		public int type { get { return D.type; } }
-		public int protocol { get { return D.protocol; } }
-		public int printManager { get { return D.printManager; } }
-		public string printServerName { get { return D.printServerName; } }
 		public string printQueueName { get { return D.printQueueName; } }
-		public int serverType { get { return D.serverType; } }
-		public int serverVersion { get { return D.serverVersion; } }
-		public bool securityFlag { get { return D.securityFlag; } }
-		public bool docuspLegacy { get { return D.docuspLegacy; } }
-		public int modelTableId { get { return D.modelTableId; } }
-		public int accepting { get { return D.accepting; } }
-		public int releasing { get { return D.releasing; } }
-		public DeviceStatus status { get { return D.status; } set { Set(d => d.status = value); } }
-		public string detailedPrinterStatus { get { return D.detailedPrinterStatus; } set { Set(d => d.detailedPrinterStatus = value); } }
-		public string detailedPrinterModel { get { return D.detailedPrinterModel; } set { Set(d => d.detailedPrinterModel = value); } }
-		public string detailedServerType { get { return D.detailedServerType; } set { Set(d => d.detailedServerType = value); } }
-		public string detailedServerVersion { get { return D.detailedServerVersion; } set { Set(d => d.detailedServerVersion = value); } }
-		public string detailedPrintManager { get { return D.detailedPrintManager; } set { Set(d => d.detailedPrintManager = value); } }
-		public int activeJobs { get { return D.activeJobs; } set { Set(d => d.activeJobs = value); } }
-		public string errorMessage { get { return D.errorMessage; } set { Set(d => d.errorMessage = value); } }
-		public string userName { get { return D.userName; } set { Set(d => d.userName = value); } }
-		public string password { get { return D.password; } set { Set(d => d.password = value); } }
-		public string totalImpressions { get { return D.totalImpressions; } set { Set(d => d.totalImpressions = value); } }
-		public string powerOnImpressions { get { return D.powerOnImpressions; } set { Set(d => d.powerOnImpressions = value); } }
-		public string pagesPerMinute { get { return D.pagesPerMinute; } set { Set(d => d.pagesPerMinute = value); } }
-		public string pagesPerMinuteColor { get { return D.pagesPerMinuteColor; } set { Set(d => d.pagesPerMinuteColor = value); } }
-		public bool PDFToPS { get { return D.PDFToPS; } set { Set(d => d.PDFToPS = value); } }
-
-		/// <summary>
-		/// Replaces the printer's data, keeping its id.
-		/// </summary>
-		public bool SetProperties(PrinterData printerData)
-		{
-			store.Change(delegate
-			{
-				PrinterData data = Store.Copy(printerData);
-				data.id = m_id;
-				store.Data.Printers[m_id] = data;
-				store.Publish(WFEventType.PrinterUpdate, WFEventSubType.None, data);
-			});
-			return true;
-		}
-
+		public int type => throw NS();
+		public int protocol => throw NS();
+		public int printManager => throw NS();
+		public string printServerName => throw NS();
+		public int serverType => throw NS();
+		public int serverVersion => throw NS();
+		public bool securityFlag => throw NS();
+		public bool docuspLegacy => throw NS();
+		public int modelTableId => throw NS();
+		public int accepting => throw NS();
+		public int releasing => throw NS();
+		public DeviceStatus status { get => throw NS(); set => throw NS(); }
+		public string detailedPrinterStatus { get => throw NS(); set => throw NS(); }
+		public string detailedPrinterModel { get => throw NS(); set => throw NS(); }
+		public string detailedServerType { get => throw NS(); set => throw NS(); }
+		public string detailedServerVersion { get => throw NS(); set => throw NS(); }
+		public string detailedPrintManager { get => throw NS(); set => throw NS(); }
+		public int activeJobs { get => throw NS(); set => throw NS(); }
+		public string errorMessage { get => throw NS(); set => throw NS(); }
+		public string userName { get => throw NS(); set => throw NS(); }
+		public string password { get => throw NS(); set => throw NS(); }
+		public string totalImpressions { get => throw NS(); set => throw NS(); }
+		public string powerOnImpressions { get => throw NS(); set => throw NS(); }
+		public string pagesPerMinute { get => throw NS(); set => throw NS(); }
+		public string pagesPerMinuteColor { get => throw NS(); set => throw NS(); }
+		public bool PDFToPS { get => throw NS(); set => throw NS(); }
+		public bool SetProperties(PrinterData printerData) => throw NS();
 		public MediaData[] GetMedia() => throw NS();
 		public bool SetMedia(MediaData[] medias) => throw NS();
 	}
 
 	/// <summary>
-	/// System values kept by WFSystemType; the typed setters send their events. The repository
+	/// System values kept by WFSystemType; the monitor setters send their events. The repository
 	/// settings come from the install key of the registry (RepositoryAccessMethod, DefaultRmsServerUrl).
 	/// </summary>
 	public class WFSystem : Served, IWFSystem
@@ -193,11 +156,6 @@ namespace Obrefen.CalveLor.WFDBServer
 			return store.Read(d => d.Values.TryGetValue(type, out value) ? value : null);
 		}
 
-		public void SetValue(WFSystemType type, string sysValue)
-		{
-			store.Change(delegate { store.Data.Values[type] = sysValue; });
-		}
-
 		private bool Set(WFSystemType type, WFEventType eventType, object value)
 		{
 			store.Change(delegate
@@ -208,34 +166,8 @@ namespace Obrefen.CalveLor.WFDBServer
 			return true;
 		}
 
-		private T Get<T>(WFSystemType type, T byDefault)
-		{
-			string value = GetValue(type);
-			return value == null ? byDefault : (T)(typeof(T).IsEnum ? Enum.Parse(typeof(T), value) : Convert.ChangeType(value, typeof(T)));
-		}
-
-		public MonitorStatus GetMonitorStatus() { return Get(WFSystemType.MonitorStatus, MonitorStatus.ResumeAll); }
 		public bool SetMonitorStatus(MonitorStatus status) { return Set(WFSystemType.MonitorStatus, WFEventType.MonitorStatusUpdate, status); }
-		public int GetMonitorInterval() { return Get(WFSystemType.MonitorInterval, 0); }
 		public bool SetMonitorInterval(int nSeconds) { return Set(WFSystemType.MonitorInterval, WFEventType.MonitorIntervalUpdate, nSeconds); }
-		public SchedulingStatus GetSchedulingStatus() { return Get(WFSystemType.SchedulingStatus, SchedulingStatus.Off); }
-		public bool SetSchedulingStatus(SchedulingStatus status) { return Set(WFSystemType.SchedulingStatus, WFEventType.SchedulingStatusUpdate, status); }
-		public MinimumFileStatus GetMinimumFileStatus() { return Get(WFSystemType.MinimumFileStatus, MinimumFileStatus.Off); }
-		public bool SetMinimumFileStatus(MinimumFileStatus status) { return Set(WFSystemType.MinimumFileStatus, WFEventType.MinimumFileStatusUpdate, status); }
-		public string GetExternalProcessConfiguration() { return GetValue(WFSystemType.ExternalProcessConfiguration); }
-
-		public bool SetExternalProcessConfiguration(string config, bool sendEvent)
-		{
-			store.Change(delegate
-			{
-				store.Data.Values[WFSystemType.ExternalProcessConfiguration] = config;
-				if (sendEvent)
-				{
-					store.Publish(WFEventType.ExternalProcessUpdate, WFEventSubType.None, null);
-				}
-			});
-			return true;
-		}
 
 		/// <summary>
 		/// Registry DWORD RepositoryAccessMethod; 3 (RegistryKeyNotFound) when absent.
@@ -257,6 +189,15 @@ namespace Obrefen.CalveLor.WFDBServer
 			}
 		}
 
+		public void SetValue(WFSystemType type, string sysValue) => throw NS();
+		public MonitorStatus GetMonitorStatus() => throw NS();
+		public int GetMonitorInterval() => throw NS();
+		public SchedulingStatus GetSchedulingStatus() => throw NS();
+		public bool SetSchedulingStatus(SchedulingStatus status) => throw NS();
+		public MinimumFileStatus GetMinimumFileStatus() => throw NS();
+		public bool SetMinimumFileStatus(MinimumFileStatus status) => throw NS();
+		public string GetExternalProcessConfiguration() => throw NS();
+		public bool SetExternalProcessConfiguration(string config, bool sendEvent) => throw NS();
 		public Uri GetUploadFileName(string filePrefix) => throw NS();
 		public Uri GetUploadFileName(string filePrefix, string fileExtension) => throw NS();
 		public FileInfo GetFileInfo(string path) => throw NS();

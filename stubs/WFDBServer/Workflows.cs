@@ -11,42 +11,34 @@ namespace Obrefen.CalveLor.WFDBServer
 	{
 		public WorkflowCollection(Store store) : base(store) { }
 
-		public int CreateWorkflow(string name, string WFString) { return CreateWorkflow(name, WFString, false, WorkflowStatus.Enabled); }
-
-		public int CreateWorkflow(string name, string WFString, bool hidden, WorkflowStatus status)
+		/// <summary>
+		/// Keeps a new enabled workflow; its definition is not kept (no task of it is served).
+		/// </summary>
+		public int CreateWorkflow(string name, string WFString)
 		{
 			int id = 0;
 			store.Change(delegate
 			{
-				WorkflowRecord r = new WorkflowRecord();
-				r.Definition = WFString;
-				r.Data = new WorkflowData(id = NextId(store.Data), name, status, "", "", DateTime.Now.ToString(), 0);
-				r.Data.hidden = hidden;
-				store.Data.Workflows.Add(id, r);
+				store.Data.Workflows.Add(id = NextId(store.Data), new WorkflowData(id, name, WorkflowStatus.Enabled, "", "", DateTime.Now.ToString(), 0));
 				store.Publish(WFEventType.NewWorkflowAvailable, WFEventSubType.None, new WorkflowData(new Workflow(store, id)));
 			});
 			return id;
 		}
-
-		public IWorkflow GetIWorkflow(int wfId) { return GetWorkflow(wfId); }
-		public IWorkflow GetWorkflow(int workflowId, bool includeUIConfig) { return GetWorkflow(workflowId); }
 
 		public IWorkflow GetWorkflow(int id)
 		{
 			return store.Read(d => d.Workflows.ContainsKey(id)) ? new Workflow(store, id) : null;
 		}
 
-		public IWorkflow GetWorkflow(string name) { return GetWorkflow(name, false); }
-
-		public IWorkflow GetWorkflow(string name, bool anyOccurence)
+		public IWorkflow GetWorkflow(string name)
 		{
 			int id = store.Read(d =>
 			{
-				foreach (WorkflowRecord r in d.Workflows.Values)
+				foreach (WorkflowData wf in d.Workflows.Values)
 				{
-					if (r.Data.name == name)
+					if (wf.name == name)
 					{
-						return r.Data.id;
+						return wf.id;
 					}
 				}
 				return -1;
@@ -54,34 +46,20 @@ namespace Obrefen.CalveLor.WFDBServer
 			return id < 0 ? null : new Workflow(store, id);
 		}
 
-		public bool WorkflowExist(string name, bool includeHiddenWF) { return GetWorkflow(name) != null; }
-
-		public void DeleteWorkflow(int id)
-		{
-			store.Change(delegate
-			{
-				WorkflowData data = new WorkflowData(new Workflow(store, id));
-				store.Data.Workflows.Remove(id);
-				store.Publish(WFEventType.DeleteWorkflowRequest, WFEventSubType.None, data);
-			});
-		}
-
 		/// <summary>
-		/// The workflows that are not hidden, in id order.
+		/// The workflows in id order.
 		/// </summary>
 		public IWorkflow[] EnumerateWorkflows()
 		{
-			List<IWorkflow> list = new List<IWorkflow>();
-			foreach (int id in Ids(d => d.Workflows))
-			{
-				if (!store.Read(d => d.Workflows[id].Data.hidden))
-				{
-					list.Add(new Workflow(store, id));
-				}
-			}
-			return list.ToArray();
+			return Ids(d => d.Workflows).ConvertAll(id => (IWorkflow)new Workflow(store, id)).ToArray();
 		}
 
+		public int CreateWorkflow(string name, string WFString, bool hidden, WorkflowStatus status) => throw NS();
+		public IWorkflow GetIWorkflow(int wfId) => throw NS();
+		public IWorkflow GetWorkflow(int workflowId, bool includeUIConfig) => throw NS();
+		public IWorkflow GetWorkflow(string name, bool anyOccurence) => throw NS();
+		public bool WorkflowExist(string name, bool includeHiddenWF) => throw NS();
+		public void DeleteWorkflow(int id) => throw NS();
 		public ArrayList ExportWorkflows(ArrayList namelist, string exportPath) => throw NS();
 		public int[] ExportWorkflows(ArrayList wfNamelist, string xmlExportPath, out WFSummaryInfo[] sumInfo) => throw NS();
 		public int[] ImportWorkflows(ArrayList wfNamelist, string xmlImportPath, out WFSummaryInfo[] sumInfo) => throw NS();
@@ -96,16 +74,11 @@ namespace Obrefen.CalveLor.WFDBServer
 
 	/// <summary>
 	/// One workflow; the job and hot-folder counts are counted from the kept jobs and hot folders.
-	/// A change sends WorkflowUpdate with the sub type of what changed.
+	/// A rename sends WorkflowUpdate (UpdateName).
 	/// </summary>
 	public class Workflow : Item<WorkflowData>, IWorkflow
 	{
-		public Workflow(Store store, int id) : base(store, id, (d, i) => d.Workflows[i].Data) { }
-
-		private void Set(WFEventSubType subType, Action<WorkflowData> change)
-		{
-			Set(WFEventType.WorkflowUpdate, subType, delegate(WorkflowData wf) { change(wf); wf.modifiedDate = DateTime.Now.ToString(); });
-		}
+		public Workflow(Store store, int id) : base(store, id, (d, i) => d.Workflows[i]) { }
 
 		protected override object Payload(WorkflowData item)
 		{
@@ -113,13 +86,13 @@ namespace Obrefen.CalveLor.WFDBServer
 		}
 
 		public int id { get { return m_id; } set { throw NS(); } }
-		public string name { get { return D.name; } set { Set(WFEventSubType.UpdateName, d => d.name = value); } }
-		public WorkflowStatus status { get { return D.status; } set { Set(WFEventSubType.UpdateStatus, d => d.status = value); } }
-		public string description { get { return D.description; } set { Set(WFEventSubType.UpdateDescription, d => d.description = value); } }
-		public string UIConfiguration { get { return D.UIConfiguration; } set { Set(WFEventSubType.UpdateUIConfig, d => d.UIConfiguration = value); } }
+		public string name { get { return D.name; } set { throw NS(); } }
+		public WorkflowStatus status { get { return D.status; } set { throw NS(); } }
+		public string description { get { return D.description; } set { throw NS(); } }
+		public string UIConfiguration { get { return D.UIConfiguration; } set { throw NS(); } }
 		public string modifiedDate { get { return D.modifiedDate; } set { throw NS(); } }
-		public string attributePool { get { return D.attributePool; } set { Set(WFEventSubType.UpdateAll, d => d.attributePool = value); } }
-		public WorkflowRendezvous IgnoreNonRendezvousingSubJobs { get { return D.IgnoreNonRendezvoused; } set { Set(WFEventSubType.UpdateAll, d => d.IgnoreNonRendezvoused = value); } }
+		public string attributePool { get { return D.attributePool; } set { throw NS(); } }
+		public WorkflowRendezvous IgnoreNonRendezvousingSubJobs { get { return D.IgnoreNonRendezvoused; } set { throw NS(); } }
 
 		public int activeJobCount
 		{
@@ -134,18 +107,17 @@ namespace Obrefen.CalveLor.WFDBServer
 		}
 
 		public new WorkflowData GetProperties() { return new WorkflowData(this); }
-		public WorkflowData GetProperties(bool includeUIConfig) { return GetProperties(); }
-		public void RenameWorkflow(string newName) { name = newName; }
 
-		public void RenameWorkflow(string newName, string UIConfig)
+		public void RenameWorkflow(string newName)
 		{
-			Set(WFEventSubType.UpdateName | WFEventSubType.UpdateUIConfig, delegate(WorkflowData d) { d.name = newName; d.UIConfiguration = UIConfig; });
+			Set(WFEventType.WorkflowUpdate, WFEventSubType.UpdateName, delegate(WorkflowData wf) { wf.name = newName; wf.modifiedDate = DateTime.Now.ToString(); });
 		}
 
-		public void SetUIConfig(string uiconfig) { UIConfiguration = uiconfig; }
-		public void SetWFStatus(WorkflowStatus status) { this.status = status; }
-		public bool IsDynamicWorkflow() { return WorkflowData.IsDynamicWorkflow(name); }
-
+		public WorkflowData GetProperties(bool includeUIConfig) => throw NS();
+		public void RenameWorkflow(string newName, string UIConfig) => throw NS();
+		public void SetUIConfig(string uiconfig) => throw NS();
+		public void SetWFStatus(WorkflowStatus status) => throw NS();
+		public bool IsDynamicWorkflow() => throw NS();
 		public void UpdateWorkflowStatus() => throw NS();
 		public void UpdateWorkflowHotFolderCount() => throw NS();
 		public IWFTask GetTask(int stepNumber) => throw NS();
@@ -169,17 +141,12 @@ namespace Obrefen.CalveLor.WFDBServer
 		/// </summary>
 		public IWFHotFolder CreateHotFolder(WFHotFolderData newHotFolder)
 		{
-			WorkflowRecord wf;
+			WorkflowData wf;
 			return new HotFolder(store, Add(d => d.HotFolders, newHotFolder, delegate(WFHotFolderData h, int id)
 			{
 				h.id = id;
-				h.workflowName = store.Data.Workflows.TryGetValue(h.workflowId, out wf) ? wf.Data.name : h.workflowName;
+				h.workflowName = store.Data.Workflows.TryGetValue(h.workflowId, out wf) ? wf.name : h.workflowName;
 			}, WFEventType.NewHotFolderAvailable));
-		}
-
-		public IWFHotFolder GetIWFHotFolder(int hotfolderId)
-		{
-			return store.Read(d => d.HotFolders.ContainsKey(hotfolderId)) ? new HotFolder(store, hotfolderId) : null;
 		}
 
 		public IWFHotFolder[] EnumerateHotFolders()
@@ -187,13 +154,13 @@ namespace Obrefen.CalveLor.WFDBServer
 			return Ids(d => d.HotFolders).ConvertAll(id => (IWFHotFolder)new HotFolder(store, id)).ToArray();
 		}
 
-		public void DeleteHotFolder(int id) { Remove(d => d.HotFolders, id, WFEventType.DeleteHotFolderRequest); }
-
 		public void PauseResumeHotFolder(int id, bool paused)
 		{
-			new HotFolder(store, id).paused = paused;
+			new HotFolder(store, id).Set(paused ? WFEventType.HotFolderPaused : WFEventType.HotFolderResumed, WFEventSubType.None, d => d.paused = paused);
 		}
 
+		public IWFHotFolder GetIWFHotFolder(int hotfolderId) => throw NS();
+		public void DeleteHotFolder(int id) => throw NS();
 		public void ResetHotFolder(WFHotFolderData hotFolderData) => throw NS();
 	}
 
@@ -201,39 +168,22 @@ namespace Obrefen.CalveLor.WFDBServer
 	{
 		public HotFolder(Store store, int id) : base(store, id, (d, i) => d.HotFolders[i]) { }
 
-		private void Set(WFEventType eventType, Action<WFHotFolderData> change)
-		{
-			Set(eventType, WFEventSubType.None, change);
-		}
-
 		public int id { get { return m_id; } set { throw NS(); } }
-		public string fullPath { get { return D.fullPath; } }
-		public int workflowId { get { return D.workflowId; } }
-		public string workflowName { get { return D.workflowName; } }
-		public int minFileCount { get { return D.minFileCount; } }
-		public string userName { get { return D.userName; } }
-		public bool useMinFileCount { get { return D.useMinFileCount; } set { Set(WFEventType.UseMinFileCountUpdate, d => d.useMinFileCount = value); } }
-		public ExecutionMode executionMode { get { return D.executionMode; } set { Set(WFEventType.HotFolderUpdate, d => d.executionMode = value); } }
-		public bool paused { get { return D.paused; } set { Set(value ? WFEventType.HotFolderPaused : WFEventType.HotFolderResumed, d => d.paused = value); } }
-		public DateTime[] schedules { get { return D.schedules; } set { Set(WFEventType.HotFolderUpdate, d => d.schedules = value); } }
-		public HotFolderSubmissionRule submitSingleJob { get { return D.submitSingleJob; } set { Set(WFEventType.HotFolderUpdate, d => d.submitSingleJob = value); } }
-
-		public int GetMinFileCount(int hfId) { return new HotFolder(store, hfId).minFileCount; }
-		public bool GetUseMinFileCount(int hfId) { return new HotFolder(store, hfId).useMinFileCount; }
-
-		public bool SetMinFileCount(int hfId, int minFileCount)
-		{
-			new HotFolder(store, hfId).Set(WFEventType.MinFileCountUpdate, WFEventSubType.None, d => d.minFileCount = minFileCount);
-			return true;
-		}
-
-		public bool SetUseMinFileCount(int hfId, bool useMinFileCount)
-		{
-			new HotFolder(store, hfId).useMinFileCount = useMinFileCount;
-			return true;
-		}
-
-		public bool IsTargetWorkflowDynamic() { return WorkflowData.IsDynamicWorkflow(workflowName); }
-		public string GetTargetWorkflowDisplayName() { return IsTargetWorkflowDynamic() ? WorkflowData.GetDynamicWorkflowDisplayName() : workflowName; }
+		public string fullPath => throw NS();
+		public int workflowId => throw NS();
+		public string workflowName => throw NS();
+		public int minFileCount => throw NS();
+		public string userName => throw NS();
+		public bool useMinFileCount { get => throw NS(); set => throw NS(); }
+		public ExecutionMode executionMode { get => throw NS(); set => throw NS(); }
+		public bool paused { get => throw NS(); set => throw NS(); }
+		public DateTime[] schedules { get => throw NS(); set => throw NS(); }
+		public HotFolderSubmissionRule submitSingleJob { get => throw NS(); set => throw NS(); }
+		public int GetMinFileCount(int hfId) => throw NS();
+		public bool GetUseMinFileCount(int hfId) => throw NS();
+		public bool SetMinFileCount(int hfId, int minFileCount) => throw NS();
+		public bool SetUseMinFileCount(int hfId, bool useMinFileCount) => throw NS();
+		public bool IsTargetWorkflowDynamic() => throw NS();
+		public string GetTargetWorkflowDisplayName() => throw NS();
 	}
 }

@@ -1,9 +1,8 @@
 // Stand-in for the on-demand conversion service's client (not in the tree), with the members the
 // repository service calls after a document is added or updated. It converts nothing: each request
-// is recorded in Requests and as one line in <install>/Logs/ConversionRequests.log (the password is
-// never written).
+// is recorded as one line in <install>/Logs/ConversionRequests.log (the password is never
+// written).
 using System;
-using System.Collections.Generic;
 using System.IO;
 
 namespace Obrefen.CalveLor.Services
@@ -59,7 +58,6 @@ namespace Obrefen.CalveLor.Services.Client
         public readonly string DocumentId;
         public readonly string ConnectorName;
         public readonly string UserName;
-        public readonly string Password;
         public readonly string Domain;
         public readonly ConversionSettings Settings;
 
@@ -69,7 +67,6 @@ namespace Obrefen.CalveLor.Services.Client
             DocumentId = documentId;
             ConnectorName = connectorName;
             UserName = userName;
-            Password = password;
             Domain = domain;
             Settings = settings;
         }
@@ -91,16 +88,12 @@ namespace Obrefen.CalveLor.Services.Client
     /// </summary>
     public class ServiceClient
     {
-        /// <summary>
-        /// Every request made in this process, oldest first.
-        /// </summary>
-        public static readonly List<RepositoryConversionRequest> Requests = new List<RepositoryConversionRequest>();
+        private static readonly object LogLock = new object();
 
         public void RequestConversion(RepositoryConversionRequest request)
         {
-            lock (Requests)
+            lock (LogLock)
             {
-                Requests.Add(request);
                 string logs = Path.Combine(obrefen.dgpcmncs.core.tools.Config.GetInstallationDirectory(), "Logs");
                 Directory.CreateDirectory(logs);
                 File.AppendAllText(Path.Combine(logs, "ConversionRequests.log"), request + Environment.NewLine);

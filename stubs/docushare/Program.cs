@@ -360,15 +360,11 @@ namespace Obrefen.CalveLor.Stubs.DocuShare
 			w.WriteStartElement("prop");
 			w.WriteStartElement("schemata");
 			w.WriteElementString("schemata_version", "1");
-			foreach (string[] cls in new[] { new[] { "Collection", "" }, new[] { "File", "" }, new[] { "Document", "File" } })
+			foreach (string cls in new[] { "Collection", "File" })
 			{
 				w.WriteStartElement("classschema");
-				w.WriteAttributeString("name", cls[0]);
-				if (cls[1].Length > 0)
-				{
-					w.WriteElementString("base_class", cls[1]);
-				}
-				foreach (string prop in cls[0] == "Collection" ? CollectionProps : FileProps)
+				w.WriteAttributeString("name", cls);
+				foreach (string prop in cls == "Collection" ? CollectionProps : FileProps)
 				{
 					string[] parts = prop.Split(' ');
 					w.WriteStartElement("propschema");

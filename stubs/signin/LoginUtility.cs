@@ -1,6 +1,5 @@
 // Stand-in for the sign-in service (not in the tree): tells a Process Manager configuration from the
 // registry and asks for a Process Manager account from the user store in a login dialog.
-using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Microsoft.Win32;

@@ -70,24 +70,9 @@ namespace Microsoft.Web.Services3.Security.Tokens
     /// </summary>
     public class UsernameToken
     {
-        private readonly string _username;
-        private readonly string _password;
+        public string Username { get; }
 
-        public UsernameToken(string username, string password)
-        {
-            _username = username;
-            _password = password;
-        }
-
-        public string Username
-        {
-            get { return _username; }
-        }
-
-        public string Password
-        {
-            get { return _password; }
-        }
+        public string Password { get; }
     }
 
     /// <summary>

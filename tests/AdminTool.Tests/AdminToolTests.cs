@@ -1,9 +1,7 @@
-using System;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Windows.Forms;
 using Obrefen.CalveLor.FFAdminTool;
 using Obrefen.CalveLor.SharedClientUI;
 using Obrefen.CalveLor.Tests;
@@ -27,14 +25,10 @@ namespace Obrefen.CalveLor.AdminTool.Tests
                 wizard.locationWizard.GetAcceptButton().PerformClick();
                 wizard.finishWizard.GetAcceptButton().PerformClick();
             }
-            string clients = File.ReadAllText(Path.Combine(install, "RMSServerList.properties"));
-            Assert.Contains("DocuShare=http://localhost:8090/RepositoryService.asmx", clients);
-            Assert.Contains("DocuShare.Type=DocuShare", clients);
-            Assert.Contains("DocuShare.Status=NotActive", clients);
-            string service = File.ReadAllText(Path.Combine(install, "rms", "config", "RMSConfig.xml"));
-            Assert.Contains("<DMSName>DocuShare</DMSName>", service);
-            Assert.Contains("<ActiveDMS>False</ActiveDMS>", service);
-            Assert.Contains("<ServerName>http://127.0.0.1:8700/docushare</ServerName>", service);
+            SettingsTests.AssertFileHolds(Path.Combine(install, "RMSServerList.properties"),
+                "DocuShare=http://localhost:8090/RepositoryService.asmx", "DocuShare.Type=DocuShare", "DocuShare.Status=NotActive");
+            SettingsTests.AssertFileHolds(Path.Combine(install, "rms", "config", "RMSConfig.xml"),
+                "<DMSName>DocuShare</DMSName>", "<ActiveDMS>False</ActiveDMS>", "<ServerName>http://127.0.0.1:8700/docushare</ServerName>");
         }
 
         [Fact]

@@ -60,10 +60,8 @@ namespace Obrefen.CalveLor.AdminTool.Tests
             }
             Assert.Equal("http://127.0.0.1:8711", address);
             Assert.Equal(Constants.defaultIOTimeout, timeout);
-            string service = File.ReadAllText(Path.Combine(install, "rms", "config", "RMSConfig.xml"));
-            Assert.Contains("<ProxyAddress>proxy.example.com</ProxyAddress>", service);
-            Assert.Contains("<ProxyPort>3128</ProxyPort>", service);
-            Assert.Contains("<IOTimeout>45000</IOTimeout>", service);
+            AssertFileHolds(Path.Combine(install, "rms", "config", "RMSConfig.xml"),
+                "<ProxyAddress>proxy.example.com</ProxyAddress>", "<ProxyPort>3128</ProxyPort>", "<IOTimeout>45000</IOTimeout>");
         }
 
         [Fact]
@@ -101,9 +99,7 @@ namespace Obrefen.CalveLor.AdminTool.Tests
                     Assert.False(dialog.Visible);
                 }
             }
-            string clients = File.ReadAllText(Path.Combine(install, "RMSServerList.properties"));
-            Assert.Contains("Sp2.Location=Local", clients);
-            Assert.Contains("Sp2.Status=Active", clients);
+            AssertFileHolds(Path.Combine(install, "RMSServerList.properties"), "Sp2.Location=Local", "Sp2.Status=Active");
         }
 
         [Fact]
@@ -130,8 +126,8 @@ namespace Obrefen.CalveLor.AdminTool.Tests
             {
                 Registry.LocalMachine.OpenSubKey(@"Software\Obrefen\Documents On Demand\CurrentVersion\Installation", true).DeleteValue("ConfigurationEnum");
             }
-            Assert.Contains("AuthenticationServer=\"127.0.0.1\" UsingAuthenticationServer=\"True\"",
-                File.ReadAllText(Path.Combine(install, "rms", "config", "RMSConfig.xml")));
+            AssertFileHolds(Path.Combine(install, "rms", "config", "RMSConfig.xml"),
+                "AuthenticationServer=\"127.0.0.1\" UsingAuthenticationServer=\"True\"");
         }
 
         /// <summary>
@@ -176,6 +172,18 @@ namespace Obrefen.CalveLor.AdminTool.Tests
                 action();
             }
             return caption;
+        }
+
+        /// <summary>
+        /// Asserts that the file holds each of the texts.
+        /// </summary>
+        internal static void AssertFileHolds(string file, params string[] texts)
+        {
+            string content = File.ReadAllText(file);
+            foreach (string text in texts)
+            {
+                Assert.Contains(text, content);
+            }
         }
 
         private static Control Find(Control root, string name)

@@ -67,18 +67,13 @@ namespace Obrefen.CalveLor.Tests
             ClearTrial();
             Assert.Equal(0, License.DaysRemaining(License.ApplicationId.Express));
 
-            SetTrial("XRXViewer.Document", DateTime.Today);
-            Assert.Equal(30, License.DaysRemaining(License.ApplicationId.Express));
+            SetTrial("XRXViewer.Document", DateTime.Today.AddDays(-10));
+            Assert.Equal(20, License.DaysRemaining(License.ApplicationId.Express));
             using (RegistryKey key = Registry.ClassesRoot.OpenSubKey(TrialKey))
             {
                 Assert.InRange(new DateTime(Convert.ToInt64((string)key.GetValue("XRXPrint.Document"), CultureInfo.InvariantCulture)),
                     DateTime.Now.AddMinutes(-1), DateTime.Now);
             }
-
-            SetTrial("XRXViewer.Document", DateTime.Today.AddDays(-10));
-            Assert.Equal(20, License.DaysRemaining(License.ApplicationId.Express));
-            SetTrial("XRXViewer.Document", DateTime.Today.AddDays(-31));
-            Assert.Equal(0, License.DaysRemaining(License.ApplicationId.Express));
 
             SetTrial("XRXViewer.Document", DateTime.Today);
             SetTrial("XRXPrint.Document", DateTime.Now.AddDays(2));

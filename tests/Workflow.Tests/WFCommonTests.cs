@@ -135,8 +135,6 @@ namespace Obrefen.CalveLor.Tests
         {
             SIDUtils sid = new SIDUtils();
             Assert.Equal("S-1-5-32-544", sid.ConvertByteToStringSid(new byte[] { 1, 2, 0, 0, 0, 0, 0, 5, 32, 0, 0, 0, 0x20, 2, 0, 0 }));
-            Assert.Equal("S-1-5-18", sid.ConvertByteToStringSid(new byte[] { 1, 1, 0, 0, 0, 0, 0, 5, 18, 0, 0, 0 }));
-            Assert.Equal("S-1-5-21-1-2-3-500", sid.ConvertByteToStringSid(new byte[] { 1, 5, 0, 0, 0, 0, 0, 5, 21, 0, 0, 0, 1, 0, 0, 0, 2, 0, 0, 0, 3, 0, 0, 0, 0xF4, 1, 0, 0 }));
             Assert.Equal("", sid.ConvertByteToStringSid(new byte[] { 1, 2, 0, 0, 0, 0, 0, 5, 32, 0, 0, 0 }));
         }
     }

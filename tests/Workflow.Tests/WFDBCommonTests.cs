@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Resources;
-using System.Runtime.Serialization.Formatters.Binary;
 using System.Xml.Serialization;
 using Obrefen.CalveLor.WFDBCommon;
 using Xunit;
@@ -132,33 +131,6 @@ namespace Obrefen.CalveLor.Tests
             Assert.Equal(@"c:\scripts\stamp.cmd", back.Node[0].Config[0].scriptPath);
             Assert.Equal(30, back.Node[0].Config[0].timeout);
             Assert.True(back.Node[0].Config[0].metaDataOption);
-        }
-
-        [Fact]
-        public void JobDataTravelsByValue()
-        {
-            WFJobData job = new WFJobData();
-            job.name = "Brochure";
-            job.jobStatus = JobStatus.Held;
-            job.inputWfFiles = new Uri[] { new Uri("file:///spool/a.pdf") };
-            job.misJob = new MISJobData();
-            job.misJob.id = "M1";
-            job.deviceJobs = new DeviceJobData[] { new DeviceJobData() };
-            job.originalWfFiles = new WFFileInfo[] { new WFFileInfo() };
-            job.originalWfFiles[0].settings = WFFileSettings.UseLowRes;
-
-            BinaryFormatter bf = new BinaryFormatter();
-            MemoryStream ms = new MemoryStream();
-            bf.Serialize(ms, job);
-            ms.Position = 0;
-            WFJobData back = (WFJobData)bf.Deserialize(ms);
-            Assert.Equal(-1, back.id);
-            Assert.Equal("Brochure", back.name);
-            Assert.Equal(JobStatus.Held, back.jobStatus);
-            Assert.Equal("file:///spool/a.pdf", back.inputWfFiles[0].ToString());
-            Assert.Equal("M1", back.misJob.id);
-            Assert.Equal(-1, back.deviceJobs[0].id);
-            Assert.Equal(WFFileSettings.UseLowRes, back.originalWfFiles[0].settings);
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.Serialization;
 
 namespace Obrefen.CalveLor.Installer.Support
 {
@@ -14,7 +13,5 @@ namespace Obrefen.CalveLor.Installer.Support
         public InstallerException(string message) : base(message) { }
 
         public InstallerException(string message, Exception innerException) : base(message, innerException) { }
-
-        protected InstallerException(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 }

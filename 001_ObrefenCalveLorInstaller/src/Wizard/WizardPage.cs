@@ -19,12 +19,10 @@ namespace Obrefen.CalveLor.Installer.Wizard
     }
 
     /// <summary>
-    /// Arguments of WizardNext and WizardBack: Cancel keeps the page, NewPage names the page to
-    /// go to instead of the neighbouring one.
+    /// Arguments of WizardNext and WizardBack: Cancel keeps the page.
     /// </summary>
     public class WizardPageEventArgs : CancelEventArgs
     {
-        public string NewPage { get; set; }
     }
 
     /// <summary>

@@ -1,5 +1,3 @@
-using System;
-
 namespace Obrefen.CalveLor.Rms.Attributes
 {
 	/// <summary>
@@ -8,43 +6,17 @@ namespace Obrefen.CalveLor.Rms.Attributes
 	/// </summary>
 	public abstract class SupportedAttribute : System.Attribute
 	{
-		private string _actualName;
-		private AttributeType _attributeType;
-		private string _displayName;
-		private bool _editable;
-		private bool _mappingPossible;
-
 		/// <summary>
 		/// The repository specific name of the attribute.
 		/// </summary>
-		public string ActualName
-		{
-			get { return _actualName; }
-			protected set { _actualName = value; }
-		}
+		public string ActualName { get; protected set; }
 
-		public AttributeType AttributeType
-		{
-			get { return _attributeType; }
-			protected set { _attributeType = value; }
-		}
+		public AttributeType AttributeType { get; protected set; }
 
-		public string DisplayName
-		{
-			get { return _displayName; }
-			protected set { _displayName = value; }
-		}
+		public string DisplayName { get; protected set; }
 
-		public bool Editable
-		{
-			get { return _editable; }
-			protected set { _editable = value; }
-		}
+		public bool Editable { get; protected set; }
 
-		public bool MappingPossible
-		{
-			get { return _mappingPossible; }
-			protected set { _mappingPossible = value; }
-		}
+		public bool MappingPossible { get; protected set; }
 	}
 }
