@@ -38,8 +38,12 @@ namespace Obrefen.CalveLor.Tests
         [Fact]
         public void StartsLogsInAndAddsAndListsFolders()
         {
-            Assert.Contains("Repository Service successfully started",
-                string.Concat(Directory.GetFiles(Path.Combine(host.Install, "Logs", "eventlog"), "*.log", SearchOption.AllDirectories).Select(File.ReadAllText)));
+            string events = "";
+            for (int i = 0; i < 50 && !events.Contains("Repository Service successfully started"); i++, System.Threading.Thread.Sleep(100))
+            {
+                events = string.Concat(Directory.GetFiles(Path.Combine(host.Install, "Logs", "eventlog"), "*.log", SearchOption.AllDirectories).Select(File.ReadAllText));
+            }
+            Assert.Contains("Repository Service successfully started", events);
             using (StringBasedCSClient client = LoggedIn())
             {
                 Assert.Equal("1.1.0.0", client.RepositoryServiceVersion);
