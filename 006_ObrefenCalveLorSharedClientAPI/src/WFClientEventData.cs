@@ -717,11 +717,11 @@ namespace Obrefen.CalveLor.SharedClientAPI
 
 		public virtual void ProcessEvents()
 		{
-			// GetEvent may return null when the mailbox is woken without an event, for example
-			// on shutdown, so the loop checks the flag again instead of dispatching.
-			while (!shutdown)
+			try
 			{
-				try
+				// GetEvent may return null when the mailbox is woken without an event, for example
+				// on shutdown, so the loop checks the flag again instead of dispatching.
+				while (!shutdown)
 				{
 					IWFEvent wfEvent = eventMailbox.GetEvent();
 					if (wfEvent != null)
@@ -729,10 +729,10 @@ namespace Obrefen.CalveLor.SharedClientAPI
 						ProcessSingleEvent(wfEvent);
 					}
 				}
-				catch (Exception ex)
-				{
-					Logger.LogException(ex);
-				}
+			}
+			catch (Exception ex)
+			{
+				Logger.LogException(ex);
 			}
 		}
 

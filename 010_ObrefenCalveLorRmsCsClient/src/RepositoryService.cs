@@ -23,12 +23,6 @@ namespace Obrefen.CalveLor.Rms.CsClient
             return (ConnectDMSResponse)Invoke("ConnectDMS", new object[] { request })[0];
         }
 
-        [SoapDocumentMethod(Ns + "/ConnectDMSWithCredentials", RequestNamespace = Ns, ResponseNamespace = Ns, Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-        public ConnectDMSResponse ConnectDMSWithCredentials(DMSCredentials credentials, DMSNetworkSettings networkSettings)
-        {
-            return (ConnectDMSResponse)Invoke("ConnectDMSWithCredentials", new object[] { credentials, networkSettings })[0];
-        }
-
         [SoapDocumentMethod(Ns + "/IsAuthenticated", RequestNamespace = Ns, ResponseNamespace = Ns, Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
         public bool IsAuthenticated(string targetDms)
         {
@@ -51,12 +45,6 @@ namespace Obrefen.CalveLor.Rms.CsClient
         public string RepositoryServiceVersion()
         {
             return (string)Invoke("RepositoryServiceVersion", new object[0])[0];
-        }
-
-        [SoapDocumentMethod(Ns + "/GetConfiguredDMSList", RequestNamespace = Ns, ResponseNamespace = Ns, Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-        public ConfiguredDMSListResponse GetConfiguredDMSList()
-        {
-            return (ConfiguredDMSListResponse)Invoke("GetConfiguredDMSList", new object[0])[0];
         }
 
         [SoapDocumentMethod(Ns + "/GetDefaultConnector", RequestNamespace = Ns, ResponseNamespace = Ns, Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
@@ -83,12 +71,6 @@ namespace Obrefen.CalveLor.Rms.CsClient
             return (AddFolderResponse)Invoke("AddFolder", new object[] { request })[0];
         }
 
-        [SoapDocumentMethod(Ns + "/AddCabinet", RequestNamespace = Ns, ResponseNamespace = Ns, Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-        public AddFolderResponse AddCabinet(AddCabinetRequest request)
-        {
-            return (AddFolderResponse)Invoke("AddCabinet", new object[] { request })[0];
-        }
-
         [SoapDocumentMethod(Ns + "/AddDocument", RequestNamespace = Ns, ResponseNamespace = Ns, Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
         public AddDocumentResponse AddDocument(AddDocumentRequest request)
         {
@@ -105,12 +87,6 @@ namespace Obrefen.CalveLor.Rms.CsClient
         public ReturnStatusType UpdateDocument(UpdateDocumentRequest request)
         {
             return (ReturnStatusType)Invoke("UpdateDocument", new object[] { request })[0];
-        }
-
-        [SoapDocumentMethod(Ns + "/CheckinDocument", RequestNamespace = Ns, ResponseNamespace = Ns, Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-        public ReturnStatusType CheckinDocument(CheckinDocumentRequest request)
-        {
-            return (ReturnStatusType)Invoke("CheckinDocument", new object[] { request })[0];
         }
 
         [SoapDocumentMethod(Ns + "/UploadChunk", RequestNamespace = Ns, ResponseNamespace = Ns, Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
@@ -237,36 +213,6 @@ namespace Obrefen.CalveLor.Rms.CsClient
         public ReturnStatusType DeletePrintInstruction(PrintInstructionRequest request)
         {
             return (ReturnStatusType)Invoke("DeletePrintInstruction", new object[] { request })[0];
-        }
-
-        [SoapDocumentMethod(Ns + "/ListRenditions", RequestNamespace = Ns, ResponseNamespace = Ns, Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-        public RenditionListResponse ListRenditions(SimpleOperationRequest request)
-        {
-            return (RenditionListResponse)Invoke("ListRenditions", new object[] { request })[0];
-        }
-
-        [SoapDocumentMethod(Ns + "/GetRendition", RequestNamespace = Ns, ResponseNamespace = Ns, Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-        public RenditionInfoResponse GetRendition(RenditionRequest request)
-        {
-            return (RenditionInfoResponse)Invoke("GetRendition", new object[] { request })[0];
-        }
-
-        [SoapDocumentMethod(Ns + "/AddRendition", RequestNamespace = Ns, ResponseNamespace = Ns, Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-        public ReturnStatusType AddRendition(RenditionRequest request)
-        {
-            return (ReturnStatusType)Invoke("AddRendition", new object[] { request })[0];
-        }
-
-        [SoapDocumentMethod(Ns + "/DeleteRendition", RequestNamespace = Ns, ResponseNamespace = Ns, Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-        public ReturnStatusType DeleteRendition(RenditionRequest request)
-        {
-            return (ReturnStatusType)Invoke("DeleteRendition", new object[] { request })[0];
-        }
-
-        [SoapDocumentMethod(Ns + "/GetCatalog", RequestNamespace = Ns, ResponseNamespace = Ns, Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-        public CatalogResponse GetCatalog(CatalogRequest request)
-        {
-            return (CatalogResponse)Invoke("GetCatalog", new object[] { request })[0];
         }
     }
 }

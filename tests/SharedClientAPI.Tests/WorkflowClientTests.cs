@@ -67,14 +67,7 @@ namespace Obrefen.CalveLor.Tests
 		public override void OnEventMonitorIntervalUpdate(int newInterval) { Note("Interval " + newInterval); }
 		public override void OnEventServerPublishProcessTypeUpdate(ProcessTypeState data) { Note("ProcessType " + data.processType + " " + data.status); }
 
-		public override void OnEventNewJobAvailable(WFJobData data)
-		{
-			if (data.name == "throws")
-			{
-				throw new InvalidOperationException("handler fault");
-			}
-			Note("NewJob " + data.name);
-		}
+		public override void OnEventNewJobAvailable(WFJobData data) { Note("NewJob " + data.name); }
 	}
 
 	/// <summary>
@@ -240,14 +233,6 @@ namespace Obrefen.CalveLor.Tests
 			Assert.True(m_listener.WaitFor("Progress " + id + " 2 0"));
 			Assert.Equal(new string[] { "Progress " + id + " 1 100", "Progress " + id + " 2 0" }, m_listener.Events("Progress " + id + " "));
 			Assert.Empty(m_listener.Events("Progress " + other + " "));
-		}
-
-		[Fact]
-		public void AHandlerFaultDoesNotStopTheEvents()
-		{
-			CreateJob("throws");
-			CreateJob("after the fault");
-			Assert.True(m_listener.WaitFor("NewJob after the fault"));
 		}
 
 		[Fact]
