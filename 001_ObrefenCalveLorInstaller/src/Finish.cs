@@ -13,9 +13,9 @@ namespace Obrefen.CalveLor.Installer
 {
     /// <summary>
     /// Last page. When it is shown after a run without errors or blocking records it
-    /// records the installation (the install folder with rms/config, and the registry values
-    /// Version and A_XDODDIR), or in remove mode deletes the folder and the values. It shows the
-    /// outcome, the status code and the status records.
+    /// records the installation (the install folder with rms/config and its RMSServer.properties,
+    /// and the registry values Version and A_XDODDIR), or in remove mode deletes the folder and
+    /// the values. It shows the outcome, the status code and the status records.
     /// </summary>
     public class Finish : WizardFullPage
     {
@@ -131,7 +131,13 @@ namespace Obrefen.CalveLor.Installer
                      GD.InstallationMode == GlobalData.InstallMode.Upgrade)
             {
                 string installDirectory = GD.InstallDirectory.TrimEnd('\\', '/');
-                Directory.CreateDirectory(Path.Combine(Path.Combine(installDirectory, "rms"), "config"));
+                string configDirectory = Path.Combine(Path.Combine(installDirectory, "rms"), "config");
+                Directory.CreateDirectory(configDirectory);
+                string settingsFile = Path.Combine(configDirectory, "RMSServer.properties");
+                if (!File.Exists(settingsFile))
+                {
+                    File.Copy(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "RMSServer.properties"), settingsFile);
+                }
                 IU.RegistrySetValue(InstallerUtils.HKey.HKLM, InstallationKey, "Version", GD.Version);
                 IU.RegistrySetValue(InstallerUtils.HKey.HKLM, InstallationKey, "A_XDODDIR", installDirectory);
             }

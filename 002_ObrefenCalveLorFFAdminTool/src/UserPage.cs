@@ -138,6 +138,18 @@ namespace Obrefen.CalveLor.FFAdminTool
 			removeButton.Enabled = false;
 		}
 
+		/// <summary>
+		/// Fills the list again each time the page is shown, as a Restore may have replaced the store.
+		/// </summary>
+		protected override void OnVisibleChanged(EventArgs e)
+		{
+			if (Visible)
+			{
+				DisplayUsers();
+			}
+			base.OnVisibleChanged(e);
+		}
+
 		private void userListView_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			removeButton.Enabled = userListView.SelectedItems.Count == 1 && !IsCurrentUser(userListView.SelectedItems[0].Text);

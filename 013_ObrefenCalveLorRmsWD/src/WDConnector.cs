@@ -212,13 +212,17 @@ namespace Obrefen.CalveLor.Rms.WD
         }
 
         /// <summary>
-        /// Deletes the object; an .rdo document loses its ".con" folder first.
+        /// Deletes the object; an .rdo document loses its ".con" folder first. The root is refused.
         /// </summary>
         public override void DeleteObject(string objectId)
         {
             Execute("DeleteObject", delegate
             {
                 string url = GetUrl(objectId);
+                if (String.IsNullOrEmpty(objectId))
+                {
+                    throw new ConnectorException(ErrorCode.WD_InvalidParameter);
+                }
                 bool isContainer = false;
                 string name = GetNameAndType(url, ref isContainer);
                 if (Utility.IsRdo(name, isContainer))
@@ -230,13 +234,18 @@ namespace Obrefen.CalveLor.Rms.WD
         }
 
         /// <summary>
-        /// Renames the object (and the ".con" folder of a document); returns its new ID.
+        /// Renames the object (and the ".con" folder of a document); returns its new ID. The root is
+        /// refused.
         /// </summary>
         public override string RenameObject(string objectId, string name)
         {
             return Execute("RenameObject", delegate
             {
                 string url = GetUrl(objectId);
+                if (String.IsNullOrEmpty(objectId))
+                {
+                    throw new ConnectorException(ErrorCode.WD_InvalidParameter);
+                }
                 bool isContainer = false;
                 string oldName = GetNameAndType(url, ref isContainer);
                 return HashUtils.GetHashID(new RdoHandler(_webdavClient).Rename(url, oldName, name));

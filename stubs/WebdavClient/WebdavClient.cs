@@ -83,7 +83,8 @@ namespace WebdavClient
             Uri baseUri = new Uri(url);
             foreach (XmlNode href in doc.SelectNodes("/D:multistatus/D:response/D:href", ns))
             {
-                href.InnerText = new Uri(baseUri, href.InnerText.Trim()).AbsoluteUri;
+                // Some servers send '#' and '?' of names unescaped; they are part of the path.
+                href.InnerText = new Uri(baseUri, href.InnerText.Trim().Replace("#", "%23").Replace("?", "%3F")).AbsoluteUri;
             }
             foreach (XmlNode propstat in doc.SelectNodes("/D:multistatus/D:response/D:propstat", ns))
             {

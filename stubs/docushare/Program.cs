@@ -27,7 +27,7 @@ namespace Obrefen.CalveLor.Stubs.DocuShare
 		/// Schema of each class: "name type [ro]".
 		/// </summary>
 		private static readonly string[] CollectionProps = { "title string", "description string", "keywords string", "summary string", "abstract string", "author string", "expiration_date date", "creationdate date ro", "getlastmodified date ro" };
-		private static readonly string[] FileProps = CollectionProps.Concat(new[] { "CatalogReady boolean", "Price float", "PublishedDate date", "Publisher string", "Subject string", "PageCount integer", "getcontenttype string ro", "getcontentlength integer ro", "document string ro" }).ToArray();
+		private static readonly string[] FileProps = CollectionProps.Concat(new[] { "CatalogReady boolean", "Price float", "PublishedDate date", "Publisher string", "Subject string", "PageCount integer", "getcontenttype string ro", "getcontentlength integer ro", "document string ro", "entityowner string ro" }).ToArray();
 
 		private static int Main(string[] args)
 		{

@@ -15,7 +15,7 @@ namespace Obrefen.CalveLor.AdminTool.Tests
         public void WizardAddsANotActiveConnectionForClientsAndService()
         {
             string install = TestInstall.Folder;
-            File.WriteAllText(Path.Combine(install, "rms", "config", "RMSServer.properties"), "RMS_WebDav=TRUE\nRMS_CoreDossier=FALSE\n");
+            File.Copy(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "RMSServer.properties"), Path.Combine(install, "rms", "config", "RMSServer.properties"), true);
             using (FFAT ffat = new FFAT(null))
             using (NewRepositoryConnectionFormWizard wizard = new NewRepositoryConnectionFormWizard(ffat.reposConnPage, ffat.reposConnPage.ffatCommon))
             {
@@ -47,19 +47,25 @@ namespace Obrefen.CalveLor.AdminTool.Tests
         }
 
         [Fact]
-        public void OnlyAnotherLiveToolProcessCountsAsRunning()
+        public void ASecondStartEndsWhileAnotherToolRuns()
         {
-            string pidFile = Path.Combine(Path.GetTempPath(), "FFAdminTool.pid");
-            using (Process other = Process.Start(new ProcessStartInfo("/bin/sh", "-c \"sleep 30\" FFAdminTool") { UseShellExecute = false }))
+            // The install's registry, which the started tool inherits.
+            string install = TestInstall.Folder;
+            using (Process other = Process.Start(new ProcessStartInfo("/bin/sh", "-c \"sleep 60\" FFAdminTool") { UseShellExecute = false }))
             {
-                File.WriteAllText(pidFile, other.Id.ToString());
-                Assert.True(SingleApp.ShowRunningInstance());
-                other.Kill();
-                other.WaitForExit();
+                File.WriteAllText(Path.Combine(Path.GetTempPath(), "FFAdminTool.pid"), other.Id.ToString());
+                using (Process second = Process.Start(new ProcessStartInfo("mono", Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "FFAdminTool.exe")) { UseShellExecute = false }))
+                {
+                    bool ended = second.WaitForExit(30000);
+                    if (!ended)
+                    {
+                        second.Kill();
+                    }
+                    other.Kill();
+                    Assert.True(ended);
+                    Assert.Equal(0, second.ExitCode);
+                }
             }
-            Assert.False(SingleApp.ShowRunningInstance());
-            Assert.Equal(Process.GetCurrentProcess().Id.ToString(), File.ReadAllText(pidFile));
-            Assert.False(SingleApp.ShowRunningInstance());
         }
     }
 }

@@ -84,6 +84,11 @@ namespace Obrefen.CalveLor.AdminTool.Tests
                 Assert.Equal(Constants.idsInvalidUsername, page.AddUser("ANNA", "pw", "pw", AccessLevel.Operator, ""));
                 ListView list = page.Controls.OfType<ListView>().Single();
                 Assert.Contains(list.Items.Cast<ListViewItem>(), item => item.Text == "anna" && item.SubItems[2].Text == "room 4");
+                // A store that a Restore brought back is listed when the page is shown again.
+                UserStore.Add(AccountKind.ProcessManager, "restored", "pw", AccessLevel.Operator, "");
+                page.Visible = false;
+                page.Visible = true;
+                Assert.Contains(list.Items.Cast<ListViewItem>(), item => item.Text == "restored");
             }
             Assert.Equal(AccessLevel.Administrator, UserStore.Check(AccountKind.ProcessManager, "anna", "pw").Level);
         }

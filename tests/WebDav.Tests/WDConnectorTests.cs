@@ -77,8 +77,8 @@ namespace Obrefen.CalveLor.Tests
         [Fact]
         public void FoldersAreCreatedAndListedFoldersFirstWithTheirIds()
         {
-            string subId = _dav.CreateContainer(_folderId, "sub");
-            Assert.True(Directory.Exists(OnServer("sub")));
+            string subId = _dav.CreateContainer(_folderId, "sub #1?");
+            Assert.True(Directory.Exists(OnServer("sub #1?")));
             _dav.StoreObject(NewDocument("c.txt", Text("c")), subId, false);
             _dav.StoreObject(NewDocument("b.txt", Text("b")), _folderId, false);
 
@@ -95,7 +95,7 @@ namespace Obrefen.CalveLor.Tests
             Assert.Equal("", listed.ParentID);
 
             IList items = _dav.ListObjects(_folderId, ListingTypes.All, ListingLevel.Second);
-            Assert.Equal(new[] { "sub", "c.txt", "b.txt" }, Names(items));
+            Assert.Equal(new[] { "sub #1?", "c.txt", "b.txt" }, Names(items));
             Assert.Equal(subId, ((ListingObject)items[0]).ID);
             Assert.Equal(subId, ((ListingObject)items[1]).ParentID);
             Assert.Equal(_folderId, ((ListingObject)items[2]).ParentID);
@@ -195,6 +195,7 @@ namespace Obrefen.CalveLor.Tests
             Assert.True(File.Exists(OnServer("b.con", "p.tif")));
             Assert.False(_dav.ObjectExists(id));
             Assert.True(_dav.ObjectExists(newId));
+            AssertFails(ErrorCode.WD_InvalidParameter, () => _dav.RenameObject("", "b"));
         }
 
         [Fact]
@@ -205,6 +206,7 @@ namespace Obrefen.CalveLor.Tests
             Assert.False(File.Exists(OnServer("a.rdo")));
             Assert.False(Directory.Exists(OnServer("a.con")));
             AssertFails(ErrorCode.RdoNotFound, () => _dav.RetrieveObject(id));
+            AssertFails(ErrorCode.WD_InvalidParameter, () => _dav.DeleteObject(""));
         }
     }
 }
