@@ -39,8 +39,9 @@ namespace Obrefen.CalveLor.Installer
         private delegate void ShowSuccessMessageCallback(string text);
         /// <summary>
         /// Invoke from the worker blocks until the item is added, so lines appear in the order the
-        /// checks run. The blank item spaces the list. The 300 ms Sleep runs on the UI thread after
-        /// Refresh so each line is drawn before the next check. Image index 3 refers to
+        /// checks run. The blank item spaces the list. DoEvents paints each line at once (Mono's
+        /// ListView does not paint on Refresh), and the 300 ms Sleep then keeps it on screen before
+        /// the next check. Image index 3 refers to
         /// StatusCode.Instance.ImageList16.
         /// </summary>
         private void ShowSuccessMessage(string msgId)
@@ -55,6 +56,7 @@ namespace Obrefen.CalveLor.Installer
                 listView1.Items.Add(RM.GetString(msgId), 3);
                 listView1.Items.Add("");
                 listView1.Refresh();
+                Application.DoEvents();
                 System.Threading.Thread.Sleep(300);
             }
         }

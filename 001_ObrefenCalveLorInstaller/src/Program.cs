@@ -28,7 +28,7 @@ namespace Obrefen.CalveLor.Installer
         {
             // Declared outside the try so the finally block and the GC.KeepAlive call below can
             // still reach it.
-            Mutex m = null;
+            FileStream m = null;
             bool isNew = false;
 
             try
@@ -38,8 +38,10 @@ namespace Obrefen.CalveLor.Installer
                     "Obrefen.CalveLor.Installer.Properties.Resources",
                     Assembly.GetExecutingAssembly());
 
-                // Single Open Instance
-                m = new Mutex(false, "Global\\CalveLorInstallerRunning", out isNew);
+                // Single Open Instance: a lock on a file in the temp folder, which holds between
+                // processes (a named mutex under Mono does not)
+                m = new FileStream(Path.Combine(Path.GetTempPath(), "CalveLorInstallerRunning"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+                try { m.Lock(0, 1); isNew = true; } catch (IOException) { }
                 if (!isNew) {
                     MessageBox.Show(RM.GetString("IDS_ALREADYRUNNING"), InstallerSupport.RM.GetString("IDS_INSTALLER_NAME"),
                         MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -149,7 +151,7 @@ namespace Obrefen.CalveLor.Installer
             }
             finally
             {
-                // Cleanup runs only for the copy that created the mutex; a rejected second copy
+                // Cleanup runs only for the copy that holds the lock; a rejected second copy
                 // must not touch the running copy's temp folder or environment settings.
                 if (isNew)
                 {
@@ -194,7 +196,7 @@ namespace Obrefen.CalveLor.Installer
             // Reached only when the try block finished, including the early returns for a second
             // copy or a non-administrator user; every catch block returns before this line.
             LOG.WriteLine("Finish, Done, Exit Now, Bye Bye!");
-            // Keeps the mutex reachable until here, so the garbage collector cannot collect it
+            // Keeps the lock file reachable until here, so the garbage collector cannot close it
             // mid-run and let a second copy start.
             GC.KeepAlive(m);
 

@@ -56,7 +56,7 @@ namespace Obrefen.CalveLor.Tests
                 Assert.Equal(installDirectory, key.GetValue("A_XDODDIR"));
                 Assert.Equal("7.0 [7.0.0.0]", key.GetValue("Version"));
             }
-            Assert.True(Directory.Exists(Path.Combine(installDirectory, "rms/config")));
+            Assert.Contains("RMS_WebDav=TRUE", File.ReadAllText(Path.Combine(installDirectory, "rms/config/RMSServer.properties")));
             Assert.Equal(0, StatusCode.Instance.Code);
             // This run's log stays in the logs folder; the older one is archived under its prefix.
             string prefix = LOG.TimePrefix.ToString(LOG.PrefixFormat);
@@ -85,9 +85,11 @@ namespace Obrefen.CalveLor.Tests
             {
                 wizard.WaitFor("Welcome");
                 Assert.Equal("Remove CalveLor", wizard.Text("titleLabel"));
-                wizard.Click("nextButton");
+                wizard.Enter();
                 wizard.WaitFor("Finish");
                 Assert.Equal("CalveLor is removed", wizard.Text("Finish", 1));
+                wizard.Enter();
+                Assert.True(wizard.Closed(), "Enter did not end the wizard.");
             }
             Assert.False(Directory.Exists(installDirectory));
             using (RegistryKey key = Registry.LocalMachine.OpenSubKey(InstallationKey))
@@ -125,16 +127,35 @@ namespace Obrefen.CalveLor.Tests
         }
 
         [Fact]
-        public void IniKeysAreFoundInAnyCaseThroughWindowsPaths()
+        public void AnIniThatForbidsTheServicePackInstallBlocksTheInstall()
         {
-            string ini = Path.Combine(Root, "test.ini");
-            Directory.CreateDirectory(Root);
-            File.WriteAllText(ini, "[Other]\nAllowSpaceInPath=true\n[CONTROLLER]\n; AllowSpaceInPath=true\ninstallwindowsservicepack = TRUE\n");
-            InstallerUtils utils = new InstallerUtils(LOG);
-            string windowsPath = ini.Replace('/', '\\');
-            Assert.Equal("TRUE", utils.ReadPrivateProfileString("controller", "InstallWindowsServicePack", "false", windowsPath));
-            Assert.Equal("false", utils.ReadPrivateProfileString("controller", "AllowSpaceInPath", "false", windowsPath));
-            Assert.Equal("true", utils.ReadPrivateProfileString("controller", "InstallAcrobat", "true", ini + ".missing"));
+            string ini = Path.Combine(Path.GetDirectoryName(typeof(Program).Assembly.Location), "controller.ini");
+            string shipped = File.ReadAllText(ini);
+            Registry.LocalMachine.DeleteSubKeyTree(InstallationKey, false);
+            File.WriteAllText(ini, "[CONTROLLER]\ninstallwindowsservicepack = FALSE\n");
+            try
+            {
+                using (Wizard wizard = new Wizard(GlobalData.InstallMode.Install))
+                {
+                    wizard.WaitFor("Finish");
+                    Assert.Equal("Status code: 1640", wizard.Text("Finish", 2));
+                }
+            }
+            finally
+            {
+                File.WriteAllText(ini, shipped);
+            }
+        }
+
+        [Fact]
+        public void ClosingTheWindowDuringTheChecksDoesNothing()
+        {
+            using (Wizard wizard = new Wizard(GlobalData.InstallMode.Uninstall))
+            {
+                wizard.Close();
+                wizard.WaitFor("Welcome");
+                Assert.Equal(1, wizard.OpenForms());
+            }
         }
 
         private static void Record(string installDirectory, string version)
@@ -205,6 +226,33 @@ namespace Obrefen.CalveLor.Tests
             public string Text(string name, int child = -1)
             {
                 return On(() => child < 0 ? Find(name).Text : Find(name).Controls[child].Text);
+            }
+
+            /// <summary>
+            /// Enter, as the message loop hands a key to the control that has the focus.
+            /// </summary>
+            public void Enter()
+            {
+                Message key = Message.Create(IntPtr.Zero, 0x100, (IntPtr)Keys.Enter, IntPtr.Zero);
+                On(() => sheet.ActiveControl.PreProcessMessage(ref key));
+            }
+
+            /// <summary>
+            /// Closes the window as its close box does; it does not wait for a box it may open.
+            /// </summary>
+            public void Close()
+            {
+                sheet.BeginInvoke((Action)sheet.Close);
+            }
+
+            public int OpenForms()
+            {
+                return On(() => Application.OpenForms.Count);
+            }
+
+            public bool Closed()
+            {
+                return closed.WaitOne(5000);
             }
 
             public void Dispose()
