@@ -50,7 +50,7 @@ namespace Obrefen.CalveLor.AdminTool.Tests
         public void ASecondStartEndsWhileAnotherToolRuns()
         {
             // The install's registry, which the started tool inherits.
-            string install = TestInstall.Folder;
+            Assert.NotNull(TestInstall.Folder);
             using (Process other = Process.Start(new ProcessStartInfo("/bin/sh", "-c \"sleep 60\" FFAdminTool") { UseShellExecute = false }))
             {
                 File.WriteAllText(Path.Combine(Path.GetTempPath(), "FFAdminTool.pid"), other.Id.ToString());
