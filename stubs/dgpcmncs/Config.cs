@@ -9,6 +9,8 @@ namespace obrefen.dgpcmncs.core.tools
     {
         public const string InstallationKey = @"Software\Obrefen\Documents On Demand\CurrentVersion\Installation";
 
+        private static readonly object sync = new object();
+
         /// <summary>
         /// The install folder (registry value A_XDODDIR), without a trailing separator.
         /// </summary>
@@ -30,6 +32,10 @@ namespace obrefen.dgpcmncs.core.tools
 
         private static string GetInstallationValue(string name)
         {
+            // Mono's registry forgets an open key when another key object of the same name is
+            // closed, so threads that read this key at once (the service's start and its cleanup
+            // thread) take turns.
+            lock (sync)
             using (RegistryKey key = Registry.LocalMachine.OpenSubKey(InstallationKey))
             {
                 string value = key == null ? null : key.GetValue(name) as string;

@@ -3,7 +3,8 @@
 // GETPI), keeping collections, documents, their properties, renditions and print instructions in the data folder,
 // one folder per handle. Start: mono DocuShareStandIn.exe <port> <data folder>
 // Users: <data folder>/users.txt, one "name:password" a line, read at each login.
-// A fresh data folder gets one top-level collection, Collection-1 ("Root"), to create folders and documents in.
+// A fresh data folder gets one top-level collection, Collection-1 ("Root"), to create folders and documents in,
+// owned by the first user of users.txt.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -26,8 +27,8 @@ namespace Obrefen.CalveLor.Stubs.DocuShare
 		/// <summary>
 		/// Schema of each class: "name type [ro]".
 		/// </summary>
-		private static readonly string[] CollectionProps = { "title string", "description string", "keywords string", "summary string", "abstract string", "author string", "expiration_date date", "creationdate date ro", "getlastmodified date ro" };
-		private static readonly string[] FileProps = CollectionProps.Concat(new[] { "CatalogReady boolean", "Price float", "PublishedDate date", "Publisher string", "Subject string", "PageCount integer", "getcontenttype string ro", "getcontentlength integer ro", "document string ro", "entityowner string ro" }).ToArray();
+		private static readonly string[] CollectionProps = { "title string", "description string", "keywords string", "summary string", "abstract string", "author string", "expiration_date date", "creationdate date ro", "getlastmodified date ro", "entityowner string ro" };
+		private static readonly string[] FileProps = CollectionProps.Concat(new[] { "CatalogReady boolean", "Price float", "PublishedDate date", "Publisher string", "Subject string", "PageCount integer", "getcontenttype string ro", "getcontentlength integer ro", "document string ro" }).ToArray();
 
 		private static int Main(string[] args)
 		{
@@ -40,7 +41,8 @@ namespace Obrefen.CalveLor.Stubs.DocuShare
 			Directory.CreateDirectory(_data);
 			if (!All().Any())
 			{
-				Save(NewObject("Collection", "", "Root", ""));
+				string users = Path.Combine(_data, "users.txt");
+				Save(NewObject("Collection", "", "Root", File.Exists(users) ? File.ReadLines(users).First().Split(':')[0] : ""));
 			}
 			HttpListener listener = new HttpListener();
 			listener.Prefixes.Add("http://127.0.0.1:" + args[0] + "/");

@@ -139,6 +139,9 @@ namespace Obrefen.CalveLor.Tests
             wanted.Add(Attribute("Description", null));
             ListingObject doc = (ListingObject)_ds.ListObjects(top, ListingTypes.Documents, ListingLevel.First, wanted)[0];
             Assert.Equal("upper", doc.Attributes["Description"].Value);
+            wanted.Add(Attribute("Owner", null));
+            ListingObject root = (ListingObject)_ds.ListObjects("", ListingTypes.Containers, ListingLevel.First, wanted)[0];
+            Assert.Equal("alice", root.Attributes["Owner"].Value);
         }
 
         [Fact]
@@ -174,7 +177,8 @@ namespace Obrefen.CalveLor.Tests
             Assert.Equal(ErrorCode.InvalidAttributeValue, Assert.Throws<ConnectorException>(() => _ds.SetObjectAttributes(doc, unknown)).GetConnectorErrorCode());
 
             Assert.Equal(sub, _ds.RenameObject(sub, "New"));
-            Assert.Equal("New", _ds.GetObjectAttributes(sub, null)["Title"].Value);
+            AttributeCollection folder = _ds.GetObjectAttributes(sub, null);
+            Assert.Equal(new[] { "New", "alice" }, new[] { folder["Title"].Value, folder["Owner"].Value });
             Assert.Throws<NotSupportedException>(() => _ds.RenameObject(doc, "b.txt"));
 
             Assert.True(_ds.ObjectExists(doc));
