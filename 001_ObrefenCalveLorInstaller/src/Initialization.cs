@@ -922,7 +922,7 @@ namespace Obrefen.CalveLor.Installer
                 }
                 else if (GD.PreviousVersion.StartsWith("6.0", StringComparison.OrdinalIgnoreCase) ||
                          GD.PreviousVersion.StartsWith("6.1", StringComparison.OrdinalIgnoreCase) ||
-                         GD.PreviousVersion.StartsWith("7.0", StringComparison.OrdinalIgnoreCase))
+                         (GD.PreviousVersion.StartsWith("7.0", StringComparison.OrdinalIgnoreCase) && !IU.Oracle11gExists()))
                 {
                     LOG.WriteLine("Found compatible version: " + GD.PreviousVersion);
                     result = false;
@@ -1028,8 +1028,8 @@ namespace Obrefen.CalveLor.Installer
 
         /// <summary>
         /// Returns true only when the installed version is greater at the first of the four fields
-        /// that differ. Fields are compared as text with string.Compare, ignoring case, not as
-        /// numbers. If either string does not normalize, the result is false, so this check never
+        /// that differ. Fields are compared as numbers when both parse, else as text ignoring
+        /// case. If either string does not normalize, the result is false, so this check never
         /// refuses an unreadable installed version.
         /// </summary>
         private bool IsInstalledVersionNewer(string installedVersionString, string packageVersionString)
@@ -1054,42 +1054,42 @@ namespace Obrefen.CalveLor.Installer
             {
                 isInstalledVersionNewer = false;
             }
-            else if (string.Compare(_installed[0], _package[0], true, CultureInfo.InvariantCulture) > 0)
+            else if (CompareVersionField(_installed[0], _package[0]) > 0)
             {
                 LOG.WriteLine("Major value is higher.");
                 isInstalledVersionNewer = true;
             }
-            else if (string.Compare(_installed[0], _package[0], true, CultureInfo.InvariantCulture) < 0)
+            else if (CompareVersionField(_installed[0], _package[0]) < 0)
             {
                 LOG.WriteLine("Major value is lower.");
                 isInstalledVersionNewer = false;
             }
-            else if (string.Compare(_installed[1], _package[1], true, CultureInfo.InvariantCulture) > 0)
+            else if (CompareVersionField(_installed[1], _package[1]) > 0)
             {
                 LOG.WriteLine("Major value is equal, minor value is higher.");
                 isInstalledVersionNewer = true;
             }
-            else if (string.Compare(_installed[1], _package[1], true, CultureInfo.InvariantCulture) < 0)
+            else if (CompareVersionField(_installed[1], _package[1]) < 0)
             {
                 LOG.WriteLine("Major value is equal, minor value is lower.");
                 isInstalledVersionNewer = false;
             }
-            else if (string.Compare(_installed[2], _package[2], true, CultureInfo.InvariantCulture) > 0)
+            else if (CompareVersionField(_installed[2], _package[2]) > 0)
             {
                 LOG.WriteLine("Major and minor are equal, service pack is higher.");
                 isInstalledVersionNewer = true;
             }
-            else if (string.Compare(_installed[2], _package[2], true, CultureInfo.InvariantCulture) < 0)
+            else if (CompareVersionField(_installed[2], _package[2]) < 0)
             {
                 LOG.WriteLine("Major and minor are equal, service pack is lower.");
                 isInstalledVersionNewer = false;
             }
-            else if (string.Compare(_installed[3], _package[3], true, CultureInfo.InvariantCulture) > 0)
+            else if (CompareVersionField(_installed[3], _package[3]) > 0)
             {
                 LOG.WriteLine("Major, minor and service pack are equal, patch is higher.");
                 isInstalledVersionNewer = true;
             }
-            else if (string.Compare(_installed[3], _package[3], true, CultureInfo.InvariantCulture) < 0)
+            else if (CompareVersionField(_installed[3], _package[3]) < 0)
             {
                 LOG.WriteLine("Major, minor and service pack are equal, patch is lower.");
                 isInstalledVersionNewer = false;
@@ -1102,6 +1102,17 @@ namespace Obrefen.CalveLor.Installer
 
             LOG.TraceExit(MethodInfo.GetCurrentMethod());
             return isInstalledVersionNewer;
+        }
+
+        private static int CompareVersionField(string a, string b)
+        {
+            long x, y;
+            if (long.TryParse(a, NumberStyles.None, CultureInfo.InvariantCulture, out x) &&
+                long.TryParse(b, NumberStyles.None, CultureInfo.InvariantCulture, out y))
+            {
+                return x.CompareTo(y);
+            }
+            return string.Compare(a, b, true, CultureInfo.InvariantCulture);
         }
 
         /// <summary>

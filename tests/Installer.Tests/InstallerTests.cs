@@ -127,6 +127,17 @@ namespace Obrefen.CalveLor.Tests
         }
 
         [Fact]
+        public void AnInstalledVersionWithATwoDigitMajorIsNewer()
+        {
+            Record(Path.Combine(Root, "newer"), "10.0 [10.0.0.0]");
+            using (Wizard wizard = new Wizard(GlobalData.InstallMode.Install))
+            {
+                wizard.WaitFor("Finish");
+            }
+            Assert.Contains(StatusCode.Instance.StatusRecords, r => r.Blocking && r.Message.StartsWith("A newer version of CalveLor is installed"));
+        }
+
+        [Fact]
         public void AnIniThatForbidsTheServicePackInstallBlocksTheInstall()
         {
             string ini = Path.Combine(Path.GetDirectoryName(typeof(Program).Assembly.Location), "controller.ini");
