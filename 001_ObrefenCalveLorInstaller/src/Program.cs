@@ -49,9 +49,8 @@ namespace Obrefen.CalveLor.Installer
                 }
                 //create logger and related components
                 GlobalData.InstallMode mode;
-                // Greater than zero rather than not -1: position 0 is the executable path, so only
-                // a later occurrence of "uninstall" on the command line selects removal.
-                if (Environment.CommandLine.IndexOf("uninstall", StringComparison.OrdinalIgnoreCase) > 0) {
+                // Only the arguments are searched, so the executable path cannot select removal.
+                if (String.Join(" ", args).IndexOf("uninstall", StringComparison.OrdinalIgnoreCase) >= 0) {
                     _instLog = new InstallerLog("Remove");
                     mode =
                         GlobalData.InstallMode.ApplicationInstall |
@@ -156,7 +155,14 @@ namespace Obrefen.CalveLor.Installer
                 if (isNew)
                 {
                     //re-enable zone check dialogs
-                    Environment.SetEnvironmentVariable("SEE_MASK_NOZONECHECKS", "", EnvironmentVariableTarget.Machine);
+                    try
+                    {
+                        Environment.SetEnvironmentVariable("SEE_MASK_NOZONECHECKS", "", EnvironmentVariableTarget.Machine);
+                    }
+                    catch (Exception ex)
+                    {
+                        LOG.WriteLine(ex.Message);
+                    }
                     Environment.SetEnvironmentVariable("SEE_MASK_NOZONECHECKS", "", EnvironmentVariableTarget.User);
                     Environment.SetEnvironmentVariable("SEE_MASK_NOZONECHECKS", "", EnvironmentVariableTarget.Process);
 
