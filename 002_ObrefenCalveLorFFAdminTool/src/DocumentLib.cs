@@ -330,7 +330,7 @@ namespace Obrefen.CalveLor.FFAdminTool
 			this.OKDLButton.AccessibleName = resources.GetString("OKDLButton.AccessibleName");
 			this.OKDLButton.Anchor = ((System.Windows.Forms.AnchorStyles)(resources.GetObject("OKDLButton.Anchor")));
 			this.OKDLButton.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("OKDLButton.BackgroundImage")));
-			this.OKDLButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+			this.OKDLButton.DialogResult = System.Windows.Forms.DialogResult.None;
 			this.OKDLButton.Dock = ((System.Windows.Forms.DockStyle)(resources.GetObject("OKDLButton.Dock")));
 			this.OKDLButton.Enabled = ((bool)(resources.GetObject("OKDLButton.Enabled")));
 			this.OKDLButton.FlatStyle = ((System.Windows.Forms.FlatStyle)(resources.GetObject("OKDLButton.FlatStyle")));
