@@ -416,9 +416,13 @@ namespace Obrefen.CalveLor.FFAdminTool
             computerNameLabel.Text = Constants.connectionStringUri;
             computerNameTextBox.Text = "";
             computerNameTextBox.Enabled = true;
+            defaultDocBaseLabel.Text = Constants.docBaseName;
+            defaultDocBase.Text = "";
+            defaultDocBase.Enabled = true;
+
             locationGroupBox.Text = Constants.documentumLocation;
             exampleUriLabel.Text = Constants.sharePointExampleUri;
-            locationGroupBox.Height = 104;
+            locationGroupBox.Height = 176;
             exampleUriLabel.Show();
         }
 
