@@ -260,8 +260,8 @@ namespace Obrefen.CalveLor.FFAdminTool
 
         public void DisableCancelButton()
         {
-            // Reading Handle creates the window handle, which BeginInvoke needs.
-            this.Handle.ToInt32();
+            // Waits until the dialog has loaded, so BeginInvoke has a handle on the UI thread.
+            this.initEvent.WaitOne();
             base.BeginInvoke(new DisableCancelButtonInvoker(this.DoDisableCancelButton));
         }
 
