@@ -102,7 +102,7 @@ namespace Obrefen.CalveLor.SharedClientAPI
                     props["port"] = sPorttouse;
                     BinaryServerFormatterSinkProvider binaryProvider = new BinaryServerFormatterSinkProvider();
 
-                    binaryProvider.TypeFilterLevel = TypeFilterLevel.Full;
+                    binaryProvider.TypeFilterLevel = TypeFilterLevel.Low;
                     if(ChanType == ChannelTypes.TCP)
                     {
                         NewChannel =new TcpChannel(props, null, binaryProvider);
