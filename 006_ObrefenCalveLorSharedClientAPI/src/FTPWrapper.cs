@@ -57,7 +57,7 @@ namespace Obrefen.CalveLor.SharedClientAPI
         /// </summary>
         /// <param name="uiErrorCode"></param>
         /// <returns></returns>
-        [System.Runtime.InteropServices.DllImport("kernel32.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
+        [System.Runtime.InteropServices.DllImport("kernel32.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto, SetLastError = true)]
         public static extern uint SetLastError([System.Runtime.InteropServices.InAttribute()] uint uiErrorCode);
 
         [System.Runtime.InteropServices.DllImport("kernel32.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
@@ -66,34 +66,34 @@ namespace Obrefen.CalveLor.SharedClientAPI
         [System.Runtime.InteropServices.DllImport("wininet.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
         public static extern bool InternetGetLastResponseInfo(ref uint ulError, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.LPTStr)] string strBuffer, ref uint ulBufferLength);
 
-        [System.Runtime.InteropServices.DllImport("wininet.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
-        public static extern IntPtr InternetOpen(string strAppName, ulong ulAccessType, string strProxy, string strProxyBypass, ulong ulFlags);
+        [System.Runtime.InteropServices.DllImport("wininet.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto, SetLastError = true)]
+        public static extern IntPtr InternetOpen(string strAppName, uint ulAccessType, string strProxy, string strProxyBypass, uint ulFlags);
 
-        [System.Runtime.InteropServices.DllImport("wininet.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
+        [System.Runtime.InteropServices.DllImport("wininet.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto, SetLastError = true)]
         public static extern IntPtr InternetConnect(IntPtr ulSession, string strServer, uint ulPort, string strUser, string strPassword, uint ulService, uint ulFlags, uint ulContext);
 
-        [System.Runtime.InteropServices.DllImport("wininet.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
+        [System.Runtime.InteropServices.DllImport("wininet.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto, SetLastError = true)]
         public static extern bool InternetGetConnectedState(ref uint ulFlags, uint ulReserved);
 
-        [System.Runtime.InteropServices.DllImport("wininet.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
+        [System.Runtime.InteropServices.DllImport("wininet.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto, SetLastError = true)]
         public static extern bool FtpSetCurrentDirectory(IntPtr ulSession, string strPath);
 
-        [System.Runtime.InteropServices.DllImport("wininet.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
+        [System.Runtime.InteropServices.DllImport("wininet.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto, SetLastError = true)]
         public static extern bool FtpCreateDirectory(System.IntPtr ulSession, string strPath);
 
-        [System.Runtime.InteropServices.DllImport("wininet.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
-        public static extern System.IntPtr FtpFindFirstFile(System.IntPtr ulSession, string strPath, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.OutAttribute()] FileData dirData, ulong ulFlags, ulong ulContext);
+        [System.Runtime.InteropServices.DllImport("wininet.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto, SetLastError = true)]
+        public static extern System.IntPtr FtpFindFirstFile(System.IntPtr ulSession, string strPath, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.OutAttribute()] FileData dirData, uint ulFlags, uint ulContext);
 
-        [System.Runtime.InteropServices.DllImport("wininet.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
-        public static extern bool FtpGetFile(System.IntPtr ulSession, string strRemoteFile, string strLocalFile, bool bolFailIfExist, ulong ulFlags, ulong ulInetFals, ulong ulContext);
+        [System.Runtime.InteropServices.DllImport("wininet.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto, SetLastError = true)]
+        public static extern bool FtpGetFile(System.IntPtr ulSession, string strRemoteFile, string strLocalFile, bool bolFailIfExist, uint ulFlags, uint ulInetFals, uint ulContext);
 
-        [System.Runtime.InteropServices.DllImport("wininet.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
-        public static extern bool FtpPutFile(System.IntPtr ulSession, string strLocalFile, string strRemoteFile, ulong ulFlags, ulong ulContext);
+        [System.Runtime.InteropServices.DllImport("wininet.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto, SetLastError = true)]
+        public static extern bool FtpPutFile(System.IntPtr ulSession, string strLocalFile, string strRemoteFile, uint ulFlags, uint ulContext);
 
-        [System.Runtime.InteropServices.DllImport("wininet.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
+        [System.Runtime.InteropServices.DllImport("wininet.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto, SetLastError = true)]
         public static extern bool FtpDeleteFile(System.IntPtr ulSession, string strFileName);
 
-        [System.Runtime.InteropServices.DllImport("wininet.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
+        [System.Runtime.InteropServices.DllImport("wininet.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto, SetLastError = true)]
         public static extern bool InternetCloseHandle(IntPtr ulSession);
 
 
@@ -353,6 +353,8 @@ namespace Obrefen.CalveLor.SharedClientAPI
                     throw new Exception("ftpFirstFile failed, error value: " + intErrorValue + " - " + strErrorText);
                 }
                 string strTemp = myFileData.fileName;
+                if (rtData != IntPtr.Zero)
+                    InternetCloseHandle(rtData);
             }
             catch (Exception Ex)
             {
@@ -393,6 +395,8 @@ namespace Obrefen.CalveLor.SharedClientAPI
                 // exception is raised first, the method never reaches its return, so the initial
                 // empty string is never returned.
                 strRet = myFileData.fileName;
+                if (rtData != IntPtr.Zero)
+                    InternetCloseHandle(rtData);
             }
             catch (Exception Ex)
             {
@@ -572,7 +576,7 @@ namespace Obrefen.CalveLor.SharedClientAPI
         {
             // This must run directly after the native call it checks. Any other native call in
             // between can replace the value.
-            intErrorValue = GetLastError();
+            intErrorValue = (uint)System.Runtime.InteropServices.Marshal.GetLastWin32Error();
 
             switch (intErrorValue)
             {

@@ -2,6 +2,7 @@
    FTPWrapper makes by P/Invoke: real FTP over sockets (passive mode, binary), with WinINet's error
    numbers kept in a per-thread last error. Strings arrive as UTF-8; local paths may use '\'.
    Built by 006's project into libwininet.so and mapped by the dllmap in its .dll.config. */
+#include <errno.h>
 #include <fnmatch.h>
 #include <netdb.h>
 #include <stdint.h>
@@ -19,7 +20,12 @@ static __thread uint32_t last_error;
 static __thread int resp_code;
 static __thread char resp_text[1024];
 
-uint32_t SetLastError(uint32_t code) { last_error = code; return 0; }
+/* Mono takes a call's last error (SetLastError = true) from errno as the call returns, so each
+   exported function hands the thread's last error on through errno when it leaves. */
+static void hand_on_last_error(int *unused) { errno = (int)last_error; }
+#define LAST_ERROR_ON_RETURN int last_error_on_return __attribute__((cleanup(hand_on_last_error)))
+
+uint32_t SetLastError(uint32_t code) { LAST_ERROR_ON_RETURN; last_error = code; return 0; }
 uint32_t GetLastError(void) { return last_error; }
 
 static int fail(uint32_t code) { last_error = code; return 0; }
@@ -126,8 +132,9 @@ static int transfer(handle *c, int fd, FILE *file, int upload)
 	return ok(reply(c), 2) && (good || fail(12030));
 }
 
-void *InternetOpen(const char *agent, uint64_t access, const char *proxy, const char *bypass, uint64_t flags)
+void *InternetOpen(const char *agent, uint32_t access, const char *proxy, const char *bypass, uint32_t flags)
 {
+	LAST_ERROR_ON_RETURN;
 	handle *h = calloc(1, sizeof *h);
 	h->kind = SESSION;
 	return h;
@@ -135,6 +142,7 @@ void *InternetOpen(const char *agent, uint64_t access, const char *proxy, const 
 
 int32_t InternetGetConnectedState(uint32_t *flags, uint32_t reserved)
 {
+	LAST_ERROR_ON_RETURN;
 	*flags = 2;
 	return 1;
 }
@@ -142,6 +150,7 @@ int32_t InternetGetConnectedState(uint32_t *flags, uint32_t reserved)
 void *InternetConnect(void *session, const char *server, uint32_t port, const char *user, const char *password,
 	uint32_t service, uint32_t flags, uint32_t context)
 {
+	LAST_ERROR_ON_RETURN;
 	char host[256], portText[8], *colon;
 	handle *c;
 	int fd, code;
@@ -176,6 +185,7 @@ void *InternetConnect(void *session, const char *server, uint32_t port, const ch
 
 int32_t InternetGetLastResponseInfo(uint32_t *code, char *buffer, uint32_t *length)
 {
+	LAST_ERROR_ON_RETURN;
 	uint32_t needed = strlen(resp_text) + 1;
 	*code = resp_code;
 	if (buffer == NULL || *length < needed) {
@@ -189,6 +199,7 @@ int32_t InternetGetLastResponseInfo(uint32_t *code, char *buffer, uint32_t *leng
 
 int32_t InternetCloseHandle(void *h)
 {
+	LAST_ERROR_ON_RETURN;
 	handle *c = h;
 	if (h == NULL)
 		return fail(6);
@@ -204,21 +215,25 @@ int32_t InternetCloseHandle(void *h)
 
 int32_t FtpSetCurrentDirectory(void *h, const char *path)
 {
+	LAST_ERROR_ON_RETURN;
 	return is(h, CONNECTION) ? ok(command(h, "CWD", path), 2) : fail(6);
 }
 
 int32_t FtpCreateDirectory(void *h, const char *path)
 {
+	LAST_ERROR_ON_RETURN;
 	return is(h, CONNECTION) ? ok(command(h, "MKD", path), 2) : fail(6);
 }
 
 int32_t FtpDeleteFile(void *h, const char *path)
 {
+	LAST_ERROR_ON_RETURN;
 	return is(h, CONNECTION) ? ok(command(h, "DELE", path), 2) : fail(6);
 }
 
-int32_t FtpPutFile(void *h, const char *localFile, const char *remoteFile, uint64_t flags, uint64_t context)
+int32_t FtpPutFile(void *h, const char *localFile, const char *remoteFile, uint32_t flags, uint32_t context)
 {
+	LAST_ERROR_ON_RETURN;
 	char path[1024];
 	FILE *file;
 	int fd;
@@ -235,8 +250,9 @@ int32_t FtpPutFile(void *h, const char *localFile, const char *remoteFile, uint6
 }
 
 int32_t FtpGetFile(void *h, const char *remoteFile, const char *localFile, int32_t failIfExists,
-	uint64_t flags, uint64_t attributes, uint64_t context)
+	uint32_t flags, uint32_t attributes, uint32_t context)
 {
+	LAST_ERROR_ON_RETURN;
 	char path[1024];
 	FILE *file;
 	int fd;
@@ -264,8 +280,9 @@ typedef struct {
 /* NLST of the path (a folder or a file), or of its folder when the last part is a * or ? pattern;
    the first name that matches goes into data, with its size when the server tells it. No match:
    NULL and error 18. */
-void *FtpFindFirstFile(void *h, const char *path, find_data *data, uint64_t flags, uint64_t context)
+void *FtpFindFirstFile(void *h, const char *path, find_data *data, uint32_t flags, uint32_t context)
 {
+	LAST_ERROR_ON_RETURN;
 	char folder[1024], listing[65536], target[1300], pattern[260] = "*", *line, *name = NULL, *save;
 	const char *base;
 	size_t used = 0;
