@@ -196,10 +196,14 @@ namespace Obrefen.CalveLor.SharedClientAPI.Utils
 
                         byte[] buffer = new byte[bufferSize];
 
-                        sourceStream.Read(buffer, 0, bufferSize);
-                        destinationStream.Write(buffer, 0, buffer.Length);
+                        int bytesRead = sourceStream.Read(buffer, 0, bufferSize);
+                        if (bytesRead == 0)
+                        {
+                            break;
+                        }
+                        destinationStream.Write(buffer, 0, bytesRead);
                         destinationStream.Flush();
-                        size = size + buffer.Length;
+                        size = size + bytesRead;
                     }
 
                     destinationStream.Close();
