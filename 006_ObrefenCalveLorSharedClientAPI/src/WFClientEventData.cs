@@ -40,6 +40,7 @@ namespace Obrefen.CalveLor.SharedClientAPI
 		private static bool s_bInternalRegisterOnce = false;
 
 		protected static bool s_bSubJob = false;
+		private static bool s_bSubDeleteJob = false;
 		protected static bool s_bSubWorkflow = false;
 		protected static bool s_bSubExternalProcess = false;
 		protected static bool s_bSubServer = false;
@@ -106,8 +107,11 @@ namespace Obrefen.CalveLor.SharedClientAPI
 					s_Instance = this;
 					s_sHost = sHostName;
 
-					ChanOps = WFFactory.ObtainChannelOperations();
-					ChanOps.ConfigureClientChannel(ChannelTypes.wftRemoting);
+					if (ChanOps == null)
+					{
+						ChanOps = WFFactory.ObtainChannelOperations();
+						ChanOps.ConfigureClientChannel(ChannelTypes.wftRemoting);
+					}
 				}
 				else
 				{
@@ -410,10 +414,14 @@ namespace Obrefen.CalveLor.SharedClientAPI
 						InternalRegister();
 						WFFactory.RegisterEventSubscription(WFEventType.wfNewJobEvent, s_sHost, ChanOps);
 						WFFactory.RegisterEventSubscription(WFEventType.wfUpdateJobEvent, s_sHost, ChanOps);
-						WFFactory.RegisterEventSubscription(WFEventType.wfDeleteJobRequest, s_sHost, ChanOps);
 						WFFactory.RegisterEventSubscription(WFEventType.wfAdvanceToNextTaskEvent, s_sHost, ChanOps);
 						WFFactory.RegisterEventSubscription(WFEventType.wfUpdateJobDataEvent, s_sHost, ChanOps);
 						s_bSubJob = true;
+					}
+					if (s_bSubDeleteJob == false)
+					{
+						WFFactory.RegisterEventSubscription(WFEventType.wfDeleteJobRequest, s_sHost, ChanOps);
+						s_bSubDeleteJob = true;
 					}
 					// send initial new job events
 					Thread newJobEventSender = new Thread(new ThreadStart(SendNewJobEvents));
@@ -717,11 +725,11 @@ namespace Obrefen.CalveLor.SharedClientAPI
 
 		public virtual void ProcessEvents()
 		{
-			try
+			// GetEvent may return null when the mailbox is woken without an event, for example
+			// on shutdown, so the loop checks the flag again instead of dispatching.
+			while (!shutdown)
 			{
-				// GetEvent may return null when the mailbox is woken without an event, for example
-				// on shutdown, so the loop checks the flag again instead of dispatching.
-				while (!shutdown)
+				try
 				{
 					IWFEvent wfEvent = eventMailbox.GetEvent();
 					if (wfEvent != null)
@@ -729,10 +737,10 @@ namespace Obrefen.CalveLor.SharedClientAPI
 						ProcessSingleEvent(wfEvent);
 					}
 				}
-			}
-			catch (Exception ex)
-			{
-				Logger.LogException(ex);
+				catch (Exception ex)
+				{
+					Logger.LogException(ex);
+				}
 			}
 		}
 
@@ -1134,6 +1142,8 @@ namespace Obrefen.CalveLor.SharedClientAPI
 		protected virtual void SendNewJobEvents()
 		{
 			Tracer.TraceMethodEntry(Logger.wfSharedClientSwitch, Logger.sharedClientLogFile);
+			try
+			{
 			if (jobCollection == null)
 			{
 				Logger.TraceInformation("SendNewJobEvents Exit null jobCollection");
@@ -1173,6 +1183,11 @@ namespace Obrefen.CalveLor.SharedClientAPI
 					OnEventNewJobInitRange(jobs, 0, length);
 					Logger.TraceInformation("OnEventNewJobInitRange range=" + index.ToString() + " length=" + length.ToString());
 				}
+			}
+			}
+			catch (Exception ex)
+			{
+				Logger.LogException(ex);
 			}
 			Tracer.TraceMethodExit(Logger.wfSharedClientSwitch, Logger.sharedClientLogFile);
 		}
@@ -1214,11 +1229,11 @@ namespace Obrefen.CalveLor.SharedClientAPI
 
 		protected void SendNewHotFolderEvents()
 		{
-			if (hotFolderCollection == null)
-				return;
-
 			try
 			{
+				if (hotFolderCollection == null)
+					return;
+
 				IWFHotFolder[] folders = hotFolderCollection.EnumerateHotFolders();
 				if (folders != null)
 				{
@@ -1236,31 +1251,45 @@ namespace Obrefen.CalveLor.SharedClientAPI
 
 		protected void SendNewServerEvents()
 		{
-			if (serverCollection == null)
-				return;
-
-			IWFServer[] servers = serverCollection.EnumerateServers();
-			if (servers != null)
+			try
 			{
-				foreach (IWFServer server in servers)
+				if (serverCollection == null)
+					return;
+
+				IWFServer[] servers = serverCollection.EnumerateServers();
+				if (servers != null)
 				{
-					OnEventNewServerAvailable(server.GetProperties());
+					foreach (IWFServer server in servers)
+					{
+						OnEventNewServerAvailable(server.GetProperties());
+					}
 				}
+			}
+			catch (Exception ex)
+			{
+				Logger.LogException(ex);
 			}
 		}
 
 		protected void SendNewPrinterEvents()
 		{
-			if (printerCollection == null)
-				return;
-
-			IPrinter[] printers = printerCollection.EnumeratePrinters();
-			if (printers != null)
+			try
 			{
-				foreach (IPrinter printer in printers)
+				if (printerCollection == null)
+					return;
+
+				IPrinter[] printers = printerCollection.EnumeratePrinters();
+				if (printers != null)
 				{
-					OnEventNewPrinterAvailable(printer.GetProperties());
+					foreach (IPrinter printer in printers)
+					{
+						OnEventNewPrinterAvailable(printer.GetProperties());
+					}
 				}
+			}
+			catch (Exception ex)
+			{
+				Logger.LogException(ex);
 			}
 		}
 
@@ -1429,7 +1458,7 @@ namespace Obrefen.CalveLor.SharedClientAPI
             }
 
 			// The flags are static, so each group of subscriptions is removed once for the whole
-			// chain. The flags themselves are not reset here.
+			// chain. The flags are reset once all groups have been removed.
 			if (s_bSubWorkflow == true)
 			{
 				WFFactory.UnregisterEventSubscription(WFEventType.wfNewWorkflowEvent, sHostName, ChanOps);
@@ -1478,6 +1507,17 @@ namespace Obrefen.CalveLor.SharedClientAPI
 			
 			// This is the same head instance that InternalRegister registered as the listener.
 			WFFactory.UnregisterServerListener(s_Instance);
+
+			s_bSubWorkflow = false;
+			s_bSubExternalProcess = false;
+			s_bSubJob = false;
+			s_bSubDeleteJob = false;
+			s_bSubServer = false;
+			s_bSubHotFolder = false;
+			s_bSubPrinter = false;
+			s_bSubDeviceJobUpdate = false;
+			s_bInternalRegisterOnce = false;
+			s_Instance = null;
 		}
 	}
 }
