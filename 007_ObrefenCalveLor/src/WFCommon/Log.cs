@@ -156,7 +156,7 @@ namespace Obrefen.CalveLor.WFCommon
             {
                 test.Append(Path.DirectorySeparatorChar);
             }
-            test.Append(DEFAULT_LOG_DIRECTORY);
+            test = new StringBuilder(Path.Combine(test.ToString(), DEFAULT_LOG_DIRECTORY));
             String result_directory = test.ToString();
 
             // The folder is created here so CreateLogFile can open a file inside it.
@@ -307,7 +307,7 @@ namespace Obrefen.CalveLor.WFCommon
                 }
                 if (logToEventLog)
                 {
-                    WriteLineToEventLog(message.ToString());
+                    WriteLineToEventLog("{0}", message.ToString());
                 }
             }
         }
@@ -329,7 +329,7 @@ namespace Obrefen.CalveLor.WFCommon
                 }
                 if (logToEventLog)
                 {
-                    WriteLineToEventLog(message);
+                    WriteLineToEventLog("{0}", message);
                 }
             }
         }
@@ -338,11 +338,11 @@ namespace Obrefen.CalveLor.WFCommon
             string message = BuildLogMessage(format, args);
             lock (writeLock)
             {
-                WriteLineToConsole(message);
-                WriteLineToDebugLog(message);
+                WriteLineToConsole("{0}", message);
+                WriteLineToDebugLog("{0}", message);
                 if (logToEventLog)
                 {
-                    WriteLineToEventLog(message);
+                    WriteLineToEventLog("{0}", message);
                 }
             }
         }
@@ -402,11 +402,14 @@ namespace Obrefen.CalveLor.WFCommon
 						debugSW = null;
 					}
 				}
-				debugSW.WriteLine(message);
-				debugSW.Flush();
+				if (debugSW != null)
+				{
+					debugSW.WriteLine(message);
+					debugSW.Flush();
+				}
 				if (logErrorsToEventLog)
 				{
-					WriteLineToEventLog(EventLogEntryType.Error, message);
+					WriteLineToEventLog(EventLogEntryType.Error, "{0}", message);
 				}
 			} 
         }
