@@ -148,8 +148,10 @@ namespace Obrefen.CalveLor.Rms.CsClient
 
             // Stores the value as text, so the getter must parse it back with the matching type.
             // DateTime and Double go through ToString and Parse with the current culture, so
-            // reading on a machine with another culture can fail or give a different value.
-            attribute.Value = value.ToString();
+            // reading on a machine with another culture can fail or give a different value. A
+            // Double is written in round-trip form, so no digits are lost.
+            if (value is Double) { attribute.Value = ((Double)value).ToString("R"); }
+            else { attribute.Value = value.ToString(); }
          }
       }
 

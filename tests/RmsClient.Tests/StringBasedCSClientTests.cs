@@ -150,5 +150,11 @@ namespace Obrefen.CalveLor.Tests
                 Assert.Contains("<AttributesToReturn><ActualName>Pages</ActualName><DisplayName>Pages</DisplayName><Type>Uint32</Type><Value>12</Value><Editable>true</Editable>", server.Requests[1]);
             }
         }
+
+        [Fact]
+        public void DoubleAttributeKeepsEveryDigit()
+        {
+            Assert.Equal(0.1 + 0.2, new ObjectAttribute("Price", "Price", 0.1 + 0.2, false).Value);
+        }
     }
 }
