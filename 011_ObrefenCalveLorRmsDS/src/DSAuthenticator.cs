@@ -4,6 +4,7 @@ using System;
 using System.Net;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using Obrefen.CalveLor.Rms;
 using obrefen.dgpcmncs.core.diagnostics;
 
@@ -20,14 +21,14 @@ namespace Obrefen.CalveLor.Rms.DS
             CommonLogger.TraceEntry("Obrefen.CalveLor.Rms.DS.DSAuthenticator", "ParseCookie");
             try
             {
-                // Expects "name=value; Path=path[; ...]"; attributes after the second one are
-                // ignored.
+                // Expects "name=value; attribute[; ...]"; only the Path attribute is read, in
+                // any position.
                 string[] values = data.Split(';');
                 if (values == null)
                 {
                     throw ExceptionFactory.Instance.CreateDSException(ErrorCode.NoCookieValuesInResponse);
                 }
-                // A cookie with no Path part is rejected.
+                // A cookie with no attribute part is rejected.
                 if (values.Length < 2)
                 {
                     throw ExceptionFactory.Instance.CreateDSException(ErrorCode.InvalidCookieInResponse);
@@ -44,21 +45,24 @@ namespace Obrefen.CalveLor.Rms.DS
                 string name = value1.Substring(0, index);
                 string syntheticValue1 = value1.Substring(index + 1);
 
-                value1 = values[1];
-                index = value1.IndexOf('=');
-                if (index < 0)
+                string syntheticValue2 = string.Empty;
+                for (int i = 1; i < values.Length; i++)
                 {
-                    throw ExceptionFactory.Instance.CreateDSException(ErrorCode.InvalidFormatCookieValue);
+                    value1 = values[i];
+                    index = value1.IndexOf('=');
+                    if (index < 0)
+                    {
+                        continue;
+                    }
+                    // Get the path
+                    string key2 = value1.Substring(0, index).Trim();
+                    // The comparison is case-sensitive, and only leading and trailing spaces are
+                    // trimmed from the key.
+                    if (key2 == "Path")
+                    {
+                        syntheticValue2 = value1.Substring(index + 1);
+                    }
                 }
-                // Get the path
-                string key2 = value1.Substring(0, index).Trim();
-                // The comparison is case-sensitive, and only leading and trailing spaces are
-                // trimmed from the key.
-                if (key2 != "Path")
-                {
-                    throw ExceptionFactory.Instance.CreateDSException(ErrorCode.InvalidCookie, key2);
-                }
-                string syntheticValue2 = value1.Substring(index + 1);
 
                 CommonLogger.TraceExit("Obrefen.CalveLor.Rms.DS.DSAuthenticator", "ParseCookie");
                 // The cookie domain is set to the host of the response URI, which may differ from
@@ -142,10 +146,10 @@ namespace Obrefen.CalveLor.Rms.DS
                 loginResponse = (HttpWebResponse)loginRequest.GetResponse();
                 // Now parse the Response
                 cookieData = loginResponse.Headers["Set-Cookie"];
-                // Several Set-Cookie headers are joined by commas; an Expires date that contains a
-                // comma would split one cookie into two. A missing header gives null here, and the
+                // Several Set-Cookie headers are joined by commas; only a comma followed by a
+                // "name=" part starts a new cookie. A missing header gives null here, and the
                 // resulting exception is wrapped as a DSException.
-                cookieCandidates = cookieData.Split(',');
+                cookieCandidates = Regex.Split(cookieData, @"\s*,\s*(?=[^;,]*=)");
                 CommonLogger.TraceExit("Obrefen.CalveLor.Rms.DS.DSAuthenticator", "AuthenticateUser");
                 if ((cookieCandidates != null) && (cookieCandidates.Length > 0))
                 {

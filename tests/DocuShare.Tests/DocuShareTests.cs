@@ -121,6 +121,34 @@ namespace Obrefen.CalveLor.Tests
         }
 
         [Fact]
+        public void LogInFindsTheSessionCookieAmongCookiesWithExpiryDatesAndOtherAttributes()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            using (HttpListener server = new HttpListener())
+            {
+                server.Prefixes.Add(url + "/");
+                server.Start();
+                server.BeginGetContext(result =>
+                {
+                    HttpListenerResponse response = server.EndGetContext(result).Response;
+                    response.AppendHeader("Set-Cookie", "lang=en; Expires=Wed, 09 Jun 2027 10:18:14 GMT; Path=/");
+                    response.AppendHeader("Set-Cookie", "AmberUser=token7; HttpOnly; Path=/");
+                    response.Close();
+                }, null);
+                Connector connector = ConnectorFactory.Instance.CreateConnector(DmsType.DocuShare, "ds");
+                ICredentials credentials = connector.CreateCredentialsInstance();
+                credentials.UserName = "alice";
+                credentials.Password = "secret";
+                credentials.Server = url;
+                connector.AuthenticateUser(credentials, new NetworkSettings());
+                Assert.True(connector.IsAuthenticated);
+            }
+        }
+
+        [Fact]
         public void FoldersAreCreatedAndListedAtOneAndTwoLevels()
         {
             string top = _ds.CreateContainer("Collection-1", "Listing");
