@@ -205,7 +205,7 @@ namespace Obrefen.CalveLor.Rms.DS
             // rather than throwing.
             value.Append(string.Format("Server:      {0}\n", _server));
             value.Append(string.Format("User Name:   {0}\n", _userName));
-            value.Append(string.Format("Password:    {0}\n", _password));
+            value.Append(string.Format("Password:    {0}\n", string.IsNullOrEmpty(_password) ? string.Empty : "********"));
             value.Append(string.Format("Domain:      {0}\n", _domain));
             value.Append(string.Format("Server Port: {0}\n", _serverPort));
             value.Append(@"---------------------");
