@@ -129,7 +129,7 @@ namespace Obrefen.CalveLor.Rms.DS
 					XmlDocument xmlDoc = null;
 					try
 					{
-						// The cookie is obtained once and then reused on every later refresh. This
+						// The cookie is obtained when missing and reused until a refresh fails. This
 						// cast throws if the credentials are not DSCredentials.
 						if (AuthenticationCookie == null)
 						{
@@ -336,12 +336,14 @@ namespace Obrefen.CalveLor.Rms.DS
 					catch (DSException dse) 
 					{
 						CommonLogger.TraceExit(dse.Message);
+						AuthenticationCookie = null;
 						throw;
 					}
 					catch (Exception e) 
 					{						
 						// Other errors are wrapped so that callers only see DSException, and the
 						// wrapper logs the whole inner chain.
+						AuthenticationCookie = null;
 						throw new DSException (e);
 					}
 					finally 
