@@ -635,7 +635,8 @@ namespace Obrefen.CalveLor.Rms.DS
 
 				string	displayNameAttrName	=	SupportedAttributeExtractor.ExtractActualNameFrom(DefaultAttribute.Title, typeof(RmsSupportedAttribute));
 
-				_pathStack.Push(catalogReadyDocument.Attributes[displayNameAttrName].Value);
+				if (catalogReadyDocument.Attributes.Contains(displayNameAttrName))
+					_pathStack.Push(catalogReadyDocument.Attributes[displayNameAttrName].Value);
 
 				DSCollection	repObject	=	new DSCollection();
 				repObject.Schema			=	catalogReadyDocument.Schema;
