@@ -98,9 +98,9 @@ namespace Obrefen.CalveLor.Rms.RepositoryService
                 throw new RepositoryServiceException(RepositoryServiceErrorCode.RmsChunkedDownloadException, errorName);
             }
 
-            // Chunks must be read strictly in order: offset must equal the bytes already read, so
-            // asking again for a chunk that was already read is rejected.
-            if (_stream.Position != offset)
+            // On a seekable stream chunks must be read strictly in order: offset must equal the
+            // bytes already read, so asking again for a chunk that was already read is rejected.
+            if (_stream.CanSeek && _stream.Position != offset)
             {
                 Strings s = new Strings();
                 string errorName = s.GetError(RepositoryServiceErrorCode.RmsThransferCorrupted.ToString());
