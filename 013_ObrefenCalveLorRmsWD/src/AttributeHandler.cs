@@ -239,13 +239,17 @@ namespace Obrefen.CalveLor.Rms.WD
                         {
                             try
                             {
-                                // UInt32.Parse caps sizes at 4294967295 bytes. A larger
-                                // getcontentlength throws OverflowException, which this catch does
-                                // not handle, so the whole call fails.
+                                // UInt32.Parse caps sizes at 4294967295 bytes, the range of the
+                                // Uint32 Size attribute. A larger getcontentlength gives no value,
+                                // as an unreadable one does.
                                 uint size = UInt32.Parse(getContentLength);
                                 currentEntry.Value = size.ToString();
                             }
                             catch (FormatException)
+                            {
+                                // Ignore - return nothing as the value.
+                            }
+                            catch (OverflowException)
                             {
                                 // Ignore - return nothing as the value.
                             }
