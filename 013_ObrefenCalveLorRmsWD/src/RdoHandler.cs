@@ -396,7 +396,7 @@ namespace Obrefen.CalveLor.Rms.WD
             }
             if (urlToSet == null)
             {
-                urlToSet = conUrl + "/" + piName;
+                urlToSet = conUrl + "/" + Uri.EscapeDataString(piName);
             }
             {
                 Stream stream = entry.PrintInstructionsStream;
