@@ -418,8 +418,6 @@ namespace Obrefen.CalveLor.FFAdminTool
 					string location = ffatCommon.serverURLProperties.GetProperty(name + Constants.rmsClientConnectionLocationModifier);
 					string type = ffatCommon.serverURLProperties.GetProperty(name + Constants.rmsClientConnectionTypeModifier);
 
-					//bugzilla 5171
-
 					string statusResult = GetLocalizedStatus(status);
 					string locationResult = GetLocalizedLocation(location); 
 					string typeResult = GetLocalizedType(type);
@@ -428,7 +426,7 @@ namespace Obrefen.CalveLor.FFAdminTool
 				}
 			}
 
-            //defect 7713 - remove document library if it exists in the repository configuration form
+            // remove document library if it exists in the repository configuration form
 
             //now look in the listView for any document-library items - remove it!
 
@@ -503,7 +501,7 @@ namespace Obrefen.CalveLor.FFAdminTool
 			if(type == FFAdminToolCommon.DMSType.Documentum.ToString())
 				return Constants.documentum;
 
-            //defect 7713 -- in the Documemnt Library scenario, type may be blank
+            // in the Documemnt Library scenario, type may be blank
 
 			return Constants.docuShare;
 		}
@@ -647,7 +645,7 @@ namespace Obrefen.CalveLor.FFAdminTool
 			
 			ffatCommon.serverURLProperties.AddProperty (matchString, FFAdminToolCommon.DMSStatus.Active.ToString(), addingPropertyDoesNotRequireGUIdUpdate);
 
-			// defect 6181 - bang sharepoint type onto RMSC property. 
+			// bang sharepoint type onto RMSC property. 
 			// I suspect this step ought not to take place for the rest of the repojsitory types..
 			// All we are doing here is writing stuff into the FFAdminTool.cfg
 
@@ -873,7 +871,7 @@ namespace Obrefen.CalveLor.FFAdminTool
 			}
 			else dmsLocation = FFAdminToolCommon.DMSLocation.Remote;
 			
-			// defect 6181 It ought to be possible to edit a remote sharepoint connection
+			// It ought to be possible to edit a remote sharepoint connection
 			if (type.Equals(FFAdminToolCommon.DMSType.DocuShare.ToString()))
 			{
 				DocuShareSettings settings = new DocuShareSettings(this, uniqueName, dmsLocation, status);
