@@ -1,6 +1,6 @@
-/* Stand-in for Windows' wininet.dll (FTP part) and the kernel32.dll last-error calls that 006's
-   FTPWrapper makes by P/Invoke: real FTP over sockets (passive mode, binary), with WinINet's error
-   numbers kept in a per-thread last error. Strings arrive as UTF-8; local paths may use '\'.
+/* Stand-in for Windows' wininet.dll (FTP part) and kernel32.dll's SetLastError, as 006's
+   FTPWrapper calls them by P/Invoke: real FTP over sockets (passive mode, binary), with WinINet's
+   error numbers kept in a per-thread last error. Strings arrive as UTF-8; local paths may use '\'.
    Built by 006's project into libwininet.so and mapped by the dllmap in its .dll.config. */
 #include <errno.h>
 #include <fnmatch.h>
@@ -26,7 +26,6 @@ static void hand_on_last_error(int *unused) { errno = (int)last_error; }
 #define LAST_ERROR_ON_RETURN int last_error_on_return __attribute__((cleanup(hand_on_last_error)))
 
 uint32_t SetLastError(uint32_t code) { LAST_ERROR_ON_RETURN; last_error = code; return 0; }
-uint32_t GetLastError(void) { return last_error; }
 
 static int fail(uint32_t code) { last_error = code; return 0; }
 
