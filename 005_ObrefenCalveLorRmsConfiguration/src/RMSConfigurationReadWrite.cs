@@ -1347,14 +1347,18 @@ namespace Obrefen.CalveLor.Rms.Configuration
                 //Check if trace level is set to 4
                 if (CommonLogger.IsTracing())
                 {
-                    // Errors here are logged, and only when tracing is on. They are not thrown, so
-                    // the caller gets no sign that a write failed.
+                    // Errors here are logged only when tracing is on, and are thrown on to the
+                    // caller in any case.
                     CommonLogger.LogException("StoreConfiguration()", GetType().ToString(), e.ToString());
                 }
+                throw;
             }
             finally
             {
-                textWriter.Close();
+                if (textWriter != null)
+                {
+                    textWriter.Close();
+                }
             }
 
             //Check if trace level is set to 4
@@ -1362,7 +1366,7 @@ namespace Obrefen.CalveLor.Rms.Configuration
             {
                 CommonLogger.TraceExit(GetType().ToString(), "StroeConfiguration()");
             }
-            ConnectorConfigurationXmlString = textWriter.ToString();
+            ConnectorConfigurationXmlString = File.ReadAllText(pathToConfigurationFile);
         }
         /// <summary>
         /// Sets the given DMSName as the Active DMS

@@ -38,6 +38,7 @@ namespace Obrefen.CalveLor.Tests
             reread.DeleteConfiguration("Docs");
             reread.StoreConfiguration();
             Assert.False(RMSConfigurationReadWrite.CreateConfiguration().ContainsDMSConfiguration("Docs"));
+            Assert.Throws<DirectoryNotFoundException>(() => ((RMSConfigurationReadWrite)reread).StoreConfiguration(Path.Combine(install, "missing", "RMSConfig.xml")));
         }
     }
 }
