@@ -66,6 +66,7 @@ namespace Obrefen.CalveLor.Tests
             values.Add(new KeyValuePair("$CSV*$", "?"));
             TagToValueTransformer transformer = new TagToValueTransformer(values, "");
             Assert.Equal("<a><b>12-x-?</b><c>55</c></a>", transformer.ApplyValuesTo("<a><b>$CSV1.LF(2)$-$CSV2$-$CSV7$</b><c>$CSV1.RT(2)$</c></a>"));
+            Assert.Equal("<a>12-123455</a>", transformer.ApplyValuesTo("<a>$CSV1.LF(2)$-$CSV1$</a>"));
 
             JobStepInfo step = new JobStepInfo(1, "<![CDATA[<m>$CSV2$</m>]]>");
             Assert.Same(step, transformer.ApplyValuesTo(new JobStepInfo[] { step })[0]);

@@ -124,9 +124,8 @@ namespace Obrefen.CalveLor.WFCommonCS
             {
                 RegistryKey regKey = Registry.LocalMachine;
                 String Key = ProfileListRootKey + sidUser;
-                // The key is opened writable, so without write access to HKLM this throws and the
-                // logon name is returned.
-                RegistryKey regkey = regKey.OpenSubKey(Key, true);
+                // The key is only read, so it is opened read-only.
+                RegistryKey regkey = regKey.OpenSubKey(Key);
                 long SubCount = regkey.ValueCount;
                 // A key with no values leaves the logon name as the result.
                 if (SubCount > 0)

@@ -322,9 +322,11 @@ namespace Obrefen.CalveLor.WFCommon.XMLIndexedValueExchange
                     {
                         int foundAt = -1;
                         foundAt = currentInnerText.IndexOf(keyValue,startAt);
-                        if (foundAt == -1)
+                        // The earlier of the full key and its operation form is taken first.
+                        int operationAt = currentInnerText.IndexOf(tempKey,startAt);
+                        if (foundAt == -1 || (operationAt >= 0 && operationAt < foundAt))
                         {
-                            foundAt = currentInnerText.IndexOf(tempKey,startAt);
+                            foundAt = operationAt;
                         }
                         // The tag ends at the next sentinel after its first character. Example:
                         // "$CSV1.LF(2)$" at 0 ends at 11, length 12.
