@@ -251,6 +251,11 @@ namespace Obrefen.CalveLor.Rms.DS
 								
 								list = new ArrayList();
 								IList rootChildren = root.GetListing(types, ListingLevel.Object, attributes);
+								// Documents at the root's own level come back as null: there are none.
+								if (rootChildren == null)
+								{
+									return list;
+								}
 								// The resulting order is depth-first: each child is added
 								// immediately before its own results.
 								foreach (RepositoryObject child in rootChildren)
@@ -494,7 +499,7 @@ namespace Obrefen.CalveLor.Rms.DS
 		}
 
 		/// <summary>
-		/// Creates this folder on the server with MKCOL under ParentID, using the Title attribute
+		/// Creates this folder on the server with MKCOL under destinationId, using the Title attribute
 		/// as its display name. On success, ID is set from the DocuShare-handle response header.
 		/// </summary>
 		public override void Store(string destinationId)
@@ -534,7 +539,7 @@ namespace Obrefen.CalveLor.Rms.DS
 
 				cred.Server.StartsWith("https://");
 
-				url = string.Format("{0}/dsweb/MKCOL/{1}", cred.Server, ParentID);
+				url = string.Format("{0}/dsweb/MKCOL/{1}", cred.Server, destinationId);
 				request = (HttpWebRequest)WebRequest.Create(url);
 				if (request.CookieContainer == null)
 					request.CookieContainer = new CookieContainer();
@@ -1092,7 +1097,6 @@ namespace Obrefen.CalveLor.Rms.DS
 
 				byte[] req_content_bytes = Encoding.UTF8.GetBytes(builder.ToString());
 
-				request = (HttpWebRequest)HttpWebRequest.Create(url);
 				request.ContentType = "text/xml";
 				request.Accept = "text/xml";
 				request.ContentLength = req_content_bytes.Length;
@@ -1225,7 +1229,6 @@ namespace Obrefen.CalveLor.Rms.DS
 
 				byte[] req_content_bytes = Encoding.UTF8.GetBytes(builder.ToString());
 
-				request = (HttpWebRequest)HttpWebRequest.Create(url);
 				request.ContentType = "text/xml";
 				request.Accept = "text/xml";
 				request.ContentLength = req_content_bytes.Length;

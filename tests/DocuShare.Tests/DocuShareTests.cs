@@ -162,6 +162,7 @@ namespace Obrefen.CalveLor.Tests
             Assert.Equal("Year,top.txt", Names(_ds.ListObjects(top, ListingTypes.All, ListingLevel.First)));
             Assert.Equal("Year,inner.txt,top.txt", Names(_ds.ListObjects(top, ListingTypes.All, ListingLevel.Second)));
             Assert.Contains("Listing", Names(_ds.ListObjects("", ListingTypes.Containers, ListingLevel.Second)).Split(','));
+            Assert.Empty(_ds.ListObjects("", ListingTypes.Documents, ListingLevel.Second));
 
             AttributeCollection wanted = new AttributeCollection();
             wanted.Add(Attribute("Description", null));
@@ -170,6 +171,12 @@ namespace Obrefen.CalveLor.Tests
             wanted.Add(Attribute("Owner", null));
             ListingObject root = (ListingObject)_ds.ListObjects("", ListingTypes.Containers, ListingLevel.First, wanted)[0];
             Assert.Equal("alice", root.Attributes["Owner"].Value);
+
+            Container stored = _ds.CreateContainer();
+            stored.Attributes = new AttributeCollection();
+            stored.Attributes.Add(Attribute("Title", "Stored"));
+            string storedId = _ds.StoreObject(stored, sub, false);
+            Assert.Equal(storedId, ((ListingObject)Assert.Single(_ds.ListObjects(sub, ListingTypes.Containers, ListingLevel.First))).ID);
         }
 
         [Fact]
@@ -213,6 +220,66 @@ namespace Obrefen.CalveLor.Tests
             _ds.DeleteObject(top);
             Assert.False(_ds.ObjectExists(top));
             Assert.False(_ds.ObjectExists(doc));
+        }
+
+        [Fact]
+        public void AnAttributeIsSavedThroughTheConfiguredProxy()
+        {
+            TcpListener proxy = new TcpListener(IPAddress.Loopback, 0);
+            proxy.Start();
+            System.Collections.Generic.List<string> requests = new System.Collections.Generic.List<string>();
+            new System.Threading.Thread(() =>
+            {
+                // Takes each request line and body and answers with a session cookie, until the listener stops.
+                try
+                {
+                    while (true)
+                    {
+                        using (TcpClient client = proxy.AcceptTcpClient())
+                        {
+                            StreamReader reader = new StreamReader(client.GetStream(), Encoding.ASCII);
+                            string line = reader.ReadLine();
+                            int length = 0;
+                            for (string header = line; header.Length > 0; header = reader.ReadLine())
+                            {
+                                if (header.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase))
+                                {
+                                    length = int.Parse(header.Substring(15).Trim());
+                                }
+                            }
+                            reader.Read(new char[length], 0, length);
+                            lock (requests)
+                            {
+                                requests.Add(line);
+                            }
+                            byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nSet-Cookie: AmberUser=proxied; Path=/\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
+                            client.GetStream().Write(answer, 0, answer.Length);
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            }) { IsBackground = true }.Start();
+
+            // A loopback server would bypass the proxy, so the server is a name that only the proxy answers for.
+            Connector connector = ConnectorFactory.Instance.CreateConnector(DmsType.DocuShare, "ds");
+            ICredentials credentials = connector.CreateCredentialsInstance();
+            credentials.UserName = "alice";
+            credentials.Password = "secret";
+            credentials.Server = "http://docushare.invalid";
+            NetworkSettings settings = new NetworkSettings();
+            settings.ProxyAddress = "127.0.0.1";
+            settings.ProxyPort = (uint)((IPEndPoint)proxy.LocalEndpoint).Port;
+            connector.AuthenticateUser(credentials, settings);
+            AttributeCollection set = new AttributeCollection();
+            set.Add(Attribute("Description", "Proxied"));
+            connector.SetObjectAttributes("File-7", set);
+            proxy.Stop();
+            lock (requests)
+            {
+                Assert.Contains("POST http://docushare.invalid/dsweb/PROPPATCH/File-7 HTTP/1.1", requests);
+            }
         }
 
         [Fact]
