@@ -72,7 +72,9 @@ namespace Obrefen.CalveLor.Rms.WD
                     {
                         string entryName = null;
                         // When extra data is present it is read as the UTF-8 entry name and used
-                        // in place of the zip name. GetContentStream writes names this way.
+                        // in place of the zip name. GetContentStream writes names this way. Other
+                        // archivers keep standard extra fields there, such as a timestamp, which
+                        // decode with control characters; such entries keep their zip name.
                         if (zipEntry.ExtraData == null)
                         {
                             entryName = zipEntry.Name;
@@ -80,6 +82,10 @@ namespace Obrefen.CalveLor.Rms.WD
                         else
                         {
                             entryName = System.Text.Encoding.UTF8.GetString(zipEntry.ExtraData);
+                            if (Array.Exists(entryName.ToCharArray(), Char.IsControl))
+                            {
+                                entryName = zipEntry.Name;
+                            }
                         }
                         string destUrl = null;
                         string justName = Utility.GetFileName(entryName);

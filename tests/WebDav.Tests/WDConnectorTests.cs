@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Text;
+using ICSharpCode.SharpZipLib.Zip;
 using Obrefen.CalveLor.Rms;
 using Obrefen.CalveLor.Rms.Net;
 using Xunit;
@@ -135,6 +136,24 @@ namespace Obrefen.CalveLor.Tests
             string textId = _dav.StoreObject(NewDocument("b.txt", Text("plain")), _folderId, false);
             AssertFails(ErrorCode.RdoAlreadyExists, () => _dav.StoreObject(NewDocument("b.txt", Text("x")), _folderId, false));
             Assert.Equal("plain", new StreamReader(_dav.RetrieveObject(textId).ContentStream).ReadToEnd());
+        }
+
+        [Fact]
+        public void AZipFromAnotherArchiverKeepsItsEntryNames()
+        {
+            MemoryStream zip = new MemoryStream();
+            ZipOutputStream zOut = new ZipOutputStream(zip) { IsStreamOwner = false };
+            foreach (string name in new[] { "c.rdo", "c.con/p.tif" })
+            {
+                // An extended timestamp field ("UT", 5 bytes: flags, modification time), as common archivers add.
+                zOut.PutNextEntry(new ZipEntry(name) { ExtraData = new byte[] { 0x55, 0x54, 5, 0, 1, 0, 0, 0, 0 } });
+                zOut.Write(Encoding.UTF8.GetBytes(name), 0, name.Length);
+            }
+            zOut.Finish();
+            zip.Position = 0;
+            _dav.StoreObject(NewDocument("c.rdo", zip), _folderId, false);
+            Assert.Equal("c.rdo", File.ReadAllText(OnServer("c.rdo")));
+            Assert.Equal("c.con/p.tif", File.ReadAllText(OnServer("c.con", "p.tif")));
         }
 
         [Fact]
