@@ -15,9 +15,7 @@ namespace Obrefen.CalveLor.Rms.RepositoryService
         //Gets the password corresponding to the username.
         protected override String AuthenticateToken(UsernameToken token)
         {
-            byte[] salt = System.Text.Encoding.UTF8.GetBytes(token.Username);
-            System.Array.Reverse(salt);
-            return Convert.ToBase64String(salt);
+            return base.AuthenticateToken(token);
         }
     }
 }

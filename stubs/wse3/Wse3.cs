@@ -88,6 +88,10 @@ namespace Microsoft.Web.Services3.Security.Tokens
         {
         }
 
+        /// <summary>
+        /// The library checks the user against the Windows accounts; this stand-in knows none, so no token
+        /// gets a password.
+        /// </summary>
         protected virtual string AuthenticateToken(UsernameToken token)
         {
             return null;
