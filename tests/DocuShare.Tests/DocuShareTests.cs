@@ -225,60 +225,53 @@ namespace Obrefen.CalveLor.Tests
         [Fact]
         public void AnAttributeIsSavedThroughTheConfiguredProxy()
         {
-            TcpListener proxy = new TcpListener(IPAddress.Loopback, 0);
-            proxy.Start();
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
             System.Collections.Generic.List<string> requests = new System.Collections.Generic.List<string>();
-            new System.Threading.Thread(() =>
+            using (HttpListener proxy = new HttpListener())
             {
-                // Takes each request line and body and answers with a session cookie, until the listener stops.
-                try
+                proxy.Prefixes.Add("http://*:" + port + "/");
+                proxy.Start();
+                new System.Threading.Thread(() =>
                 {
-                    while (true)
+                    // Records each request and answers it with a session cookie, until the listener stops.
+                    try
                     {
-                        using (TcpClient client = proxy.AcceptTcpClient())
+                        while (true)
                         {
-                            StreamReader reader = new StreamReader(client.GetStream(), Encoding.ASCII);
-                            string line = reader.ReadLine();
-                            int length = 0;
-                            for (string header = line; header.Length > 0; header = reader.ReadLine())
-                            {
-                                if (header.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase))
-                                {
-                                    length = int.Parse(header.Substring(15).Trim());
-                                }
-                            }
-                            reader.Read(new char[length], 0, length);
+                            HttpListenerContext context = proxy.GetContext();
                             lock (requests)
                             {
-                                requests.Add(line);
+                                requests.Add(context.Request.HttpMethod + " " + context.Request.Url.Host + context.Request.Url.AbsolutePath);
                             }
-                            byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nSet-Cookie: AmberUser=proxied; Path=/\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
-                            client.GetStream().Write(answer, 0, answer.Length);
+                            context.Response.AppendHeader("Set-Cookie", "AmberUser=proxied; Path=/");
+                            context.Response.Close();
                         }
                     }
-                }
-                catch (Exception)
-                {
-                }
-            }) { IsBackground = true }.Start();
+                    catch (Exception)
+                    {
+                    }
+                }) { IsBackground = true }.Start();
 
-            // A loopback server would bypass the proxy, so the server is a name that only the proxy answers for.
-            Connector connector = ConnectorFactory.Instance.CreateConnector(DmsType.DocuShare, "ds");
-            ICredentials credentials = connector.CreateCredentialsInstance();
-            credentials.UserName = "alice";
-            credentials.Password = "secret";
-            credentials.Server = "http://docushare.invalid";
-            NetworkSettings settings = new NetworkSettings();
-            settings.ProxyAddress = "127.0.0.1";
-            settings.ProxyPort = (uint)((IPEndPoint)proxy.LocalEndpoint).Port;
-            connector.AuthenticateUser(credentials, settings);
-            AttributeCollection set = new AttributeCollection();
-            set.Add(Attribute("Description", "Proxied"));
-            connector.SetObjectAttributes("File-7", set);
-            proxy.Stop();
-            lock (requests)
-            {
-                Assert.Contains("POST http://docushare.invalid/dsweb/PROPPATCH/File-7 HTTP/1.1", requests);
+                // A loopback server would bypass the proxy, so the server is a name that only the proxy answers for.
+                Connector connector = ConnectorFactory.Instance.CreateConnector(DmsType.DocuShare, "ds");
+                ICredentials credentials = connector.CreateCredentialsInstance();
+                credentials.UserName = "alice";
+                credentials.Password = "secret";
+                credentials.Server = "http://docushare.invalid";
+                NetworkSettings settings = new NetworkSettings();
+                settings.ProxyAddress = "127.0.0.1";
+                settings.ProxyPort = (uint)port;
+                connector.AuthenticateUser(credentials, settings);
+                AttributeCollection set = new AttributeCollection();
+                set.Add(Attribute("Description", "Proxied"));
+                connector.SetObjectAttributes("File-7", set);
+                lock (requests)
+                {
+                    Assert.Contains("POST docushare.invalid/dsweb/PROPPATCH/File-7", requests);
+                }
             }
         }
 
